@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading;
-using Obrotro.Monitor.Agent.EndPoint;
 using Microsoft.CSharp.RuntimeBinder;
 
 namespace ProbeEndPoint
@@ -342,14 +341,14 @@ namespace ProbeEndPoint
                     jobItem.AppId = config.ApplicationId;
                     jobItem.AppBrowserName = config.BrowserName;
                     jobItem.AppPublishedName = config.PublishedName;
-                    jobItem.ProbeType = ProbeType.APP;
+                    jobItem.ProbeType = ProbeType.Applications;
                 }
                 else
                 {
                     jobItem.AppId = config.DesktopBrokerId;
                     jobItem.AppBrowserName = config.DesktopBrokerId;
                     jobItem.AppPublishedName = config.DesktopName;
-                    jobItem.ProbeType = ProbeType.DESKTOP;
+                    jobItem.ProbeType = ProbeType.Desktops;
                 }
                 jobItem.RuleId = config.ConfigId;
                 jobItem.EndPointId = configId;
@@ -382,7 +381,7 @@ namespace ProbeEndPoint
                             IntraServiceChannel.Instance.InsertJobSchedule(time.Item1, time.Item2, jobItem);
 
                         LogFactory.Instance.Info(string.Format("Added probe job. {0}: {1}, Name: {2}, Config Id: {3}, Scheduled from: {4}, Scheduled till: {5}, Repeating every: {6} mins, On days: {7}",
-                                jobItem.ProbeType == ProbeType.APP ? "AppId" : "DesktopId",
+                                jobItem.ProbeType == ProbeType.Applications ? "AppId" : "DesktopId",
                                 jobItem.AppId, jobItem.AppPublishedName, jobItem.RuleId,
                                 Helper.GetTimeStringFromHourAndMinute(config.ScheduledHour,
                                     config.ScheduledMinute),
@@ -399,7 +398,7 @@ namespace ProbeEndPoint
                     IntraServiceChannel.Instance.InsertJobSchedule(jobItem.TriggerHour,
                         jobItem.TriggerMinute, jobItem);
                     LogFactory.Instance.Info(string.Format("Added probe job. {0}: {1}, Name: {2}, Config Id: {3}, Scheduled at: {4}, On days: {5}",
-                        jobItem.ProbeType == ProbeType.APP ? "AppId" : "DesktopId",
+                        jobItem.ProbeType == ProbeType.Applications ? "AppId" : "DesktopId",
                             jobItem.AppId, jobItem.AppPublishedName, jobItem.RuleId,
                             Helper.GetTimeStringFromHourAndMinute(jobItem.TriggerHour,
                         jobItem.TriggerMinute),

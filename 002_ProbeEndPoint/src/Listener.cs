@@ -13,7 +13,7 @@ namespace ProbeEndPoint
     /// Singleton named-pipe server that accepts one configuration request per connection, then
     /// recreates the pipe to wait for the next client.
     /// </summary>
-    internal class Listener
+    internal partial class Listener
     {
         private NamedPipeServerStream _namedPipeServerStream;
         private static readonly object _singletonLock = new object();
@@ -56,6 +56,7 @@ namespace ProbeEndPoint
                     // maxNumberOfServerInstances is 1, so the previous stream must be disposed
                     // before a new one with this name can be created.
                     _namedPipeServerStream =
+                        Environment.OSVersion.Platform != PlatformID.Win32NT ? NewUnixPipe() :
                         new NamedPipeServerStream("2a70ffbe-3280-46e4-8e4e-5bf2feff4373", PipeDirection.InOut, 1, PipeTransmissionMode.Message, PipeOptions.Asynchronous, 0, 0, pipeSecurity);
                     // The wait is asynchronous, so StartWorker returns at once and RequestCallback
                     // runs when a client connects.
@@ -80,6 +81,8 @@ namespace ProbeEndPoint
             // and EndWaitForConnection then throws into the catch below.
             _namedPipeServerStream?.Dispose();
             _namedPipeServerStream = null;
+            _unixPipeKeeper?.Dispose();
+            _unixPipeKeeper = null;
             Running = false;
         }
 
@@ -183,6 +186,7 @@ namespace ProbeEndPoint
                         PipeAccessRights.FullControl, System.Security.AccessControl.AccessControlType.Allow));
 
                     _namedPipeServerStream =
+                        Environment.OSVersion.Platform != PlatformID.Win32NT ? NewUnixPipe() :
                         new NamedPipeServerStream("2a70ffbe-3280-46e4-8e4e-5bf2feff4373", PipeDirection.InOut, 1, PipeTransmissionMode.Message, PipeOptions.Asynchronous, 0, 0, pipeSecurity);
                     _namedPipeServerStream.BeginWaitForConnection(RequestCallback, _namedPipeServerStream);
 

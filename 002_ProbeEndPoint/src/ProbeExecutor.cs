@@ -52,7 +52,7 @@ public class ProbeExecutor
             foreach (JobItem jobItem in jobItems)
             {
                 LogFactory.Instance.Info(
-                $"Starting probe job. {(jobItem.ProbeType == ProbeType.App ? "AppId" : "DesktopId")}: {jobItem.AppId}, Name: {jobItem.AppPublishedName}, Config Id: {jobItem.RuleId}, Browser Name: {jobItem.AppBrowserName}");
+                $"Starting probe job. {(jobItem.ProbeType == ProbeType.Applications ? "AppId" : "DesktopId")}: {jobItem.AppId}, Name: {jobItem.AppPublishedName}, Config Id: {jobItem.RuleId}, Browser Name: {jobItem.AppBrowserName}");
                 bool pass = false;
                 List<ProbeStageResults> probeStageResults = new List<ProbeStageResults>();
                 var resultItem = MapJobToResultItem(sfConfig, jobItem);
@@ -66,7 +66,7 @@ public class ProbeExecutor
                     // An authentication mode of zero or below falls back to explicit forms.
                     var authMode = sfConfig.AuthenticationMode > 0
                             ? sfConfig.AuthenticationMode
-                            : (int)AuthMode.ExplicitForms;
+                            : (int)AuthMode.StoreFront;
 
                     LogFactory.Instance.Info($"Running authentication check. AuthType {(AuthMode)authMode}");                  
                     // Reachability is recorded only after the mode is worked out, so a stage
@@ -74,7 +74,7 @@ public class ProbeExecutor
                     probeStageResults.Add(new ProbeStageResults(StageType.Reachability, true, "", 0));
                     LogonInput authenticationInput = null;
                     // Only the MFA gateway mode passes the registration key to the logon.
-                    if(authMode == (int)AuthMode.MFAGateway)
+                    if(authMode == (int)AuthMode.GatewayMFA)
                     { 
                         authenticationInput = new LogonInput(sfConfig.Url,
                         this.auth, userName.Domain, userName.Username,

@@ -80,7 +80,7 @@ namespace ProbeEndPoint
                         // until that many non-null results are taken.
                         if (res != null)
                         {
-                            LogFactory.Instance.Info(String.Format("Publishing result. {0}: {1}, Config Id: {2}", res.ProbeType == ProbeType.Application ? "AppId" : "DesktopId", res.AppId, res.RuleId));
+                            LogFactory.Instance.Info(String.Format("Publishing result. {0}: {1}, Config Id: {2}", res.ProbeType == ProbeType.Applications ? "AppId" : "DesktopId", res.AppId, res.RuleId));
 
                             DirectorConfigData dirConfigData = ConfigManager.RetrieveConfigDir();
                             AgentConfigData agentConfigData = ConfigManager.RetrieveConfigAgent();

@@ -21,7 +21,7 @@ namespace ProbeEndPoint
     /// site. Dragging and resizing are done by hand through edge and corner panels, with a minimum
     /// of 1090 x 590.
     /// </summary>
-    public class ProbeResultDisplay : Form
+    public partial class ProbeResultDisplay : Form
     {
         private readonly Point formLocation;
         private readonly FormWindowState formState;
@@ -1629,7 +1629,7 @@ namespace ProbeEndPoint
             {
                 textBox.SelectionLength = 0;
                 textBox.DeselectAll();
-                textBox.Select(0, -1);
+                textBox.Select(0, 0);
             }
         }
 
@@ -2524,7 +2524,7 @@ namespace ProbeEndPoint
             MaxButton.Size = new Size(40, 40);
             MaxButton.UseVisualStyleBackColor = true;
             MaxButton.Click += new EventHandler(MaxButton_Click);
-            toolTip1.BackColor = Color.Transparent;
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT) toolTip1.BackColor = Color.Transparent;
             toolTip1.SetToolTip(MaxButton, resourceSet.GetString("MaximizeTooltip", configCulture));
             MaxButton.TabStop = false;
 

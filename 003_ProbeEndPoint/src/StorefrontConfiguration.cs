@@ -20,7 +20,7 @@ namespace ProbeEndPoint
     /// to the local service. AuthenticationMode is 0 for direct, 1 for gateway and 2 for gateway
     /// with a registration key.
     /// </summary>
-    public class StorefrontConfiguration : Form
+    public partial class StorefrontConfiguration : Form
     {
         readonly Point formLocation;
         readonly FormWindowState formState;
@@ -1443,7 +1443,7 @@ namespace ProbeEndPoint
                 }
             }
 
-            formData.SiteAggregationCheckBoxChecked = this.isSiteAggregationCheckBoxChecked;
+            formData.SiteAggregationCheckBoxChecked = this.SiteAggregationToggleOnButton.Checked;
 
             // Must run before any check below that reads formData.AuthenticationMode.
             this.SetAuthenticationMode();
@@ -1888,7 +1888,7 @@ namespace ProbeEndPoint
             {
                 textBox.SelectionLength = 0;
                 textBox.DeselectAll();
-                textBox.Select(0, -1);
+                textBox.Select(0, 0);
             }
         }
 

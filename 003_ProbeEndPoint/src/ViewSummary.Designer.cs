@@ -1,6 +1,6 @@
 namespace ProbeEndPoint
 {
-    public class ViewSummary : System.Windows.Forms.Form
+    public partial class ViewSummary : System.Windows.Forms.Form
     {
         private readonly System.Drawing.Point formLocation;
         private readonly System.Windows.Forms.FormWindowState formState;

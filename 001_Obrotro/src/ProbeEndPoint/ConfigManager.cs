@@ -354,10 +354,8 @@ namespace ProbeEndPoint
                 directorInfo.SiteName = Encoding.UTF8.GetString(keyValuePairs[keyNamesDir[(int)KeysDir.SiteName]]) == "-1" ? null : Encoding.UTF8.GetString(keyValuePairs[keyNamesDir[(int)KeysDir.SiteName]]);
                 directorInfo.SiteId = Encoding.UTF8.GetString(keyValuePairs[keyNamesDir[(int)KeysDir.SiteId]]) == "-1" ? null : Encoding.UTF8.GetString(keyValuePairs[keyNamesDir[(int)KeysDir.SiteId]]);
                 directorInfo.ClientId = Encoding.UTF8.GetString(keyValuePairs[keyNamesDir[(int)KeysDir.ClientId]]) == "-1" ? null : Encoding.UTF8.GetString(keyValuePairs[keyNamesDir[(int)KeysDir.ClientId]]);
-                // The unset check reads the raw bytes, which are ciphertext even for "-1". The
-                // null branch is only taken when the registry value could not be read as binary
-                // and was replaced with "-1".
-                directorInfo.ClientSecret = Encoding.UTF8.GetString(keyValuePairs[keyNamesDir[(int)KeysDir.ClientSecretKey]]) == "-1" ? null : Encoding.UTF8.GetString(keyManager.Decrypt(keyValuePairs[keyNamesDir[(int)KeysDir.ClientSecretKey]]));
+                // Decrypted before the "-1" check, like the password.
+                directorInfo.ClientSecret = Encoding.UTF8.GetString(keyManager.Decrypt(keyValuePairs[keyNamesDir[(int)KeysDir.ClientSecretKey]])) == "-1" ? null : Encoding.UTF8.GetString(keyManager.Decrypt(keyValuePairs[keyNamesDir[(int)KeysDir.ClientSecretKey]]));
                 directorInfo.CustomerId = Encoding.UTF8.GetString(keyValuePairs[keyNamesDir[(int)KeysDir.CustomerId]]) == "-1" ? null : Encoding.UTF8.GetString(keyValuePairs[keyNamesDir[(int)KeysDir.CustomerId]]);
             }
             catch (CryptographicException)/*For backward comatibilyt*/

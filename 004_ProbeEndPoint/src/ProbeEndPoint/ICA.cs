@@ -23,7 +23,7 @@ namespace ProbeEndPoint
         int _onLogoffFaileddRetry;
         bool _icaLaunched;
         ICollection<string> _sessionids;
-        private readonly ProbeType _probeType = ProbeType.App;
+        private readonly ProbeType _probeType = ProbeType.Applications;
         private volatile bool _disposed;
 
         public Ica(int onConnectWaitTime, int launchWaitTime, ProbeType probeType)
@@ -36,7 +36,7 @@ namespace ProbeEndPoint
             _probeType = probeType;
             _onIcaFileFailed = false;
             // Client logoff is retried twice for App probes, and Desktop probes get no retry.
-            _onLogoffFaileddRetry = _probeType == ProbeType.App ? 2 : 0;
+            _onLogoffFaileddRetry = _probeType == ProbeType.Applications ? 2 : 0;
             _onDisconnectFailedRetry = 2;
             // Intervals are given in seconds and converted to ms, so 30 becomes 30000. Both timers
             // are one-shot.
@@ -63,7 +63,7 @@ namespace ProbeEndPoint
             LogFactory.Instance.Info("Launching app");
             try
             {
-                if (_probeType == ProbeType.Desktop)
+                if (_probeType == ProbeType.Desktops)
                 {
                     //Disabling the connection bar by setting the ConnectionBar property to 0. This property disables the display of the Connection bar that shows at the top of the screen.
                     // by default, this bar appears when a connection is made.
@@ -105,10 +105,10 @@ namespace ProbeEndPoint
                     // connection file from other connect failures.
                     if (_onIcaFileFailed)
                     {
-                        return StatusCode.InvalidIcaFile;
+                        return StatusCode.IcaFileDownloadFailed;
                     }
                     LogFactory.Instance.Debug(string.Format("Number of wfica32 processes: {0}", GetCountOfRunningWfica32Processes()));
-                    return StatusCode.Failure;
+                    return StatusCode.AppLaunchFailed;
                 }
                 else
                 {
@@ -121,7 +121,7 @@ namespace ProbeEndPoint
                         if (dircfg is null)
                         {
                             LogFactory.Instance.Info("Director url not configured, cannot check session");
-                            return StatusCode.Failure;
+                            return StatusCode.AppLaunchFailed;
                         }
 
                         if (DirectorService.Instance is object)
@@ -164,7 +164,7 @@ namespace ProbeEndPoint
                         if (logon is object)
                         {
                             LogFactory.Instance.Info("Cannot check session launch as Director Logon failed");
-                            return StatusCode.Failure;
+                            return StatusCode.AppLaunchFailed;
                         }
 
                         _aTimerLaunch.Start();
@@ -188,7 +188,7 @@ namespace ProbeEndPoint
                             if (machineName is null || user is null)
                             {
                                 LogFactory.Instance.Info("Machine name or user name from ICO is null.");
-                                return StatusCode.Failure;
+                                return StatusCode.AppLaunchFailed;
                             }
 
                             if (user.Contains("\\") && !string.IsNullOrEmpty(domainName))
@@ -278,7 +278,7 @@ namespace ProbeEndPoint
                         p.Kill();
                     }
 
-                    return _icaLaunched ? StatusCode.Success : StatusCode.Failure;
+                    return _icaLaunched ? StatusCode.AppLaunchSuccess : StatusCode.AppLaunchFailed;
 
                 }
             }

@@ -32,13 +32,13 @@ namespace ProbeEndPoint.Steps.Enumeration
                 // AppBrowserName exactly.
                 if (sfSiteAggregation == (int)SfSiteAggregation.Enable)
                 {   // aggregation on 
-                    appsToLaunch = jobItem.ProbeType == ProbeType.Application ?
+                    appsToLaunch = jobItem.ProbeType == ProbeType.Applications ?
                         resources.Where(a => a.AppTitle == jobItem.AppPublishedName) :
                         resources.Where(a => jobItem.AppBrowserName.IndexOf(a.AppTitle, StringComparison.OrdinalIgnoreCase) >= 0);
                 }
                 else
                 {   // aggregation off
-                    appsToLaunch = jobItem.ProbeType == ProbeType.Application ?
+                    appsToLaunch = jobItem.ProbeType == ProbeType.Applications ?
                         resources.Where(a => a.AppTitle == jobItem.AppPublishedName) :
                         resources.Where(a => a.DesktopId == jobItem.AppBrowserName);
                 }

@@ -37,18 +37,18 @@ namespace ProbeEndPoint.Steps.Launch
 
                 // A download failure is reported separately from a launch failure, so the two
                 // stages can be told apart.
-                if (status == StatusCode.ICA_D_FAILED)
+                if (status == StatusCode.IcaFileDownloadFailed)
                 {
                     throw new IcaDownloadException("ICA Download failed. Adding stage failure", log4net.Core.Level.Info);
                 }
                 else
                 {
                     LogFactory.Instance.Info("ICA download passed. Adding stage result");
-                    if (status == StatusCode.ICA_L_FAILED)
+                    if (status == StatusCode.AppLaunchFailed)
                     {
                         throw new AppLaunchException("ICA Launch failed. Adding stage failure", log4net.Core.Level.Info);
                     }
-                    else if (status == StatusCode.ICA_L_PASSED)
+                    else if (status == StatusCode.AppLaunchSuccess)
                     {
                         LogFactory.Instance.Info("ICA Launch passed. Adding stage result");
                     }

@@ -33,7 +33,7 @@ namespace Obrotro.Console.Common
             var publicKeyString = resourceAssemblyName.GetPublicKeyTokenString();
             // With no token string the ";token" segment is left out entirely instead of being left
             // empty.
-            if (null == publicKeyString)
+            if (string.IsNullOrEmpty(publicKeyString))
             {
                 publicKeyString = string.Empty;
             }

@@ -1,0 +1,152 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using DirectorStandIn;
+using ProbeAgent.Tests.Store;
+using ProbeEndPoint;
+using StoreStandIn;
+using Xunit;
+
+namespace ProbeAgent.Tests.Wizard
+{
+    /// <summary>
+    /// U2-U5, U7: the pages as Main joins them, against the store and Director stand-ins and the
+    /// Listener, all in-process. What the Listener stored is read back from the registry.
+    /// </summary>
+    [Collection("Wizard")]
+    public class WizardJobsTests : IDisposable
+    {
+        private const string Key = "2468101214161820";
+        private readonly string _root = "http://127.0.0.1:" + StoreFixture.FreePort();
+        private readonly string _directorUrl = "http://127.0.0.1:" + StoreFixture.FreePort() + "/Director";
+        private readonly StoreServer _store;
+        private readonly DirectorServer _director;
+        private readonly string _results = Path.GetTempFileName();
+
+        public WizardJobsTests()
+        {
+            TestEnvironment.Init();
+            Listener.Instance.StartWorker();
+            _store = new StoreServer(Path.Combine(TestEnvironment.RepoRoot, "stubs", "StoreStandIn", "store.json"));
+            _store.Start(_root + "/");
+            _director = new DirectorServer(new DirectorOperations(
+                DirectorData.Load(Path.Combine(TestEnvironment.RepoRoot, "stubs", "DirectorStandIn", "director.json")), _results));
+            _director.Start(_directorUrl.Replace("Director", ""));
+            Settings.Clear();
+        }
+
+        public void Dispose()
+        {
+            _store.Stop();
+            _director.Stop();
+            File.Delete(_results);
+        }
+
+        /// <summary>Pumps the message loop until the condition holds, at most 30 s.</summary>
+        private static void Until(Func<bool> done)
+        {
+            var clock = Stopwatch.StartNew();
+            while (!done() && clock.Elapsed < TimeSpan.FromSeconds(30)) { Application.DoEvents(); Thread.Sleep(20); }
+            Assert.True(done());
+        }
+
+        /// <summary>The first page as Main opens it, filled in; mode 0 direct, 1 gateway, 2 gateway + key.</summary>
+        private StorefrontConfiguration FillStore(int mode, string url, string user, string password, string key = null)
+        {
+            var page = Assert.IsType<StorefrontConfiguration>(Ui.Show(ProbeEndpointUI.Program.FirstForm()));
+            if (mode > 0) Ui.Get<RadioButton>(page, "NetscalerGatewayRadioButton").PerformClick();
+            if (mode == 2) Ui.Call(page, "MFACheckBoxClicked");
+            Ui.Type(page, mode == 0 ? "SFTextBox" : "NGTextBox", mode == 0 ? "SFTextBox_KeyPress" : "NGTextBox_KeyPress", url);
+            Ui.Type(page, mode == 0 ? "UsernameTextBox" : "GatewayUsernameTextBox", mode == 0 ? "UsernameTextBox_KeyPress" : "GatewayUsernameTextBox_KeyPress", user);
+            Ui.Type(page, mode == 0 ? "PasswordTextBox" : "GatewayPasswordTextBox", mode == 0 ? "PasswordTextBox_KeyPress" : "GatewayPasswordTextBox_KeyPress", password);
+            if (key != null) Ui.Type(page, "MFAAuthenticationTextBox", "MFATextBox_KeyPress", key);
+            if (password == "") Ui.Call(page, mode == 0 ? "PasswordTextBox_KeyPress" : "GatewayPasswordTextBox_KeyPress");
+            return page;
+        }
+
+        private static T Next<T>(Form page) where T : Form
+        {
+            Assert.True(Ui.Get<Button>(page, "NextButton").Enabled);
+            Ui.Click(page, "NextButton");
+            Until(() => Application.OpenForms.OfType<T>().Any(f => f.Visible));
+            return Ui.Page<T>();
+        }
+
+        [Theory]
+        [InlineData(0, "/Obrotro/Store", "LAB\\probe", "Probe#2024", null, "-1")]
+        [InlineData(1, "/gateway", "LAB\\probe", "Probe#2024", null, "-1")]
+        [InlineData(2, "/gateway", "LAB\\mfaprobe", "Mfa#2024", Key, Key)]
+        public void StoreSettings_LogOnThroughTheStandIn_AndAreStored(int mode, string path, string user, string password, string key, string storedKey) => Ui.Run(() =>
+        {
+            var page = FillStore(mode, _root + path, user, password, key);
+            Ui.Get<RadioButton>(page, "SiteAggregationToggleOnButton").PerformClick();
+            Next<ProbeResultDisplay>(page);
+
+            var sf = ConfigManager.RetrieveConfigSF();
+            Assert.Equal(new object[] { _root + path, user, password, mode, 1, storedKey },
+                new object[] { sf.Url, sf.UserName, sf.Password, sf.AuthenticationMode, sf.StorefrontSiteAggregation, sf.MFARegistrationKey });
+        });
+
+        /// <summary>U5 and U7: Validate lists the sites; Next stores the one picked, resets the agent id for a new site, and the summary shows it.</summary>
+        [Fact]
+        public void DirectorOnPrem_ValidateListsSites_NextStoresThePickedSite() => Ui.Run(() =>
+        {
+            var agent = ConfigManager.RetrieveConfigAgent();
+            agent.Id = 5;
+            ConfigManager.StoreConfigAgent(agent);
+            Assert.True(ConfigManager.StoreConfigDir(new DirectorConfigData { Url = _directorUrl, UserName = "probeadmin", Password = "Director#1", Domain = "CORP", SiteId = "other", SiteName = "Other" }));
+            var page = Next<ProbeResultDisplay>(FillStore(0, _root + "/Obrotro/Store", "LAB\\probe", "Probe#2024"));
+
+            Ui.Type(page, "ObrotroDirectorTextBox", "ObrotroDirectorTextBox_KeyPress", _directorUrl);
+            Ui.Type(page, "DirectorUsernameTextBox", "DirectorUsernameTextBox_KeyPress", "probeadmin");
+            Ui.Type(page, "DirectorPasswordTextBox", "DirectorPasswordTextBox_KeyPress", "Director#1");
+            Ui.Type(page, "DomainTextBox", "DomainTextBox_KeyPress", "CORP");
+            Ui.Click(page, "ValidateCredentialsButton");
+            var sites = Ui.Get<ComboBox>(page, "SitesBox");
+            Until(() => sites.Items.Count == 2);
+            Assert.Equal(Ui.Text("ValidCredentials"), Ui.Get<Label>(page, "NotificationString").Text);
+            sites.SelectedIndex = 1;
+            var summary = Next<ViewSummary>(page);
+
+            var dir = ConfigManager.RetrieveConfigDir();
+            Assert.Equal(new[] { _directorUrl, "probeadmin", "Director#1", "CORP", "9a8b7c6d-5e4f-4a3b-8c2d-1e0f9a8b7c6d", "Site-B" },
+                new[] { dir.Url, dir.UserName, dir.Password, dir.Domain, dir.SiteId, dir.SiteName });
+            Assert.Equal(-1, ConfigManager.RetrieveConfigAgent().Id);
+            Assert.Equal("Site-B", Ui.Get<Label>(summary, "SitenameLabel").Text);
+            Assert.Equal(_root + "/Obrotro/Store", Ui.Get<Label>(summary, "SFValue").Text);
+        });
+
+        /// <summary>Mistakes in each mode: the page shows its error, keeps Next off or stays, and stores nothing.</summary>
+        [Theory]
+        [InlineData(0, "127.0.0.1/Obrotro/Store", "LAB\\probe", "Probe#2024", null, "SFErrorLabel", "HttpOrHttpsMissingError")]
+        [InlineData(1, "/gateway", "LAB\\probe", "", null, "GatewayPasswordErrorLabel", "PasswordLabel+EmptyError")]
+        [InlineData(2, "/gateway", "LAB\\mfaprobe", "Mfa#2024", "246810", "MFAAuthenticationErrorLabel", "MFAErrorLabel")]
+        [InlineData(0, "/gateway", "LAB\\probe", "Probe#2024", null, "SFErrorLabel", "StoreFrontUrlError")]
+        [InlineData(1, "/gateway", "LAB\\probe", "wrong", null, "NotificationString", "NetscalergatewayAuthFailure")]
+        public void StoreMistakes_ShowTheirErrors(int mode, string url, string user, string password, string key, string label, string text) => Ui.Run(() =>
+        {
+            var page = FillStore(mode, url.StartsWith("/") ? _root + url : url, user, password, key);
+            var next = Ui.Get<Button>(page, "NextButton");
+            if (next.Enabled) Ui.Click(page, "NextButton"); // mistakes only the servers find
+            Assert.Equal(string.Join(" ", text.Split('+').Select(Ui.Text)), Ui.Get<Label>(page, label).Text);
+            Assert.True(page.Visible);
+            Assert.Null(ConfigManager.RetrieveConfigSF());
+        });
+
+        [Fact]
+        public void DirectorWrongPassword_ShowsItsError() => Ui.Run(() =>
+        {
+            var page = Ui.Show(new ProbeResultDisplay(new System.Drawing.Point(40, 40), FormWindowState.Normal, new System.Drawing.Size(1098, 592), new FormData()));
+            Ui.Type(page, "ObrotroDirectorTextBox", "ObrotroDirectorTextBox_KeyPress", _directorUrl);
+            Ui.Type(page, "DirectorUsernameTextBox", "DirectorUsernameTextBox_KeyPress", "probeadmin");
+            Ui.Type(page, "DirectorPasswordTextBox", "DirectorPasswordTextBox_KeyPress", "wrong");
+            Ui.Type(page, "DomainTextBox", "DomainTextBox_KeyPress", "CORP");
+            Ui.Click(page, "ValidateCredentialsButton");
+            Assert.Equal(Ui.Text("DirectorCredentialsInvalid"), Ui.Get<Label>(page, "NotificationString").Text);
+            Assert.False(Ui.Get<Button>(page, "NextButton").Enabled);
+        });
+    }
+}
