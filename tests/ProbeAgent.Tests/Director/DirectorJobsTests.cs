@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using DirectorStandIn;
@@ -26,10 +24,7 @@ namespace ProbeAgent.Tests.Director
         public DirectorJobsTests()
         {
             TestEnvironment.Init();
-            var free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            _port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
+            _port = ProbeAgent.Tests.Store.StoreFixture.FreePort();
             var agent = ConfigManager.RetrieveConfigAgent();
             agent.Id = -1;
             ConfigManager.StoreConfigAgent(agent);
