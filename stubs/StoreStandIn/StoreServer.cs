@@ -205,7 +205,7 @@ namespace StoreStandIn
             if (action.StartsWith("Resources/LaunchIca/") && action.EndsWith(".ica"))
             {
                 Resource resource = _data.Resources.FirstOrDefault(r => Key(r.Id) == action.Substring(20, action.Length - 24));
-                return resource == null ? NotFound() : (200, "application/x-ica", Ica(resource));
+                return resource == null ? NotFound() : (200, "application/x-ica", Ica(resource, session.User));
             }
 
             if (action == "Authentication/Logoff")
@@ -242,7 +242,11 @@ namespace StoreStandIn
                 + "</Requirements></AuthenticationRequirements>";
         }
 
-        private static string Ica(Resource resource)
+        /// <summary>
+        /// The launch file, with the logged-on user's Domain and Username, as the session client
+        /// stand-in reads them for its session.
+        /// </summary>
+        private static string Ica(Resource resource, Account user)
         {
             return string.Join("\r\n",
                 "[Encoding]", "InputEncoding=UTF8",
@@ -250,6 +254,8 @@ namespace StoreStandIn
                 "[ApplicationServers]", resource.Name + "=",
                 "[" + resource.Name + "]",
                 "Address=" + resource.Address,
+                "Domain=" + user.Domain,
+                "Username=" + user.User,
                 "InitialProgram=#" + resource.Name,
                 "Title=" + resource.Name,
                 "DesktopViewer-ForceFullScreenStartup=" + (resource.DesktopId != null ? "On" : "Off"),

@@ -28,8 +28,9 @@ namespace ProbeEndPoint
 
         public Ica(int onConnectWaitTime, int launchWaitTime, ProbeType probeType)
         {
-            // Creates the client from its COM class id instead of a typed constructor.
-            var icaObjType = Marshal.GetTypeFromCLSID(new Guid("238F6F83-B8B4-11CF-8771-00A024541EE3"));
+            // Creates the client from its COM class id instead of a typed constructor; off Windows,
+            // the session client stand-in (stubs/SessionClientStandIn).
+            var icaObjType = Environment.OSVersion.Platform != PlatformID.Win32NT ? typeof(SessionClientStandIn) : Marshal.GetTypeFromCLSID(new Guid("238F6F83-B8B4-11CF-8771-00A024541EE3"));
             IcaInstance = (ICAClient)Activator.CreateInstance(icaObjType);
             InitializeEvents(IcaInstance);
             IcaInstance.Launch = true;

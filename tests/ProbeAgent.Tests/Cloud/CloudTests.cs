@@ -71,6 +71,7 @@ namespace ProbeAgent.Tests.Cloud
                 var page = Ui.Page<ProbeResultDisplay>();
                 Ui.Get<RadioButton>(page, "CloudCheckBoxToggleOnButton").PerformClick();
                 Ui.Get<TextBox>(page, "CloudClientIDTextBox").Text = client.ClientId;
+                Assert.Equal("", Ui.Get<TextBox>(page, "CloudSecretKeyTextBox").Text);
                 Ui.Get<TextBox>(page, "CloudSecretKeyTextBox").Text = rightSecret ? client.ClientSecret : "not-the-secret";
                 Ui.Get<TextBox>(page, "CloudCustomerNameTextBox").Text = _fixture.Cloud.CustomerId;
                 Ui.Click(page, "CloudValidateCredentialsButton");

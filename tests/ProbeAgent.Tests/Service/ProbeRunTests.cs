@@ -9,8 +9,7 @@ namespace ProbeAgent.Tests.Service
 {
     /// <summary>
     /// A scheduled probe run as ProbeScheduler hands the due jobs to ProbeExecutor, against the
-    /// store stand-in. COM can't be activated under Mono, so the launch stage ends the run; the
-    /// stages before it are still queued for publishing.
+    /// store stand-in; off Windows Ica launches through the session client stand-in.
     /// </summary>
     public class ProbeRunTests : IClassFixture<StoreFixture>
     {
@@ -26,6 +25,10 @@ namespace ProbeAgent.Tests.Service
         public void Probe_run_queues_each_jobs_stage_results()
         {
             ConfigManager.StoreConfigSF(new ConfigData { Url = _store.StoreUrl, UserName = "LAB\\probe", Password = "Probe#2024", AuthenticationMode = 0 });
+            var agent = ConfigManager.RetrieveConfigAgent();
+            int connectWait = agent.SFTimeOut;
+            agent.SFTimeOut = 1;
+            ConfigManager.StoreConfigAgent(agent);
             while (IntraServiceChannel.Instance.RetrieveResults() != null)
             {
             }
@@ -33,10 +36,18 @@ namespace ProbeAgent.Tests.Service
             var jobs = new List<JobItem>
             {
                 new JobItem { AppId = "Controller.Paint", AppBrowserName = "Paint", AppPublishedName = "Paint", RuleId = 1, ProbeType = ProbeType.Applications },
-                new JobItem { AppId = "Controller.Notepad", AppBrowserName = "Notepad", AppPublishedName = "Notepad", RuleId = 2, ProbeType = ProbeType.Applications }
+                new JobItem { AppId = "Controller.Wordpad", AppBrowserName = "Wordpad", AppPublishedName = "Wordpad", RuleId = 2, ProbeType = ProbeType.Applications }
             };
 
-            Assert.Throws<PlatformNotSupportedException>(() => new ProbeExecutor(new Storefront()).Execute(jobs));
+            try
+            {
+                new ProbeExecutor(new Storefront()).Execute(jobs);
+            }
+            finally
+            {
+                agent.SFTimeOut = connectWait;
+                ConfigManager.StoreConfigAgent(agent);
+            }
 
             Func<ResultItem, string> stages = r => string.Join(" ", r.StageResults.Select(s => s.StageId + ":" + s.StageResult));
             var notPublished = IntraServiceChannel.Instance.RetrieveResults();
@@ -44,7 +55,7 @@ namespace ProbeAgent.Tests.Service
             Assert.Equal("1:True 2:True 3:False", stages(notPublished));
             var launched = IntraServiceChannel.Instance.RetrieveResults();
             Assert.Equal(2, launched.RuleId);
-            Assert.Equal("1:True 2:True 3:True", stages(launched));
+            Assert.Equal("1:True 2:True 3:True 4:False", stages(launched)); // Wordpad's launch file names no address
             Assert.False(launched.RunResult);
             Assert.Equal("LAB\\probe", launched.StoreFrontUser);
         }

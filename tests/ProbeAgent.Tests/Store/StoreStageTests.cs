@@ -119,7 +119,7 @@ namespace ProbeAgent.Tests.Store
             Assert.Equal(file, ica.LaunchedFile);
             string content = File.ReadAllText(file);
             File.Delete(file);
-            Assert.Contains("[ApplicationServers]\r\nNotepad=\r\n[Notepad]\r\nAddress=10.0.0.11:1494", content);
+            Assert.Contains("[ApplicationServers]\r\nNotepad=\r\n[Notepad]\r\nAddress=VDA01:1494", content);
         }
 
         [Theory]
