@@ -22,17 +22,30 @@ hosts="${hosts% }"
 { grep -vF "$mark" /etc/hosts || true; echo "127.0.0.1 $hosts $mark"; } > "$work/hosts"
 cat "$work/hosts" > /etc/hosts
 
-# A new certificate only when none is there yet or its names differ.
+# Mono's TLS refuses a key whose private exponent, exponent1, exponent2 or coefficient, as the .pvk keeps it at full
+# length, begins with a needless zero byte: its encoding (openssl prints the zero where it is needed) is shorter than
+# full length. Such a key is replaced, and one made with such a part is made again.
+short_key() {
+  openssl rsa -inform PVK -in "$1" -noout -text 2>/dev/null | awk '
+    /^Private-Key/ { n = substr($2, 2) / 8 } /^[a-zA-Z]/ { part = $1; next } { gsub(/[ :]/, ""); hex[part] = hex[part] $0 }
+    END { full["privateExponent:"] = n; full["exponent1:"] = full["exponent2:"] = full["coefficient:"] = n / 2
+          for (p in full) { if (length(hex[p]) / 2 < full[p]) exit 0 }; exit 1 }'
+}
+
+# A new certificate only when none is there yet, its key is short (above) or its names differ.
 san="$(for h in $hosts; do printf 'DNS:%s,' "$h"; done)IP:127.0.0.1"
-if [ ! -f "$trusted" ] || [ ! -f "$listener/$port.pvk" ] \
+if [ ! -f "$trusted" ] || [ ! -f "$listener/$port.pvk" ] || short_key "$listener/$port.pvk" \
    || [ "$(openssl x509 -in "$trusted" -noout -ext subjectAltName | tail -n +2 | tr -d ' ')" != "$(echo "$san" | sed 's/IP:/IPAddress:/')" ]; then
-  openssl req -x509 -newkey rsa:2048 -nodes -days 825 -subj "/CN=Probe agent cloud stand-in" \
-    -addext "subjectAltName=$san" -addext "basicConstraints=critical,CA:TRUE" \
-    -addext "keyUsage=critical,digitalSignature,keyEncipherment,keyCertSign" -addext "extendedKeyUsage=serverAuth" \
-    -keyout "$work/key.pem" -out "$work/cert.pem" 2>/dev/null
+  until [ -f "$work/key.pvk" ] && ! short_key "$work/key.pvk"; do
+    openssl req -x509 -newkey rsa:2048 -nodes -days 825 -subj "/CN=Probe agent cloud stand-in" \
+      -addext "subjectAltName=$san" -addext "basicConstraints=critical,CA:TRUE" \
+      -addext "keyUsage=critical,digitalSignature,keyEncipherment,keyCertSign" -addext "extendedKeyUsage=serverAuth" \
+      -keyout "$work/key.pem" -out "$work/cert.pem" 2>/dev/null
+    openssl rsa -in "$work/key.pem" -outform PVK -pvk-none -out "$work/key.pvk" 2>/dev/null
+  done
   mkdir -p "$listener"
   openssl x509 -in "$work/cert.pem" -outform DER -out "$listener/$port.cer"
-  openssl rsa -in "$work/key.pem" -outform PVK -pvk-none -out "$listener/$port.pvk" 2>/dev/null
+  cp "$work/key.pvk" "$listener/$port.pvk"
   cp "$work/cert.pem" "$trusted"
 fi
 update-ca-certificates >/dev/null 2>&1
