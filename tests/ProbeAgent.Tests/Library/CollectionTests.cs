@@ -68,5 +68,12 @@ namespace ProbeAgent.Tests.Library
             string one = "x", two = new string('x', 1);
             Assert.Equal(2, new HashSet<object>(new[] { one, two }, ObjectReferenceEqualityComparer.Instance).Count);
         }
+
+        [Fact]
+        public void DomainNamesDifferingInCaseAreOneSetEntry()
+        {
+            var domains = new HashSet<ADDomainModel> { new ADDomainModel { Name = "corp" }, new ADDomainModel { Name = "CORP" } };
+            Assert.Single(domains);
+        }
     }
 }

@@ -33,8 +33,8 @@ namespace Obrotro.Console.Common
         public object Tag { get; set; }
 
         /// <summary>
-        /// Throws when Name is null. The check is case-insensitive, but GetHashCode is
-        /// case-sensitive, so "corp" and "CORP" can end up in different hash buckets.
+        /// Throws when Name is null. The check is case-insensitive, as is GetHashCode, so "corp"
+        /// and "CORP" land in the same hash bucket.
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -43,11 +43,11 @@ namespace Obrotro.Console.Common
         }
 
         /// <summary>
-        /// Throws NullReferenceException when Name is null.
+        /// Throws ArgumentNullException when Name is null.
         /// </summary>
         public override int GetHashCode()
         {
-            return Name.GetHashCode();
+            return StringComparer.OrdinalIgnoreCase.GetHashCode(Name);
         }
     }
 }
