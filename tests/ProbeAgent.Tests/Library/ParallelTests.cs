@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
+using System.Threading.Tasks;
 using Obrotro.Console.Common;
 using Xunit;
 
@@ -29,6 +30,20 @@ namespace ProbeAgent.Tests.Library
                 Assert.Equal(new[] { 2, 1, 4 }, calls);
                 canceller.Reset();
                 Assert.False(canceller.Canceled || canceller.WaitHandle.WaitOne(0));
+            }
+        }
+
+        [Fact]
+        public void CallbackMayWaitOnAnotherThreadThatRegisters()
+        {
+            using (var canceller = new Canceller())
+            {
+                var token = canceller.Register(() => { });
+                var workerDone = false;
+                canceller.Register(() => workerDone = Task.Run(() => { token.Dispose(); canceller.Register(() => { }); }).Wait(2000));
+
+                canceller.Cancel();
+                Assert.True(workerDone);
             }
         }
 

@@ -73,17 +73,22 @@ namespace Obrotro.Console.Common
         {
             // Setting the flag and the event under the lock means a concurrent Register either
             // lands in the list or sees Canceled and runs right away, and is never skipped.
+            bool canceling;
             lock (_cancellationLock)
             {
+                canceling = CanCancel;
                 if (CanCancel)
                 {
                     Canceled = true;
                     _cancelledEvent.Set();
-
-                    // Callbacks run while the outer lock is held (the lock is re-entrant), so a
-                    // callback that blocks on another thread calling Register can deadlock.
-                    CallRegisteredFunctions();
                 }
+            }
+
+            // Callbacks run after the lock is released, so a callback may wait on another thread
+            // that calls Register or disposes a registration.
+            if (canceling)
+            {
+                CallRegisteredFunctions();
             }
         }
 
