@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Resources;
+using System.Threading.Tasks;
 using Obrotro.Console.Common;
 using Xunit;
 
@@ -45,6 +46,22 @@ namespace ProbeAgent.Tests.Library
             Assert.Equal(1.5, parent.ProgressValue);
             Assert.True(parent.IsIndeterminate);
             Assert.Equal("d", pairs[3].Object);
+        }
+
+        [Fact]
+        public void InputsCanBeAddedWhileAnotherThreadReports()
+        {
+            var parent = new NullProgressReporter();
+            var combiner = new ProgressCombiner(parent);
+            var first = combiner.CreateProgressInput(1);
+            var adding = Task.Run(() => { for (int i = 0; i < 1000; i++) combiner.CreateProgressInput(1); });
+            while (!adding.IsCompleted)
+            {
+                first.SetProgress(0.5);
+            }
+
+            adding.Wait();
+            Assert.Equal(1001, parent.ProgressMaximum);
         }
 
         [Fact]

@@ -131,8 +131,11 @@ namespace Obrotro.Console.Common
             // Adding an input raises the parent's maximum at once, so overall progress can drop.
             // One finished input of weight 1 shows 1 of 1; adding a second of weight 1 makes it 1
             // of 2.
-            this._progressSources.Add(progressSource);
-            this.ProgressUpdated();
+            lock (this._lockObject)
+            {
+                this._progressSources.Add(progressSource);
+                this.ProgressUpdated();
+            }
             return progressSource;
         }
 
