@@ -370,8 +370,11 @@ namespace Obrotro.Console.Common
                         return;
                     }
 
-                    this._isIndeterminate = value;
-                    this._parent.ProgressUpdated();
+                    lock (this._parent._lockObject)
+                    {
+                        this._isIndeterminate = value;
+                        this._parent.ProgressUpdated();
+                    }
                 }
             }
 
@@ -389,8 +392,11 @@ namespace Obrotro.Console.Common
                         return;
                     }
 
-                    this._progressMaximum = value;
-                    this._parent.ProgressUpdated();
+                    lock (this._parent._lockObject)
+                    {
+                        this._progressMaximum = value;
+                        this._parent.ProgressUpdated();
+                    }
                 }
             }
 
