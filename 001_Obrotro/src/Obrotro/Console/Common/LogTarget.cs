@@ -311,11 +311,12 @@ namespace Obrotro.Console.Common
         private class CdfLogSink : LogSink
         {
             /// <summary>
-            /// A source without a recorder (no trace module supplied) is never enabled for CDF.
+            /// A source without a recorder (no trace module supplied), or no source when the base
+            /// module failed to set up, is never enabled for CDF.
             /// </summary>
             public override bool Enabled(LogSourceModule source, CdfTrace.Category category, int level)
             {
-                var recorder = source.CdfRecorder;
+                var recorder = source?.CdfRecorder;
                 return recorder != null && recorder.IsEnabled((int)category, level);
             }
 
