@@ -397,8 +397,8 @@ namespace Obrotro.Console.Common
 
             /// <summary>
             /// Shared by every file sink in the process and keyed by full path. A second sink for
-            /// the same file reuses the first writer instead of opening the file again. Access goes
-            /// through a lock on the dictionary.
+            /// the same file reuses the first writer instead of opening the file again. Access, and
+            /// every write through a writer, goes through a lock on the dictionary.
             /// </summary>
             private static readonly IDictionary<string, StreamWriter> KnownLogFiles = new Dictionary<string, StreamWriter>();
 
@@ -459,7 +459,7 @@ namespace Obrotro.Console.Common
 
             public override void Trace(LogSourceModule source, CdfTrace.Category category, int level, string message)
             {
-                lock (this)
+                lock (KnownLogFiles)
                 {
                     // Line layout: dd/MM/yy HH:mm:ss.fff time, process id, managed thread id and
                     // native thread id (ids padded to at least four digits, so 7 becomes 0007),
