@@ -63,9 +63,8 @@ namespace Obrotro.Console.Common
                 TraceMsg("{0} (step {1}): {2}", type, _currentStep, message);
                 if (details != null)
                 {
-                    // details is passed as the format string, so braces in it are read as
-                    // placeholders.
-                    TraceMsg(details);
+                    // details is passed as an argument, so braces in it are logged as written.
+                    TraceMsg("{0}", details);
                 }
             }
             else
@@ -73,7 +72,7 @@ namespace Obrotro.Console.Common
                 TraceErr("{0} (step {1}): {2}", type, _currentStep, message);
                 if (details != null)
                 {
-                    TraceErr(details);
+                    TraceErr("{0}", details);
                 }
             }
 
