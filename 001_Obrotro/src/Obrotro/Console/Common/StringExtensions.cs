@@ -78,9 +78,9 @@ namespace Obrotro.Console.Common
                 try
                 {
                     // A '.' is matched literally, '*' matches any run of characters and '?'
-                    // matches exactly one.
+                    // matches exactly one. The pattern must cover the whole target.
                     var regEx = pattern.Replace(".", @"\.").Replace("*", ".*").Replace("?", "(.{1,1})");
-                    var regex = new Regex(regEx, RegexOptions.IgnoreCase | RegexOptions.Compiled);
+                    var regex = new Regex("^" + regEx + "$", RegexOptions.IgnoreCase | RegexOptions.Compiled);
                     return regex.IsMatch(target);
                 }
                 catch (Exception)
