@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 
 using Obrotro.Console.Common.IconConverter;
@@ -11,11 +12,11 @@ namespace Obrotro.Console.Common
     public static class EmbeddedResourcesCache
     {
         /// <summary>
-        /// Keyed by enum value. Reads outside the lock rely on entries only ever being added, never
-        /// removed.
+        /// Keyed by enum value. A concurrent dictionary, so reads outside the lock are safe while
+        /// another thread adds; entries are only ever added, never removed.
         /// </summary>
         private static readonly IDictionary<Enum, EmbeddedResourceInfo> CachedDefaultIcons =
-            new Dictionary<Enum, EmbeddedResourceInfo>();
+            new ConcurrentDictionary<Enum, EmbeddedResourceInfo>();
 
         public static EmbeddedResourceInfo GetEmbeddedResource(Enum embeddedResourceId)
         {
