@@ -18,7 +18,10 @@ namespace Obrotro.Console.Common
 
         public ConsoleUIErrorException() { }
 
-        protected ConsoleUIErrorException(SerializationInfo serializationInfo, StreamingContext streamingContext) : base(serializationInfo, streamingContext) { }
+        protected ConsoleUIErrorException(SerializationInfo serializationInfo, StreamingContext streamingContext) : base(serializationInfo, streamingContext)
+        {
+            Details = serializationInfo.GetString(ReflectionUtilities.GetPropertyName(() => Details));
+        }
 
         public ConsoleUIErrorException([Localizable(true)] string message) : base(message) { }
 
