@@ -62,7 +62,12 @@ namespace Obrotro.Console.Common
 
             // Helpers run in registration order and the first non-null result wins. A helper that
             // throws is skipped.
-            foreach (var errorIdentityHelper in ExceptionIdentityHelpers)
+            Func<Exception, ErrorIdentity>[] helpers;
+            lock (Locker)
+            {
+                helpers = ExceptionIdentityHelpers.ToArray();
+            }
+            foreach (var errorIdentityHelper in helpers)
             {
                 try
                 {
