@@ -83,8 +83,13 @@ namespace Obrotro.Console.Common
             exception = ExceptionHelper.UnwrapException(exception);
             // The query is lazy, so FirstOrDefault stops at the first non-null message and later
             // generators never run. Registration order is therefore priority order.
+            Func<System.Exception, string>[] generators;
+            lock (Locker)
+            {
+                generators = ExceptionHelper.MessageGenerators.ToArray();
+            }
             IEnumerable<string> messages =
-                (from gen in ExceptionHelper.MessageGenerators select gen(exception));
+                (from gen in generators select gen(exception));
             // With no generators registered (the default), this is the Message of the unwrapped
             // exception.
             return messages.FirstOrDefault(message => message != null) ?? exception.Message;
@@ -172,7 +177,12 @@ namespace Obrotro.Console.Common
             exception = ExceptionHelper.UnwrapException(exception);
             // ExtractSupportUrl is always first, so a URL attached with AttachSupportUrl wins over
             // any registered generator.
-            foreach (Func<System.Exception, System.Uri> generator in ExceptionHelper.LearnMoreUrlGenerators)
+            Func<System.Exception, System.Uri>[] generators;
+            lock (Locker)
+            {
+                generators = ExceptionHelper.LearnMoreUrlGenerators.ToArray();
+            }
+            foreach (Func<System.Exception, System.Uri> generator in generators)
             {
                 try
                 {
@@ -328,8 +338,13 @@ namespace Obrotro.Console.Common
         {
             // Pairs are flattened in registration order, and null or empty lists are dropped. With
             // nothing registered, the result is an empty list.
+            Func<System.Exception, IList<KeyValuePair<string, string>>>[] generators;
+            lock (Locker)
+            {
+                generators = AnonymousDetailsGenerators.ToArray();
+            }
             return
-                AnonymousDetailsGenerators
+                generators
                 .Select(anonymousDetailsGenerator => anonymousDetailsGenerator(exception))
                 .Where(details => details != null && details.Any())
                 .SelectMany(details => details)
