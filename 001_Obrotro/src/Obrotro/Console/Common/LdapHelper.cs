@@ -108,7 +108,7 @@ namespace Obrotro.Console.Common
             }
             // The backslash goes before the final character, which is the trailing space. Example:
             // "#Smith, J " becomes "\#Smith\, J\ ".
-            if (unEncodedValue.Last() == ' ') { result.Insert(result.Length - 1, '\\'); }
+            if (unEncodedValue.Last() == ' ' && unEncodedValue.Length > 1) { result.Insert(result.Length - 1, '\\'); }
 
             return result.ToString();
         }
