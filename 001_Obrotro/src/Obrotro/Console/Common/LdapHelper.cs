@@ -177,8 +177,12 @@ namespace Obrotro.Console.Common
         {
             try
             {
-                // A global catalog searcher spans every domain in the forest.
-                return forest.FindGlobalCatalog().GetDirectorySearcher();
+                // A global catalog searcher spans every domain in the forest. The searcher binds
+                // on its own, so the catalog object is disposed once it has made it.
+                using (var globalCatalog = forest.FindGlobalCatalog())
+                {
+                    return globalCatalog.GetDirectorySearcher();
+                }
             }
             catch (ActiveDirectoryObjectNotFoundException)
             {
