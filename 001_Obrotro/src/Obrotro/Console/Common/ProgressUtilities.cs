@@ -167,6 +167,7 @@ namespace Obrotro.Console.Common
                     // propagates.
                     mre.Set();
                     result.AsyncWaitHandle.WaitOne();
+                    result.AsyncWaitHandle.Close();
                     progress.SetProgress(target);
                 }
             }
