@@ -49,19 +49,19 @@ namespace ProbeAgent.Tests.Library
         }
 
         [Fact]
-        public void InputsCanBeAddedWhileAnotherThreadReports()
+        public async Task InputsCanBeAddedWhileAnotherThreadReports()
         {
             var parent = new NullProgressReporter();
             var combiner = new ProgressCombiner(parent);
             var first = combiner.CreateProgressInput(1);
-            var adding = Task.Run(() => { for (int i = 0; i < 1000; i++) combiner.CreateProgressInput(1); });
+            var adding = Task.Run(() => { for (int i = 0; i < 3000; i++) combiner.CreateProgressInput(1); });
             while (!adding.IsCompleted)
             {
                 first.SetProgress(0.5);
             }
 
-            adding.Wait();
-            Assert.Equal(1001, parent.ProgressMaximum);
+            await adding;
+            Assert.Equal(3001, parent.ProgressMaximum);
         }
 
         [Fact]
