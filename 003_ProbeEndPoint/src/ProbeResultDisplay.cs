@@ -861,12 +861,11 @@ namespace ProbeEndPoint
         }
 
         /// <summary>
-        /// Case-insensitive, and matches "http:" or "https:" anywhere in the text, not only at the
-        /// start.
+        /// Case-insensitive, and matches "http:" or "https:" only at the start of the text.
         /// </summary>
         private bool isURLPrefixedWithHttpOrHttps(string textBoxText)
         {
-            return (textBoxText.ToLower(configCulture).IndexOf("https:") != -1 || ((textBoxText.ToLower(configCulture).IndexOf("http:") != -1)));
+            return (textBoxText.ToLower(configCulture).IndexOf("https:") == 0 || ((textBoxText.ToLower(configCulture).IndexOf("http:") == 0)));
         }
 
         private void ObrotroDirectorTextBox_LostFocus(object sender, EventArgs e)
@@ -887,6 +886,9 @@ namespace ProbeEndPoint
                     else
                     {
                         missingHttpOrHttps = true;
+                        ObrotroDirectorURLWithUserText = false;
+                        isObrotroDirectorURLValid = false;
+                        disableValidateButton();
                     }
                 }
                 else

@@ -1275,7 +1275,7 @@ namespace ProbeEndPoint
         private bool isURLPrefixedWithHttpOrHttps(string textBoxText)
         {
             // checking for StoreFront/Gateway URL - HTTP or HTTPS prefix
-            return (((textBoxText.ToLower(configCulture).IndexOf("https:") != -1) || (textBoxText.ToLower(configCulture).IndexOf("http:") != -1)) ? true : false);
+            return (((textBoxText.ToLower(configCulture).IndexOf("https:") == 0) || (textBoxText.ToLower(configCulture).IndexOf("http:") == 0)) ? true : false);
         }
 
         private void SFTextBox_LostFocus(object sender, EventArgs e)
@@ -1289,14 +1289,19 @@ namespace ProbeEndPoint
                 Regex reg = new Regex("^(?:http(s)?:\\/\\/)?[\\w.-]+(?:\\.[\\w\\.-]+)+[\\w\\-\\._~:/?#[\\]@!\\$&'\\(\\)\\*\\+,;=.]+$");
                 if (reg.Match(this.SFTextBox.Text.ToString()).Success)
                 {
-                    // A match without the scheme leaves the validity flags as they were. It also
-                    // does not enable Next.
+                    // A match without the scheme marks the URL invalid and turns Next off.
                     if (this.isURLPrefixedWithHttpOrHttps(this.SFTextBox.Text.ToString()))
                     {
                         this.StoreFrontURLWithUserText = true;
                         this.isStorefrontURLValid = true;
 
                         this.enableNextButton();
+                    }
+                    else
+                    {
+                        this.StoreFrontURLWithUserText = false;
+                        this.isStorefrontURLValid = false;
+                        this.disableNextButton();
                     }
 
                     // This is true whenever the pattern matched, whatever the scheme check said.
@@ -1335,6 +1340,12 @@ namespace ProbeEndPoint
                         this.isNetscalergatewayURLValid = true;
 
                         this.enableNextButton();
+                    }
+                    else
+                    {
+                        this.NetscalergatewayURLWithUserText = false;
+                        this.isNetscalergatewayURLValid = false;
+                        this.disableNextButton();
                     }
 
                     InvalidUrl = true;

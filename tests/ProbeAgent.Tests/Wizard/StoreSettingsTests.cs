@@ -37,5 +37,18 @@ namespace ProbeAgent.Tests.Wizard
             Assert.True(Ui.Get<Panel>(page, "SFErrorPanel").Visible);
             Assert.False(Ui.Get<Button>(page, "NextButton").Enabled);
         });
+
+        [Theory]
+        [InlineData(false, "SFTextBox", "SFErrorLabel")]
+        [InlineData(true, "NGTextBox", "NGErrorLabel")]
+        public void PastedUrlWithoutHttp_ShowsItsError(bool gateway, string box, string label) => Ui.Run(() =>
+        {
+            var page = NewPage();
+            if (gateway) Ui.Get<RadioButton>(page, "NetscalerGatewayRadioButton").PerformClick();
+            Ui.Get<TextBox>(page, box).Text = "store.example.test/Obrotro/Store";
+            Ui.Call(page, box + "_KeyPress");
+            Assert.Equal(Ui.Text("HttpOrHttpsMissingError"), Ui.Get<Label>(page, label).Text);
+            Assert.False(Ui.Get<Button>(page, "NextButton").Enabled);
+        });
     }
 }

@@ -136,17 +136,33 @@ namespace ProbeAgent.Tests.Wizard
             Assert.Null(ConfigManager.RetrieveConfigSF());
         });
 
+        /// <summary>The Director page (on-premises, or cloud) filled in, the URL pasted last.</summary>
+        private static ProbeResultDisplay FillDirector(string url, string password, bool cloud = false)
+        {
+            var page = Ui.Show(new ProbeResultDisplay(new System.Drawing.Point(40, 40), FormWindowState.Normal, new System.Drawing.Size(1098, 592), new FormData { CloudCheckBoxChecked = cloud }));
+            Ui.Type(page, "DirectorUsernameTextBox", "DirectorUsernameTextBox_KeyPress", "probeadmin");
+            Ui.Type(page, "DirectorPasswordTextBox", "DirectorPasswordTextBox_KeyPress", password);
+            Ui.Type(page, "DomainTextBox", "DomainTextBox_KeyPress", "CORP");
+            Ui.Get<TextBox>(page, "ObrotroDirectorTextBox").Text = url;
+            Ui.Call(page, "ObrotroDirectorTextBox_KeyPress");
+            return page;
+        }
+
         [Fact]
         public void DirectorWrongPassword_ShowsItsError() => Ui.Run(() =>
         {
-            var page = Ui.Show(new ProbeResultDisplay(new System.Drawing.Point(40, 40), FormWindowState.Normal, new System.Drawing.Size(1098, 592), new FormData()));
-            Ui.Type(page, "ObrotroDirectorTextBox", "ObrotroDirectorTextBox_KeyPress", _directorUrl);
-            Ui.Type(page, "DirectorUsernameTextBox", "DirectorUsernameTextBox_KeyPress", "probeadmin");
-            Ui.Type(page, "DirectorPasswordTextBox", "DirectorPasswordTextBox_KeyPress", "wrong");
-            Ui.Type(page, "DomainTextBox", "DomainTextBox_KeyPress", "CORP");
+            var page = FillDirector(_directorUrl, "wrong");
             Ui.Click(page, "ValidateCredentialsButton");
             Assert.Equal(Ui.Text("DirectorCredentialsInvalid"), Ui.Get<Label>(page, "NotificationString").Text);
             Assert.False(Ui.Get<Button>(page, "NextButton").Enabled);
+        });
+
+        [Fact]
+        public void DirectorUrlWithoutHttp_ShowsItsError() => Ui.Run(() =>
+        {
+            var page = FillDirector("director.example.test/Director", "Director#1");
+            Assert.Equal(Ui.Text("HttpOrHttpsMissingError"), Ui.Get<Label>(page, "ObrotroDirectorErrorLabel").Text);
+            Assert.False(Ui.Get<Button>(page, "ValidateCredentialsButton").Enabled);
         });
     }
 }
