@@ -230,9 +230,10 @@ namespace ProbeEndPoint
             DirectorPasswordTextBox.Visible = isVisible;
             PasswordLabel.Visible = isVisible;
             DirectorPasswordErrorPanel.Visible = isVisible && DirectorPasswordErrorLabel.Text != "";
-            SiteLabel.Visible = isVisible;
+            // The site list serves both modes.
+            SiteLabel.Visible = true;
             Sitename.Visible = isVisible;
-            SitesBox.Visible = isVisible;
+            SitesBox.Visible = true;
             ValidateCredentialsButton.Visible = isVisible;
             NotificationSuccessIcon.Visible = isVisible && NotificationSuccessIcon.Visible;
             NotificationFailureIcon.Visible = isVisible && NotificationFailureIcon.Visible;
@@ -278,7 +279,7 @@ namespace ProbeEndPoint
                 ProbeResultSetDirectorControlsVisibility(true);
                 ProbeResultSetCloudControlsVisibility(false);
             }
-            NextButton.Enabled = false;
+            DisableNextAndSites();
             EnableCloudValidateButton();
             EnableValidateButton();
         }
@@ -1067,8 +1068,8 @@ namespace ProbeEndPoint
             String LogOnResult = DirectorService.Instance.LogOn();
             
             // The flags are read only after the dialog closes. When the user declines, the
-            // certificate globals are reset so the next check prompts again, and the site list is
-            // left untouched.
+            // certificate globals are reset so the next check prompts again, and the site list
+            // stays as the caller emptied it.
             if (Globals.DirectorCertificate != null && Globals.DirectorCertificateInsecure)
             {
                 certificate certificatewarning = new certificate(true)
@@ -1287,6 +1288,7 @@ namespace ProbeEndPoint
         private void CloudValidateCredentialsButton_Click(object sender, EventArgs e)
         {
             CloudValidateCredentialsButton.Enabled = false;
+            DisableNextAndSites();
             CloudNotificationFailureIcon.Visible = false;
             CloudNotificationSuccessIcon.Visible = false;
             CloudNotificationInProgressIcon.Visible = true;
@@ -1315,6 +1317,7 @@ namespace ProbeEndPoint
         private void ValidateCredentialsButton_Click(object sender, EventArgs e)
         {
             ValidateCredentialsButton.Enabled = false;
+            DisableNextAndSites();
             NotificationFailureIcon.Visible = false;
             NotificationSuccessIcon.Visible = false;
             NotificationInProgressIcon.Visible = true;

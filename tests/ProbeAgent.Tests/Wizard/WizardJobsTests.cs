@@ -164,5 +164,22 @@ namespace ProbeAgent.Tests.Wizard
             Assert.Equal(Ui.Text("HttpOrHttpsMissingError"), Ui.Get<Label>(page, "ObrotroDirectorErrorLabel").Text);
             Assert.False(Ui.Get<Button>(page, "ValidateCredentialsButton").Enabled);
         });
+
+        /// <summary>A check that fails after one that listed sites drops those sites, and Next stays off.</summary>
+        [Fact]
+        public void DirectorCheckFailingAfterASuccess_DropsTheSites() => Ui.Run(() =>
+        {
+            var page = FillDirector(_directorUrl, "Director#1");
+            Ui.Click(page, "ValidateCredentialsButton");
+            Assert.True(Ui.Get<Button>(page, "NextButton").Enabled);
+            _director.Stop();
+            Ui.Click(page, "ValidateCredentialsButton");
+            Assert.Equal(Ui.Text("DirectorNotReachable"), Ui.Get<Label>(page, "NotificationString").Text);
+            Assert.False(Ui.Get<Button>(page, "NextButton").Enabled);
+        });
+
+        [Fact]
+        public void CloudMode_ShowsTheSiteList() => Ui.Run(() =>
+            Assert.True(Ui.Get<ComboBox>(FillDirector(_directorUrl, "Director#1", true), "SitesBox").Visible));
     }
 }
