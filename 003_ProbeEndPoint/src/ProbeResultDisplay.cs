@@ -1373,6 +1373,7 @@ namespace ProbeEndPoint
             formData.CloudCheckBoxChecked = CloudCheckBoxToggleOnButton.Checked;
 
             var logger = LogFactory.Instance;
+            bool res1 = true, res2 = false;
 
             try
             {
@@ -1392,7 +1393,7 @@ namespace ProbeEndPoint
                 // request is one line: the numeric request code followed directly by its
                 // serialized payload. The reply is one line. Connect waits up to 30 seconds and
                 // throws if no server answers; the catch below handles that.
-                var PipeClient = new NamedPipeClientStream(".", "2a70ffbe-3280-46e4-8e4e-5bf2feff4373", PipeDirection.InOut, PipeOptions.None);
+                using var PipeClient = new NamedPipeClientStream(".", "2a70ffbe-3280-46e4-8e4e-5bf2feff4373", PipeDirection.InOut, PipeOptions.None);
                 PipeClient.Connect(30000);
                 var pipeReader = new StreamReader(PipeClient);
                 var pipeWriter = new StreamWriter(PipeClient);
@@ -1417,7 +1418,7 @@ namespace ProbeEndPoint
                     if ((ConfigData.Url != null && !ConfigData.Url.Equals(dirConfigData.Url))
                                 || !ConfigData.SiteId.Equals(dirConfigData.SiteId))
                     {
-                        var PipeClient1 = new NamedPipeClientStream(".", "2a70ffbe-3280-46e4-8e4e-5bf2feff4373", PipeDirection.InOut, PipeOptions.None);
+                        using var PipeClient1 = new NamedPipeClientStream(".", "2a70ffbe-3280-46e4-8e4e-5bf2feff4373", PipeDirection.InOut, PipeOptions.None);
                         PipeClient1.Connect(30000);
                         var pipeReader1 = new StreamReader(PipeClient1);
                         var pipeWriter1 = new StreamWriter(PipeClient1);
@@ -1429,14 +1430,14 @@ namespace ProbeEndPoint
                         var response1 = pipeReader1.ReadLine();
                         // A reply other than "True" or "False" (case-insensitive) makes bool.Parse
                         // throw, and control passes to the catch.
-                        bool res1 = bool.Parse(response1);
+                        res1 = bool.Parse(response1);
                         pipeWriter1.Close();
                         pipeReader1.Close();
                         PipeClient1.Dispose();
                     }
                 }
 
-                var PipeClient2 = new NamedPipeClientStream(".", "2a70ffbe-3280-46e4-8e4e-5bf2feff4373", PipeDirection.InOut, PipeOptions.None);
+                using var PipeClient2 = new NamedPipeClientStream(".", "2a70ffbe-3280-46e4-8e4e-5bf2feff4373", PipeDirection.InOut, PipeOptions.None);
                 PipeClient2.Connect(30000);
                 var pipeReader2 = new StreamReader(PipeClient2);
                 var pipeWriter2 = new StreamWriter(PipeClient2);
@@ -1445,7 +1446,7 @@ namespace ProbeEndPoint
                 pipeWriter2.WriteLine((int)Communication.ConfigDataRequest.SetConfigDataDir + configDataDirRequest);
                 pipeWriter2.Flush();
                 var response2 = pipeReader2.ReadLine();
-                bool res2 = bool.Parse(response2);
+                res2 = bool.Parse(response2);
                 pipeWriter2.Close();
                 pipeReader2.Close();
                 PipeClient2.Dispose();
@@ -1455,6 +1456,25 @@ namespace ProbeEndPoint
                 MessageBox.Show(ex.ToString());
                 logger.Info(ex.Message);
                 logger.Info(ex.StackTrace);
+            }
+
+            // A failed or refused save keeps this page open, with the failure in the notification
+            // of the current mode.
+            if (!res1 || !res2)
+            {
+                if (CloudCheckBoxToggleOnButton.Checked)
+                {
+                    CloudNotificationSuccessIcon.Visible = false;
+                    CloudNotificationFailureIcon.Visible = true;
+                    CloudNotificationString.Text = resourceSet.GetString("ConfigNotStored");
+                }
+                else
+                {
+                    NotificationSuccessIcon.Visible = false;
+                    NotificationFailureIcon.Visible = true;
+                    NotificationString.Text = resourceSet.GetString("ConfigNotStored");
+                }
+                return;
             }
 
             ViewSummary viewSummary = new ViewSummary(Location, WindowState, Size, formData);

@@ -1599,6 +1599,7 @@ namespace ProbeEndPoint
                     return;
                 }
 
+                bool stored = false;
                 try
                 {
                     ConfigData data = null;
@@ -1618,7 +1619,7 @@ namespace ProbeEndPoint
                     data.AuthenticationMode = formData.AuthenticationMode;
 
                     // The pipe name is fixed and must match the name the local service listens on.
-                    NamedPipeClientStream client = new NamedPipeClientStream(".", "2a70ffbe-3280-46e4-8e4e-5bf2feff4373", PipeDirection.InOut, PipeOptions.None);
+                    using NamedPipeClientStream client = new NamedPipeClientStream(".", "2a70ffbe-3280-46e4-8e4e-5bf2feff4373", PipeDirection.InOut, PipeOptions.None);
                     // Waits up to 30000 ms (30 s) for the service. A timeout throws into the catch
                     // below.
                     client.Connect(30000);
@@ -1631,20 +1632,27 @@ namespace ProbeEndPoint
                     string DefaultResponse = "1" + SerCon;
                     sw.WriteLine(DefaultResponse);
                     sw.Flush();
-                    // The reply must be "True" or "False". Its value is not kept, and any other
-                    // reply throws into the catch.
-                    bool.Parse(sr.ReadLine());
+                    // The reply must be "True" or "False", and any other reply throws into the
+                    // catch.
+                    stored = bool.Parse(sr.ReadLine());
                     sw.Close();
                     sr.Close();
                     client.Dispose();
                 }
                 catch (Exception ex)
                 {
-                    // Pipe failures are logged at Info level only, and the results page still
-                    // opens after them.
-                    LogFactory.Instance.Info(ex.Message);
-                    LogFactory.Instance.Info(ex.StackTrace);
+                    // Pipe failures are logged as errors, and the page stays open below.
+                    LogFactory.Instance.Err(ex.Message);
+                    LogFactory.Instance.Err(ex.StackTrace);
                 }           
+
+                if (!stored)
+                {
+                    this.NotificationInProgressIcon.Visible = false;
+                    this.NotificationFailureIcon.Visible = true;
+                    this.NotificationString.Text = resourceSet.GetString("ConfigNotStored");
+                    return;
+                }
 
                 // The results page gets the current geometry, so it opens in the same place. This
                 // page is hidden, not closed.

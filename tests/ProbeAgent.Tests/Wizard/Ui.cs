@@ -122,6 +122,14 @@ namespace ProbeAgent.Tests.Wizard
             Assert.True(ConfigManager.StoreConfigDir(new DirectorConfigData { Url = d.ObrotroDirectorURL, UserName = d.ObrotroDirectorUsername, Password = d.ObrotroDirectorPassword, Domain = d.ObrotroDirectorDomain, SiteId = d.ObrotroSiteId, SiteName = d.ObrotroSiteName }));
         }
 
+        /// <summary>Runs the action with the key SF or DIR missing, so the service cannot store it.</summary>
+        public static void WithoutKey(string name, Action action)
+        {
+            Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Obrotro\ProbeAgent\" + name);
+            try { action(); }
+            finally { Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Obrotro\ProbeAgent\" + name).Dispose(); }
+        }
+
         /// <summary>Empties the store and Director keys, as the installer leaves them.</summary>
         public static void Clear()
         {

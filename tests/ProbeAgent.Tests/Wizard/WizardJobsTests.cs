@@ -181,5 +181,21 @@ namespace ProbeAgent.Tests.Wizard
         [Fact]
         public void CloudMode_ShowsTheSiteList() => Ui.Run(() =>
             Assert.True(Ui.Get<ComboBox>(FillDirector(_directorUrl, "Director#1", true), "SitesBox").Visible));
+
+        /// <summary>When the service answers False to a save, the page stays open and says so.</summary>
+        [Fact]
+        public void SaveRefusedByTheService_KeepsThePageOpen() => Ui.Run(() =>
+        {
+            var store = FillStore(0, _root + "/Obrotro/Store", "LAB\\probe", "Probe#2024");
+            Settings.WithoutKey("SF", () => Ui.Click(store, "NextButton"));
+            Assert.True(store.Visible);
+            Assert.Equal(Ui.Text("ConfigNotStored"), Ui.Get<Label>(store, "NotificationString").Text);
+
+            var director = FillDirector(_directorUrl, "Director#1");
+            Ui.Click(director, "ValidateCredentialsButton");
+            Settings.WithoutKey("DIR", () => Ui.Click(director, "NextButton"));
+            Assert.True(director.Visible);
+            Assert.Equal(Ui.Text("ConfigNotStored"), Ui.Get<Label>(director, "NotificationString").Text);
+        });
     }
 }
