@@ -1551,12 +1551,12 @@ namespace ProbeEndPoint
 
         /// <summary>
         /// Earlier wizard steps are hidden rather than closed, so closing this form alone would
-        /// leave them alive; the process is ended by name instead.
+        /// leave them alive; the application is exited instead, which closes them all.
         /// </summary>
         private void CloseButton_Click(object sender, EventArgs e)
         {
             Close();
-            Process.GetProcessesByName("ProbeEndpointUI")[0].Kill();
+            Application.Exit();
         }
 
         private void MinButton_Click(object sender, EventArgs e)

@@ -1811,9 +1811,9 @@ namespace ProbeEndPoint
         private void CloseButton_Click(object sender, EventArgs e)
         {
             this.Close();
-            // Earlier pages are hidden rather than closed, so the process is ended explicitly.
-            // This takes the first process with that name and throws if none is found.
-            System.Diagnostics.Process.GetProcessesByName("ProbeEndpointUI")[0].Kill();
+            // Earlier pages are hidden rather than closed, so the application is exited, which
+            // closes them all.
+            Application.Exit();
         }
 
         private void MaxButton_Click(object sender, EventArgs e)

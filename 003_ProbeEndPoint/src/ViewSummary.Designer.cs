@@ -534,7 +534,7 @@ namespace ProbeEndPoint
         {
             toolTip1.SetToolTip(CloseButton, resourceSet.GetString("CloseTooltip"));
             this.Close();
-            System.Diagnostics.Process.GetProcessesByName("ProbeEndpointUI")[0].Kill();
+            System.Windows.Forms.Application.Exit();
         }
 
         /// <summary>

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
 using ProbeEndPoint;
@@ -59,18 +58,19 @@ namespace ProbeAgent.Tests.Wizard
             Assert.Equal(FormWindowState.Minimized, State(page));
         });
 
-        /// <summary>
-        /// Close closes the page, then ends the wizard's process by its name, ProbeEndpointUI. Mono
-        /// names a process after its assembly only for itself: here, in the test host, there is
-        /// no such process, so the lookup finds none (started as the wizard, it ends itself).
-        /// </summary>
-        [Fact]
-        public void CloseClosesThePageAndEndsTheWizardProcess() => Ui.Run(() =>
+        /// <summary>Close ends the wizard: it closes the page and the earlier pages kept hidden.</summary>
+        [Theory]
+        [InlineData("store")]
+        [InlineData("director")]
+        [InlineData("summary")]
+        public void CloseClosesThePageAndTheHiddenPages(string name) => Ui.Run(() =>
         {
-            var page = NewPage("store");
-            Assert.Empty(Process.GetProcessesByName("ProbeEndpointUI"));
-            Assert.Throws<IndexOutOfRangeException>(() => Ui.Get<Button>(page, "CloseButton").PerformClick());
+            var hidden = NewPage(name == "store" ? "summary" : "store");
+            hidden.Hide();
+            var page = NewPage(name);
+            Ui.Get<Button>(page, "CloseButton").PerformClick();
             Assert.True(page.IsDisposed);
+            Assert.True(hidden.IsDisposed);
         });
     }
 }
