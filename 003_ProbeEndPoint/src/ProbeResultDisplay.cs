@@ -257,15 +257,19 @@ namespace ProbeEndPoint
             CloudNotificationString.Visible = isVisible && CloudNotificationString.Visible;
             CloudValidateCredentialsButton.Visible = isVisible;
 
-            if(!isVisible)
+            if(isVisible)
             {
                 AcceptButton = CloudValidateCredentialsButton;
+            }
+            else
+            {
+                AcceptButton = ValidateCredentialsButton;
             }
         }
 
         /// <summary>
-        /// Switching modes drops Next, since sites fetched in the other mode do not apply. The
-        /// enable helpers only turn buttons on, for fields already filled.
+        /// Switching modes drops Next and the site list, since sites fetched in the other mode do
+        /// not apply. The enable helpers only turn buttons on, for fields already filled.
         /// </summary>
         private void CheckBoxClicked(object sender, EventArgs e)
         {
@@ -561,9 +565,9 @@ namespace ProbeEndPoint
             MaximumSet = true;
             if (e.X < Location.X)
             {
-                if (isLeftBottomPanelDragged || Height < 590)
+                if (isLeftBottomPanelDragged)
                 {
-                    if (Width < 1090)
+                    if (Width < 1090 || Height < 590)
                     {
                         Size = new Size(1090, 590);
                         isLeftBottomPanelDragged = false;

@@ -486,11 +486,10 @@ namespace ProbeEndPoint
 
         private void LeftBottomPanel_1_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
         {
-            // The move also continues while the height is under 590, even without the drag flag,
-            // so the size snap can apply.
-            if ((e.X < this.Location.X) && (this.isLeftBottomPanelDragged || this.Height < 590))
+            // A height under 590 during the drag snaps the size, like the width.
+            if ((e.X < this.Location.X) && this.isLeftBottomPanelDragged)
             {
-                if (this.Width < 1090)     //set the form min width to 1090.
+                if (this.Width < 1090 || this.Height < 590)     //set the form min width to 1090.
                 {
                     this.Size = new Size(1090, 590);
                     this.isLeftBottomPanelDragged = false;
@@ -1406,8 +1405,8 @@ namespace ProbeEndPoint
         }
 
         /// <summary>
-        /// Fetches the home configuration for the chosen URL into auth. On an exception it only
-        /// logs, and auth keeps whatever value it held before.
+        /// Fetches the home configuration for the chosen URL into auth. On an exception it logs and
+        /// clears auth, so the caller reports the URL as unreachable.
         /// </summary>
         async Task CheckReachability()
         {
@@ -1421,6 +1420,7 @@ namespace ProbeEndPoint
             catch (Exception ex)
             {
                 LogFactory.Instance.Err($"Exception in CheckReachability. Exception: {ex.ToString()}");
+                this.auth = null;
             }
         }
 
@@ -2651,7 +2651,7 @@ namespace ProbeEndPoint
             // 
             this.StoreFrontADRadioButton.AutoSize = true;
             this.StoreFrontADRadioButton.Checked = true;
-            this.SFTextBox.TabIndex = 0;
+            this.StoreFrontADRadioButton.TabIndex = 0;
             this.StoreFrontADRadioButton.Font = new Font("Segoe UI", 10.2F, FontStyle.Regular, GraphicsUnit.Point, 0);
             this.StoreFrontADRadioButton.ForeColor = Color.Black;
             this.StoreFrontADRadioButton.Location = new Point(294, 115);
@@ -2663,7 +2663,7 @@ namespace ProbeEndPoint
             // NetscalerGatewayRadioButton
             // 
             this.NetscalerGatewayRadioButton.AutoSize = true;
-            this.SFTextBox.TabIndex = 1;
+            this.NetscalerGatewayRadioButton.TabIndex = 1;
             this.NetscalerGatewayRadioButton.Location = new Point(294, 141);
             this.NetscalerGatewayRadioButton.Size = new Size(506, 26);
             this.NetscalerGatewayRadioButton.Text = resourceSet.GetString("NetscalerGatewayRadioButtonText", configCulture);

@@ -150,7 +150,7 @@ namespace ProbeEndPoint
         {
             int i = 0;
             string password = "";
-            for (; i <= passwordString.Length; i++) password += "*";
+            for (; i < passwordString.Length; i++) password += "*";
             return password;
 
         }
@@ -377,9 +377,9 @@ namespace ProbeEndPoint
         private void LeftBottomPanel_1_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
         {
             if (e.X < Location.X)
-                if (this.isLeftBottomPanelDragged == true || this.Height < 590)
+                if (this.isLeftBottomPanelDragged == true)
                 {
-                    if (this.Width < 1090)
+                    if (this.Width < 1090 || this.Height < 590)
                     {
                         Size = new System.Drawing.Size(1090, 590);
                         this.isLeftBottomPanelDragged = false;
