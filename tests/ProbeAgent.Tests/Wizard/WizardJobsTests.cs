@@ -197,5 +197,15 @@ namespace ProbeAgent.Tests.Wizard
             Assert.True(director.Visible);
             Assert.Equal(Ui.Text("ConfigNotStored"), Ui.Get<Label>(director, "NotificationString").Text);
         });
+
+        /// <summary>Next keeps the stored site aggregation that Load shows, untouched.</summary>
+        [Fact]
+        public void StoredSiteAggregation_IsKeptByNext() => Ui.Run(() =>
+        {
+            var page = Ui.Show(new StorefrontConfiguration(new System.Drawing.Point(40, 40), FormWindowState.Normal, new System.Drawing.Size(1098, 592),
+                new FormData { StorefrontURL = _root + "/Obrotro/Store", StorefrontUsername = "LAB\\probe", StorefrontPassword = "Probe#2024", SiteAggregationCheckBoxChecked = true }));
+            Next<ProbeResultDisplay>(page);
+            Assert.Equal(1, ConfigManager.RetrieveConfigSF().StorefrontSiteAggregation);
+        });
     }
 }
