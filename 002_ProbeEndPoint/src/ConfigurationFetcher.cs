@@ -26,10 +26,9 @@ namespace ProbeEndPoint
         private static volatile ConfigurationFetcher _instance;
 
         /// <summary>
-        /// Initialised to UninitializedToken and never reassigned in this class, so StopWorker's
-        /// cancel branch depends only on that comparison.
+        /// The token of the pending run, kept at every schedule so that StopWorker can cancel it.
         /// </summary>
-        private readonly int _scheduleToken = TaskScheduler.UninitializedToken;
+        private int _scheduleToken = TaskScheduler.UninitializedToken;
 
         public static ConfigurationFetcher Instance {
             get
@@ -77,7 +76,7 @@ namespace ProbeEndPoint
                     ? currentDate.Date.AddDays(1)
                     : new DateTime(currentDate.Year, currentDate.Month, currentDate.Day, (currentDate.Hour + 1) % 24, 0,
                         0);
-                TaskScheduler.Instance.Schedule(new TimerCallback(ConfigurationFetcherTask), true, nearestHour);
+                _scheduleToken = TaskScheduler.Instance.Schedule(new TimerCallback(ConfigurationFetcherTask), true, nearestHour);
                 LogFactory.Instance.Info("Starting configuration fetcher worker from " + nearestHour.ToString());
             }
         }
@@ -109,7 +108,7 @@ namespace ProbeEndPoint
                     if (directorConfig == null)
                     {
                         LogFactory.Instance.Info("Director url not configured, skipping task. Rescheduling");
-                        TaskScheduler.Instance.Schedule(new TimerCallback(ConfigurationFetcherTask), true,
+                        _scheduleToken = TaskScheduler.Instance.Schedule(new TimerCallback(ConfigurationFetcherTask), true,
                             _defaultTimeSpan);
                         CurrentlyRunning = false;
                         return;
@@ -196,7 +195,7 @@ namespace ProbeEndPoint
                 //See if the retry is required. Otherwise schedule it for next fetch.
                 if (DateTime.Now.Hour != executionTime.Hour)
                 {
-                    TaskScheduler.Instance.Schedule(new TimerCallback(ConfigurationFetcherTask), true,
+                    _scheduleToken = TaskScheduler.Instance.Schedule(new TimerCallback(ConfigurationFetcherTask), true,
                         _defaultRetrySpan);
                     LogFactory.Instance.Info("config fetch will be called in " + _defaultRetrySpan.ToString());
                 }
@@ -205,7 +204,7 @@ namespace ProbeEndPoint
                     // Exactly on the hour, the configured interval is used as is.
                     if (DateTime.Now.Minute == 0 && DateTime.Now.Second == 0)
                     {
-                        TaskScheduler.Instance.Schedule(new TimerCallback(ConfigurationFetcherTask), true,
+                        _scheduleToken = TaskScheduler.Instance.Schedule(new TimerCallback(ConfigurationFetcherTask), true,
                             _defaultTimeSpan);
                         LogFactory.Instance.Info("Config fetch will be called in " + _defaultTimeSpan.ToString());
                     }
@@ -217,7 +216,7 @@ namespace ProbeEndPoint
                         var minute = 59 - DateTime.Now.Minute;
                         var second = 60 - DateTime.Now.Second;
                         var nextHourSpan = new TimeSpan(0, 0, minute, second);
-                        TaskScheduler.Instance.Schedule(new TimerCallback(ConfigurationFetcherTask),
+                        _scheduleToken = TaskScheduler.Instance.Schedule(new TimerCallback(ConfigurationFetcherTask),
                             true, nextHourSpan);
                         LogFactory.Instance.Info("Config fetch will be called in " + nextHourSpan.ToString());
                     }
@@ -227,7 +226,7 @@ namespace ProbeEndPoint
             {
                 CurrentlyRunning = false;
                 LogFactory.Instance.Err("Task for configuration fetcher failed with exception: " + e.ToString());
-                TaskScheduler.Instance.Schedule(new TimerCallback(ConfigurationFetcherTask), true,
+                _scheduleToken = TaskScheduler.Instance.Schedule(new TimerCallback(ConfigurationFetcherTask), true,
                     _defaultRetrySpan);
                 LogFactory.Instance.Err("Task for configuration fetcher failed. Re-scheduling with default retry span.");
             }

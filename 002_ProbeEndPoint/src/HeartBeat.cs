@@ -17,7 +17,7 @@ namespace ProbeEndPoint
     {
         protected static AgentConfigData _agentConfigData;
         protected static TimeSpan _defaultTimeSpan;
-        private readonly int _scheduleToken = TaskScheduler.UninitializedToken;
+        private int _scheduleToken = TaskScheduler.UninitializedToken;
         private static readonly object _singletonLock = new object();
         private static volatile HeartBeat _instance;
         public bool Running { get; protected set; }
@@ -64,14 +64,13 @@ namespace ProbeEndPoint
                 LogFactory.Instance.Info("Starting heart beat worker");
                 // Only the first run is scheduled here; each run of HeartBeatTask schedules the
                 // next one itself.
-                TaskScheduler.Instance.Schedule(HeartBeatTask, true, _defaultTimeSpan);
+                _scheduleToken = TaskScheduler.Instance.Schedule(HeartBeatTask, true, _defaultTimeSpan);
             }
         }
         public void StopWorker()
         {
             Running = false;
-            // _scheduleToken is readonly and keeps its initial value, so this Cancel branch is
-            // never taken; StopWorker only clears Running, and the next run then skips the send.
+            // Cancels the pending run, whose token every schedule keeps.
             if (_scheduleToken != TaskScheduler.UninitializedToken)
             {
                 TaskScheduler.Instance.Cancel(_scheduleToken);
@@ -97,7 +96,7 @@ namespace ProbeEndPoint
                             LogFactory.Instance.Info("Director url not configured, skipping task. Rescheduling");
                             // With no Director configuration, the task reschedules and returns
                             // early, so the reschedule at the end is not reached twice.
-                            TaskScheduler.Instance.Schedule(HeartBeatTask, true, _defaultTimeSpan);
+                            _scheduleToken = TaskScheduler.Instance.Schedule(HeartBeatTask, true, _defaultTimeSpan);
                             return;
                         }
 
@@ -184,12 +183,12 @@ namespace ProbeEndPoint
                 }
                 // This is the normal reschedule. The outer catch reschedules too, so a failed run
                 // never stops the heartbeat loop.
-                TaskScheduler.Instance.Schedule(HeartBeatTask, true, _defaultTimeSpan);
+                _scheduleToken = TaskScheduler.Instance.Schedule(HeartBeatTask, true, _defaultTimeSpan);
             }
             catch (Exception ex)
             {
                 LogFactory.Instance.Err("Task for heart beat failed with exception: " + ex.ToString());
-                TaskScheduler.Instance.Schedule(HeartBeatTask, true, _defaultTimeSpan);
+                _scheduleToken = TaskScheduler.Instance.Schedule(HeartBeatTask, true, _defaultTimeSpan);
                 LogFactory.Instance.Err("Re-scheduling heart beat task with default time span.");
             }
         }

@@ -16,7 +16,7 @@ namespace ProbeEndPoint
         private IStoreFront _storeFront;
         private int _onStageFailedRetry;
         private DateTime _previousRunTime;
-        private readonly int _scheduleToken = TaskScheduler.UninitializedToken;
+        private int _scheduleToken = TaskScheduler.UninitializedToken;
         private static readonly object _singletonLock = new object();
         private static volatile ProbeScheduler _instance;
         protected static AgentConfigData _agentConfigData;
@@ -80,7 +80,7 @@ namespace ProbeEndPoint
                                 new DateTime(now.Year, now.Month, now.Day, now.Hour + 1, 0, 0) :
                                 new DateTime(now.Year, now.Month, now.Day, now.Hour, (now.Minute + 1) % 60, 0);
 
-                TaskScheduler.Instance.Schedule(ProbeSchedulerTask, true, firstRun);
+                _scheduleToken = TaskScheduler.Instance.Schedule(ProbeSchedulerTask, true, firstRun);
                 LogFactory.Instance.Info("Starting probe scheduler worker from " + firstRun.ToString());
             }
         }
@@ -139,11 +139,11 @@ namespace ProbeEndPoint
                             LogFactory.Instance.Info("Skipping probe scheduler task. Rescheduling.");
                             // Only these two exception types reschedule here; the code below
                             // schedules again as well, so two pending runs can exist after them.
-                            TaskScheduler.Instance.Schedule(ProbeSchedulerTask, true, _defaultTimeSpan);
+                            _scheduleToken = TaskScheduler.Instance.Schedule(ProbeSchedulerTask, true, _defaultTimeSpan);
                         }
                         catch (InvalidConfigException ice)
                         {
-                            TaskScheduler.Instance.Schedule(ProbeSchedulerTask, true, _defaultTimeSpan);
+                            _scheduleToken = TaskScheduler.Instance.Schedule(ProbeSchedulerTask, true, _defaultTimeSpan);
                         }
                         catch (Exception e)
                         {
@@ -176,14 +176,14 @@ namespace ProbeEndPoint
                     duration = new TimeSpan(0, 0, 0, (60 - DateTime.Now.Second));
                 }
 
-                TaskScheduler.Instance.Schedule(ProbeSchedulerTask, true, duration);
+                _scheduleToken = TaskScheduler.Instance.Schedule(ProbeSchedulerTask, true, duration);
 
                 LogFactory.Instance.Info("Probe scheduler will be called in " + duration.ToString());
             }
             catch (Exception ex)
             {
                 LogFactory.Instance.Err("Task for probe scheduler failed with exception: " + ex.ToString());
-                TaskScheduler.Instance.Schedule(ProbeSchedulerTask, true, _defaultRetrySpan);
+                _scheduleToken = TaskScheduler.Instance.Schedule(ProbeSchedulerTask, true, _defaultRetrySpan);
                 LogFactory.Instance.Err("Re-scheduled with default retry span.");
             }
         }

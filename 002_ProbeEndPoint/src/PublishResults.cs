@@ -17,7 +17,7 @@ namespace ProbeEndPoint
         /// </summary>
         protected static TimeSpan _defaultTimeSpan = new TimeSpan(0, 0, 0, 1);
         private static readonly TimeSpan _defaultRetrySpan = new TimeSpan(0, 0, 0, 2);
-        private readonly int _scheduleToken = TaskScheduler.UninitializedToken;
+        private int _scheduleToken = TaskScheduler.UninitializedToken;
         private static readonly object _singletonLock = new object();
         private static volatile PublishResults _instance;
 
@@ -45,7 +45,7 @@ namespace ProbeEndPoint
             {
                 Running = true;
                 LogFactory.Instance.Info("Starting publish results worker");
-                TaskScheduler.Instance.Schedule(PublishResultsTask, true, _defaultTimeSpan);
+                _scheduleToken = TaskScheduler.Instance.Schedule(PublishResultsTask, true, _defaultTimeSpan);
             }
         }
         public void StopWorker()
@@ -87,7 +87,7 @@ namespace ProbeEndPoint
                             if (dirConfigData == null)
                             {
                                 LogFactory.Instance.Info("Director url not configured, skipping task. Rescheduling");
-                                TaskScheduler.Instance.Schedule(PublishResultsTask, true, _defaultTimeSpan);
+                                _scheduleToken = TaskScheduler.Instance.Schedule(PublishResultsTask, true, _defaultTimeSpan);
                                 // The early return leaves the dequeued result unpublished and lets
                                 // the rescheduled run continue with the rest.
                                 return;
@@ -170,12 +170,12 @@ namespace ProbeEndPoint
                         }
                     }
                 }
-                TaskScheduler.Instance.Schedule(PublishResultsTask, true, _defaultTimeSpan);
+                _scheduleToken = TaskScheduler.Instance.Schedule(PublishResultsTask, true, _defaultTimeSpan);
             }
             catch (Exception ex)
             {
                 LogFactory.Instance.Err("Task for publish results failed with exception: " + ex.ToString());
-                TaskScheduler.Instance.Schedule(PublishResultsTask, true, _defaultRetrySpan);
+                _scheduleToken = TaskScheduler.Instance.Schedule(PublishResultsTask, true, _defaultRetrySpan);
                 LogFactory.Instance.Err("Re-scheduling with default retry span.");
             }
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using ProbeAgent.Tests.Store;
 using ProbeEndPoint;
 using Xunit;
@@ -58,6 +59,40 @@ namespace ProbeAgent.Tests.Service
             Assert.Equal("1:True 2:True 3:True 4:False", stages(launched)); // Wordpad's launch file names no address
             Assert.False(launched.RunResult);
             Assert.Equal("LAB\\probe", launched.StoreFrontUser);
+        }
+
+        /// <summary>
+        /// A stopped worker leaves no pending run, and a restarted one has a single one.
+        /// </summary>
+        [Theory]
+        [InlineData(typeof(HeartBeat))]
+        [InlineData(typeof(ConfigurationFetcher))]
+        [InlineData(typeof(ProbeScheduler))]
+        [InlineData(typeof(PublishResults))]
+        public void Stopped_worker_leaves_no_pending_run(Type type)
+        {
+            var worker = type.GetProperty("Instance").GetValue(null);
+            Action<string> call = name => type.GetMethod(name).Invoke(worker, null);
+            call("StopWorker");
+            var before = Timers().Keys.ToList();
+            Func<int> pending = () => Timers().Count(t => t.Value.Callback.Target == worker && !before.Contains(t.Key));
+
+            call("StartWorker");
+            call("StopWorker");
+            call("StartWorker");
+            Assert.Equal(1, pending());
+            call("StopWorker");
+            Assert.Equal(0, pending());
+        }
+
+        private static Dictionary<int, AgentTimer> Timers()
+        {
+            // The map is static, made by the first Instance.
+            var map = (Dictionary<int, AgentTimer>)typeof(TaskScheduler).GetProperty("TimerMap", BindingFlags.NonPublic | BindingFlags.Static).GetValue(TaskScheduler.Instance);
+            lock (map)
+            {
+                return new Dictionary<int, AgentTimer>(map);
+            }
         }
     }
 }
