@@ -205,9 +205,8 @@ namespace ProbeEndPoint
 
                 if (monitorTimer != null)
                 {
-                    // Callback.Target is null for a static callback, so this log line would throw
-                    // in that case.
-                    LogFactory.Instance.Info("Removing scheduled item for " + monitorTimer.Callback.Target.ToString() + " from the scheduler.");
+                    // Callback.Target is null for a static callback, which is named by its class.
+                    LogFactory.Instance.Info("Removing scheduled item for " + (monitorTimer.Callback.Target ?? monitorTimer.Callback.Method.DeclaringType) + " from the scheduler.");
                     monitorTimer.Stop();
                     // Close disposes the timer, which sets IsDisposed and stops OnTimer from
                     // running its callback.
@@ -269,12 +268,12 @@ namespace ProbeEndPoint
             int candidate;
             lock (TimerMap)
             {
-                // The counter goes up by one each call and gives 0 once it reaches int.MaxValue;
-                // after that it keeps giving 0, so the loop only ends if key 0 is free.
-                candidate = (_Mapkey != int.MaxValue) ? _Mapkey++ : 0;
+                // The counter goes up by one each call and starts again from 0 once it reaches
+                // int.MaxValue, so the loop moves on past keys still in use.
+                candidate = (_Mapkey != int.MaxValue) ? _Mapkey++ : (_Mapkey = 0);
                 while (TimerMap.ContainsKey(candidate))
                 {
-                    candidate = (_Mapkey != int.MaxValue) ? _Mapkey++ : 0;
+                    candidate = (_Mapkey != int.MaxValue) ? _Mapkey++ : (_Mapkey = 0);
                 }
             }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using ProbeAgent.Tests.Store;
 using ProbeEndPoint;
 using Xunit;
@@ -83,6 +84,37 @@ namespace ProbeAgent.Tests.Service
             Assert.Equal(1, pending());
             call("StopWorker");
             Assert.Equal(0, pending());
+        }
+
+        [Fact]
+        public void Cancelling_a_static_callback_stops_its_timer()
+        {
+            var token = TaskScheduler.Instance.Schedule(CountFired, null, TimeSpan.FromMilliseconds(300));
+
+            Assert.True(TaskScheduler.Instance.Cancel(token));
+            Thread.Sleep(600);
+            Assert.Equal(0, _fired);
+        }
+
+        [Fact]
+        public void Keys_start_again_from_zero_after_the_last_one()
+        {
+            typeof(TaskScheduler).GetField("_Mapkey", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(TaskScheduler.Instance, int.MaxValue);
+
+            var tokens = new int[2];
+            var scheduling = new Thread(() => tokens = new[] { TaskScheduler.Instance.Schedule(CountFired, null, TimeSpan.FromHours(1)), TaskScheduler.Instance.Schedule(CountFired, null, TimeSpan.FromHours(1)) }) { IsBackground = true };
+            scheduling.Start();
+
+            Assert.True(scheduling.Join(5000));
+            Assert.NotEqual(tokens[0], tokens[1]);
+            Assert.True(TaskScheduler.Instance.Cancel(tokens[0]) && TaskScheduler.Instance.Cancel(tokens[1]));
+        }
+
+        private static int _fired;
+
+        private static void CountFired(object state)
+        {
+            _fired++;
         }
 
         private static Dictionary<int, AgentTimer> Timers()
