@@ -76,6 +76,7 @@ namespace ProbeEndPoint
 
         public void StopWorker()
         {
+            Running = false;
             LogFactory.Instance.Info("Stopping Listener");
             // Disposing the stream while BeginWaitForConnection is pending makes the callback run,
             // and EndWaitForConnection then throws into the catch below.
@@ -83,7 +84,6 @@ namespace ProbeEndPoint
             _namedPipeServerStream = null;
             _unixPipeKeeper?.Dispose();
             _unixPipeKeeper = null;
-            Running = false;
         }
 
         //Request Format is opCodeConfigJsonString
@@ -100,7 +100,7 @@ namespace ProbeEndPoint
                     string requestMessage = reader.ReadLine();
 
                     // An empty or null line, or a non-digit first character, throws here, and the
-                    // catch logs it.
+                    // catch logs it and makes a new pipe.
                     int operationCode = int.Parse(requestMessage.Substring(0, 1), CultureInfo.InvariantCulture);
                     String configString = requestMessage.Substring(1, requestMessage.Length - 1);
 
@@ -167,9 +167,8 @@ namespace ProbeEndPoint
                     writer.Close();
                     writer.Close();
 
-                    // The pipe is closed and recreated for every request; the catch logs failures
-                    // and does not recreate the pipe, so any exception here ends listening until
-                    // StartWorker runs again.
+                    // The pipe is closed and recreated for every request; after a failure the
+                    // catch recreates it through StartWorker unless the listener was stopped.
                     _namedPipeServerStream.Close();
                     _namedPipeServerStream.Dispose();
                     _namedPipeServerStream = null;
@@ -194,6 +193,12 @@ namespace ProbeEndPoint
             } catch(Exception e) {
                 LogFactory.Instance.Info(e.Message);
                 LogFactory.Instance.Err(e.ToString());
+                if (Running)
+                {
+                    _namedPipeServerStream?.Dispose();
+                    Running = false;
+                    StartWorker();
+                }
             }
         }
     }

@@ -37,6 +37,33 @@ namespace ProbeAgent.Tests.Service
             return DeserializeHelper.Instance.GetAllConfigData(Send("0{}"));
         }
 
+        /// <summary>
+        /// A client that leaves without a line, or sends an empty one, gets no answer; the pipe
+        /// still answers the next one.
+        /// </summary>
+        [Theory]
+        [InlineData(null)]
+        [InlineData("")]
+        public void PipeListensAgainAfterARequestWithoutALine(string line)
+        {
+            using (var client = new NamedPipeClientStream(".", "2a70ffbe-3280-46e4-8e4e-5bf2feff4373", PipeDirection.InOut, PipeOptions.None))
+            {
+                client.Connect(30000);
+                if (line != null)
+                {
+                    var writer = new StreamWriter(client);
+                    writer.WriteLine(line);
+                    writer.Flush();
+                }
+            }
+
+            AllConfigData answer = null;
+            var reader = new System.Threading.Thread(() => answer = Read()) { IsBackground = true };
+            reader.Start();
+            Assert.True(reader.Join(10000));
+            Assert.NotNull(answer.agentConfigData);
+        }
+
         [Fact]
         public void ReadWithNothingStoredGivesOnlyTheAgentDefaults()
         {
