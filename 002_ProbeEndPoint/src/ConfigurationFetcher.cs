@@ -114,6 +114,9 @@ namespace ProbeEndPoint
                         return;
                     }
 
+                    // A service without a URI has no session yet (new, or reset by LogOff); this is
+                    // read before the configured URL is copied in.
+                    var logOnNeeded = string.IsNullOrEmpty(DirectorService.Instance.DirectorUri);
                     if (DirectorService.Instance != null)
                     {
                         if (directorConfig.Url != null) DirectorService.Instance.DirectorUri = directorConfig.Url;
@@ -128,7 +131,7 @@ namespace ProbeEndPoint
                     }
 
                     //log on to the service as user
-                    if (DirectorService.Instance.DirectorUri == null || DirectorService.Instance.DirectorUri == "")
+                    if (logOnNeeded)
                     {
                         var ex = directorConfig.Url == null
                             ? DirectorService.Instance.LogOnCloud()

@@ -100,6 +100,8 @@ namespace ProbeEndPoint
                             return;
                         }
 
+                        // Read before the configured URL is copied in: no URI means no session yet.
+                        var logOnNeeded = string.IsNullOrEmpty(DirectorService.Instance.DirectorUri);
                         if (DirectorService.Instance != null)
                         {
                             if (dirConfigData.Url != null)
@@ -117,10 +119,10 @@ namespace ProbeEndPoint
                             DirectorService.Instance.Staging = agentConfigData.staging;
                             DirectorService.Instance.Region = agentConfigData.region;
                         }
-                        // This branch is reached only when the URL is still empty. Url set in the
+                        // This branch is reached only when the URL was still empty. Url set in the
                         // configuration selects LogOn; a null Url selects LogOnCloud. A non-null
                         // return value is treated as an error message.
-                        if (DirectorService.Instance.DirectorUri == null || DirectorService.Instance.DirectorUri =="")
+                        if (logOnNeeded)
                         {
                             string logonMessage = dirConfigData.Url!=null? DirectorService.Instance.LogOn() : DirectorService.Instance.LogOnCloud();
                             if (logonMessage != null)

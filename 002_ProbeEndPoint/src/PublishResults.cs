@@ -93,6 +93,7 @@ namespace ProbeEndPoint
                                 return;
                             }
 
+                            var logOnNeeded = string.IsNullOrEmpty(DirectorService.Instance.DirectorUri);
                             if (DirectorService.Instance != null)
                             {
                                 if (dirConfigData.Url != null)
@@ -108,9 +109,9 @@ namespace ProbeEndPoint
                                 DirectorService.Instance.Staging = agentConfigData.staging;
                                 DirectorService.Instance.Region = agentConfigData.region;
                             }
-                            // Logon happens only while the Director URL is still empty, the same
+                            // Logon happens only while the Director URL was still empty, the same
                             // as in the heartbeat.
-                            if (DirectorService.Instance.DirectorUri == null || DirectorService.Instance.DirectorUri == "")
+                            if (logOnNeeded)
                             {
                                 string logonMessage = dirConfigData.Url!=null? DirectorService.Instance.LogOn() : DirectorService.Instance.LogOnCloud();
                                 if (logonMessage != null)

@@ -78,6 +78,26 @@ namespace ProbeAgent.Tests.Director
         }
 
         /// <summary>
+        /// A job that finds no session logs on before its first call, which Director then takes
+        /// without a 401.
+        /// </summary>
+        [Theory]
+        [InlineData(typeof(HeartBeat), "HeartBeatTask")]
+        [InlineData(typeof(ConfigurationFetcher), "ConfigurationFetcherTask")]
+        public void Job_without_a_session_logs_on_first(Type type, string task)
+        {
+            StartDirector(new JArray(), false);
+            DirectorService.Instance.Reset();
+            var worker = type.GetProperty("Instance").GetValue(null);
+            type.GetMethod("StartWorker").Invoke(worker, null);
+
+            Run(worker, task);
+
+            Assert.Equal(0, _director.Director.Unauthorized);
+            Assert.Single(_director.Director.Sessions);
+        }
+
+        /// <summary>
         /// One app and one desktop on the same schedule; slots are "A" or "D" plus HH:mm.
         /// </summary>
         [Theory]
