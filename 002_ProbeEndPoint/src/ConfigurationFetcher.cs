@@ -361,7 +361,8 @@ namespace ProbeEndPoint
                 jobItem.RepetitionInterval = ValidateRepetitionInterval(config.RepetitionInterval);
                 // The cast cannot fail because ValidateMinute never returns null.
                 jobItem.TriggerMinute = (int) ValidateMinute(config.ScheduledMinute);
-                jobItem.TriggerEndHour = ValidateHour(config.RepetitionInterval, config.ScheduledEndHour);
+                // Without an end hour a repeating job runs until hour 23.
+                jobItem.TriggerEndHour = ValidateHour(config.RepetitionInterval, config.ScheduledEndHour) ?? 23;
                 jobItem.TriggerEndMinute = ValidateMinute(config.ScheduledEndMinute);
 
                 jobItem.DaysOfWeek = ParseDays(config.DaysOfWeek);
@@ -387,8 +388,8 @@ namespace ProbeEndPoint
                                 jobItem.AppId, jobItem.AppPublishedName, jobItem.RuleId,
                                 Helper.GetTimeStringFromHourAndMinute(config.ScheduledHour,
                                     config.ScheduledMinute),
-                                Helper.GetTimeStringFromHourAndMinute(config.ScheduledEndHour,
-                                    config.ScheduledEndMinute),
+                                Helper.GetTimeStringFromHourAndMinute(jobItem.TriggerEndHour.Value,
+                                    jobItem.TriggerEndMinute.Value),
                                 config.RepetitionInterval,
                                 GetDaysOfWeekString(jobItem.DaysOfWeek)
                             )

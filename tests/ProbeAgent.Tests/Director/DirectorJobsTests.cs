@@ -106,6 +106,7 @@ namespace ProbeAgent.Tests.Director
         [InlineData(null, 6, 30, null, null, true, true, "A06:30 D06:30")]
         [InlineData(45, 6, 30, 9, 0, true, true, "A06:30 D06:30")]
         [InlineData(15, 7, 0, 7, 30, false, true, "")]
+        [InlineData(60, 21, 0, null, null, true, true, "A21:00 A22:00 A23:00 D21:00 D22:00 D23:00")]
         public void Configuration_fetch_fills_the_job_table(int? repetition, int hour, int minute, int? endHour, int? endMinute, bool today, bool desktopProbing, string slots)
         {
             var todayIndex = ((int)DateTime.Now.DayOfWeek + 6) % 7;
