@@ -115,12 +115,13 @@ namespace ProbeEndPoint
                 
                 if (Running)
                 {
-                    var jobs = IntraServiceChannel.Instance.RetrieveJobSchedule(DateTime.Now.Hour, DateTime.Now.Minute);
+                    var jobs = IntraServiceChannel.Instance.RetrieveJobSchedule(preDateTime.Hour, preDateTime.Minute);
                     // After a run that crossed an hour boundary, the jobs for the previous run
                     // time are added again, on up to two retries, as the counter counts 1 and 2.
+                    // Either slot may have no jobs (null); a new list leaves the job table as it is.
                     if (_onStageFailedRetry > 0 && _onStageFailedRetry < 3)
                     {
-                        jobs.AddRange(IntraServiceChannel.Instance.RetrieveJobSchedule(_previousRunTime.Hour, _previousRunTime.Minute));
+                        jobs = (jobs ?? new List<JobItem>()).Concat(IntraServiceChannel.Instance.RetrieveJobSchedule(_previousRunTime.Hour, _previousRunTime.Minute) ?? new List<JobItem>()).ToList();
                     }
                     // This time is recorded before execution, so a retry re-reads the slot that
                     // was due, not the time the jobs finished.
@@ -137,13 +138,15 @@ namespace ProbeEndPoint
                         catch (InvalidUserException)
                         {
                             LogFactory.Instance.Info("Skipping probe scheduler task. Rescheduling.");
-                            // Only these two exception types reschedule here; the code below
-                            // schedules again as well, so two pending runs can exist after them.
+                            // Only these two exception types reschedule here, and they return so
+                            // that the code below does not schedule a second pending run.
                             _scheduleToken = TaskScheduler.Instance.Schedule(ProbeSchedulerTask, true, _defaultTimeSpan);
+                            return;
                         }
                         catch (InvalidConfigException ice)
                         {
                             _scheduleToken = TaskScheduler.Instance.Schedule(ProbeSchedulerTask, true, _defaultTimeSpan);
+                            return;
                         }
                         catch (Exception e)
                         {
@@ -167,10 +170,13 @@ namespace ProbeEndPoint
                 }
                 else if (DateTime.Now.Minute == 0 && DateTime.Now.Second == 0)
                 {
+                    // A run that stays within its hour ends the retries.
+                    _onStageFailedRetry = 0;
                     duration = _defaultTimeSpan;
                 }
                 else
                 {
+                    _onStageFailedRetry = 0;
                     // Otherwise the next run aligns to the next minute. For example, finishing at
                     // second 42 waits 18 s.
                     duration = new TimeSpan(0, 0, 0, (60 - DateTime.Now.Second));

@@ -63,6 +63,45 @@ namespace ProbeAgent.Tests.Service
         }
 
         /// <summary>
+        /// After a run that crossed the hour the previous slot's jobs run, even with none due now,
+        /// and a run within the hour ends the retries.
+        /// </summary>
+        [Fact]
+        public void Retry_runs_the_previous_slot_once()
+        {
+            ConfigManager.StoreConfigSF(new ConfigData { Url = _store.StoreUrl, UserName = "LAB\\probe", Password = "Probe#2024", AuthenticationMode = 0 });
+            while (IntraServiceChannel.Instance.RetrieveResults() != null)
+            {
+            }
+            var previous = DateTime.Now.AddMinutes(-30);
+            IntraServiceChannel.Instance.ClearJobSchedule();
+            IntraServiceChannel.Instance.InsertJobSchedule(previous.Hour, previous.Minute, new JobItem { AppId = "Controller.Paint", AppBrowserName = "Paint", AppPublishedName = "Paint", RuleId = 5, ProbeType = ProbeType.Applications });
+            Set("_onStageFailedRetry", 1);
+            Set("_previousRunTime", previous);
+
+            RunScheduler();
+            ProbeScheduler.Instance.StopWorker();
+
+            Assert.Equal(5, IntraServiceChannel.Instance.RetrieveResults()?.RuleId);
+            Assert.Equal(0, Field("_onStageFailedRetry").GetValue(ProbeScheduler.Instance));
+        }
+
+        [Fact]
+        public void Run_refused_for_its_user_leaves_one_pending_run()
+        {
+            ConfigManager.StoreConfigSF(new ConfigData { Url = _store.StoreUrl, UserName = "probe", Password = "Probe#2024", AuthenticationMode = 0 });
+            IntraServiceChannel.Instance.ClearJobSchedule();
+            for (var m = 0; m < 2; m++)
+                IntraServiceChannel.Instance.InsertJobSchedule(DateTime.Now.AddMinutes(m).Hour, DateTime.Now.AddMinutes(m).Minute, new JobItem { AppId = "Controller.Paint", AppBrowserName = "Paint", AppPublishedName = "Paint", ProbeType = ProbeType.Applications });
+            var before = Timers().Keys.ToList();
+
+            RunScheduler();
+
+            Assert.Equal(1, Timers().Count(t => t.Value.Callback.Target == ProbeScheduler.Instance && !before.Contains(t.Key)));
+            ProbeScheduler.Instance.StopWorker();
+        }
+
+        /// <summary>
         /// A stopped worker leaves no pending run, and a restarted one has a single one.
         /// </summary>
         [Theory]
@@ -108,6 +147,28 @@ namespace ProbeAgent.Tests.Service
             Assert.True(scheduling.Join(5000));
             Assert.NotEqual(tokens[0], tokens[1]);
             Assert.True(TaskScheduler.Instance.Cancel(tokens[0]) && TaskScheduler.Instance.Cancel(tokens[1]));
+        }
+
+        private static void Set(string field, object value)
+        {
+            Field(field).SetValue(ProbeScheduler.Instance, value);
+        }
+
+        private static FieldInfo Field(string name)
+        {
+            return typeof(ProbeScheduler).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+        }
+
+        /// <summary>
+        /// Runs the scheduler's timer callback once, as TaskScheduler would, with the interval
+        /// StartWorker reads and no other run pending.
+        /// </summary>
+        private static void RunScheduler()
+        {
+            ProbeScheduler.Instance.StartWorker();
+            ProbeScheduler.Instance.StopWorker();
+            typeof(ProbeScheduler).GetProperty("Running").SetValue(ProbeScheduler.Instance, true);
+            typeof(ProbeScheduler).GetMethod("ProbeSchedulerTask", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ProbeScheduler.Instance, new object[] { null });
         }
 
         private static int _fired;
