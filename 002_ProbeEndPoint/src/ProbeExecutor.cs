@@ -56,6 +56,7 @@ public class ProbeExecutor
                 bool pass = false;
                 List<ProbeStageResults> probeStageResults = new List<ProbeStageResults>();
                 var resultItem = MapJobToResultItem(sfConfig, jobItem);
+                this.auth = null;
                 try
                 {
                     LogFactory.Instance.Info("Running reachability check");
@@ -78,14 +79,14 @@ public class ProbeExecutor
                     { 
                         authenticationInput = new LogonInput(sfConfig.Url,
                         this.auth, userName.Domain, userName.Username,
-                        sfConfig.Password, sfConfig.AuthenticationMode,
+                        sfConfig.Password, authMode,
                         sfConfig.MFARegistrationKey);
                     }
                     else
                     {
                         authenticationInput = new LogonInput(sfConfig.Url,
                         this.auth, userName.Domain, userName.Username,
-                        sfConfig.Password, sfConfig.AuthenticationMode);
+                        sfConfig.Password, authMode);
                     }
 
                     this.auth = new LogonHandler().Handle(authenticationInput);
@@ -163,8 +164,8 @@ public class ProbeExecutor
                     // Results are sent for every job, whatever the outcome, before the log-off is
                     // attempted.
                     UpdateResults(pass, probeStageResults, resultItem);
-                    // auth is a field and is not cleared between jobs, so a value from an earlier
-                    // job can still be present here.
+                    // auth is cleared at the start of each job, so only this job's credential is
+                    // logged off here.
                     if (this.auth != null)
                     {
                         LogFactory.Instance.Info("Logging off storefront");

@@ -88,8 +88,9 @@ namespace ProbeEndPoint
                             {
                                 LogFactory.Instance.Info("Director url not configured, skipping task. Rescheduling");
                                 _scheduleToken = TaskScheduler.Instance.Schedule(PublishResultsTask, true, _defaultTimeSpan);
-                                // The early return leaves the dequeued result unpublished and lets
-                                // the rescheduled run continue with the rest.
+                                // The dequeued result goes back in the queue, and the rescheduled
+                                // run continues with the rest.
+                                IntraServiceChannel.Instance.InsertResults(res);
                                 return;
                             }
 

@@ -81,7 +81,7 @@ namespace ProbeEndPoint.Steps.Enumeration
                 string[] split = a.ID.Split('.');
                 //comparing only desktop/app name instead of complete desktop/app path since complete path contains \\ and / respectively
                 //Only applicable for Store Site Aggregation
-                if (sfSiteAggregation == (int)SfSiteAggregation.Enable)
+                if (sfSiteAggregation == (int)SfSiteAggregation.Enable && split.Length == 2)
                     split[1] = split[1].Split('\\').Last();
 
                 // IDs with no dot or with more than one dot fail the whole stage, even when a
