@@ -100,6 +100,7 @@ namespace ProbeEndPoint
 
         public static bool ValidateRemoteCertificate(object sender, X509Certificate cert, X509Chain chain, SslPolicyErrors error)
         {
+            Boolean accepted = Globals.ProceedWithInvalidCertDir && Globals.DirectorCertificate != null && Globals.DirectorCertificate.GetCertHashString() == cert.GetCertHashString();
             Globals.DirectorCertificate = null;
             Globals.DirectorCertificateInsecure = false;
             Globals.DirectorCertificateInvalid = false;
@@ -108,10 +109,10 @@ namespace ProbeEndPoint
                 return true;
 
             if (error == SslPolicyErrors.RemoteCertificateChainErrors)
-            { // Certificate was issued by an untrusted authority. Inform the user and let him decide.
+            { // Certificate was issued by an untrusted authority. Inform the user and let him decide: refused until he has accepted this certificate.
                 Globals.DirectorCertificate = new X509Certificate2(cert);
-                Globals.DirectorCertificateInsecure = true;
-                return true;
+                Globals.DirectorCertificateInsecure = !accepted;
+                return accepted;
             }
 
             Globals.DirectorCertificate = null;
@@ -897,6 +898,7 @@ namespace ProbeEndPoint
             if (DirectorUri.ToLowerInvariant().IndexOf("https:") != -1)
             {
                 IsSSL = true;
+                ServicePointManager.ServerCertificateValidationCallback -= ValidateRemoteCertificate;
                 ServicePointManager.ServerCertificateValidationCallback += ValidateRemoteCertificate;
             }
             else

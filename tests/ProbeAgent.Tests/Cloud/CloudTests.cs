@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net.Security;
 using System.Reflection;
+using System.Security.Cryptography.X509Certificates;
 using System.Windows.Forms;
 using CloudStandIn;
 using DirectorStandIn;
@@ -113,6 +115,26 @@ namespace ProbeAgent.Tests.Cloud
             Assert.Equal(sessions + 1, cloudSessions()); // one cloud logon serves both
             Assert.Contains(IntraServiceChannel.Instance.RetrieveJobSchedule(6, 30), j => j.AppId == "Controller.Calculator");
             Assert.Contains(IntraServiceChannel.Instance.RetrieveJobSchedule(9, 15), j => j.ProbeType == ProbeType.Desktops);
+        }
+
+        /// <summary>
+        /// The stand-in's certificate from an authority the machine does not trust: refused, and
+        /// kept for the wizard to ask about, until the user has accepted that certificate.
+        /// </summary>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void Director_certificate_of_an_untrusted_authority_passes_once_the_user_accepted_it(bool accepted)
+        {
+            var cert = new X509Certificate2("/usr/local/share/ca-certificates/probeagent-cloud-standin.crt");
+            Globals.DirectorCertificate = accepted ? cert : null;
+            Globals.ProceedWithInvalidCertDir = accepted;
+
+            var passed = DirectorService.ValidateRemoteCertificate(null, cert, null, SslPolicyErrors.RemoteCertificateChainErrors);
+            var ask = Globals.DirectorCertificateInsecure;
+            Globals.ProceedWithInvalidCertDir = Globals.DirectorCertificateInsecure = false;
+            Globals.DirectorCertificate = null;
+            Assert.Equal(new[] { accepted, !accepted }, new[] { passed, ask });
         }
 
         private static void Run(object worker, string task) =>
