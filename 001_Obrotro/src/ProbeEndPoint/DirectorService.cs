@@ -497,7 +497,7 @@ namespace ProbeEndPoint
                     response = DeserializeHelper.Instance.GetFeatureEnabledSitesResult(resultAsString);
                 }
             }
-            catch (WebException exception)
+            catch (WebException exception) when (exception.Response != null)
             {
                 using (WebResponse webResponse = exception.Response)
                 {
@@ -513,6 +513,7 @@ namespace ProbeEndPoint
                         throw new Exception("Access Denied");
                     }
                 }
+                throw;
             }
 
             return response;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using System.Reflection;
 using System.Threading;
 using DirectorStandIn;
@@ -95,6 +96,17 @@ namespace ProbeAgent.Tests.Director
 
             Assert.Equal(0, _director.Director.Unauthorized);
             Assert.Single(_director.Director.Sessions);
+        }
+
+        /// <summary>
+        /// A Director URL that answers an error other than the logon page (here the store's 404)
+        /// fails the site list instead of listing none.
+        /// </summary>
+        [Fact]
+        public void Site_list_from_a_server_that_is_no_Director_fails()
+        {
+            using (var store = new ProbeAgent.Tests.Store.StoreFixture())
+                Assert.Throws<WebException>(() => new DirectorService { DirectorUri = store.StoreUrl }.GetFeatureEnabledSites());
         }
 
         /// <summary>
