@@ -370,6 +370,7 @@ namespace ProbeEndPoint
             catch (Exception exception)
             {
                 LogFactory.Instance.Err("Exception in SetDirectorObj. Ex->" + exception.ToString());
+                authSuccess = false;
             }
             if (authSuccess)
             {
@@ -541,7 +542,7 @@ namespace ProbeEndPoint
             {
                 /// If the Status Code is 500 or 401, we'll assume it's an invalid session.
                 /// Relogon to director and retry the request.
-                HttpStatusCode errRes = ((HttpWebResponse)exception.Response).StatusCode;
+                HttpStatusCode? errRes = (exception.Response as HttpWebResponse)?.StatusCode;
                 if ((errRes == System.Net.HttpStatusCode.InternalServerError) || (errRes == System.Net.HttpStatusCode.Unauthorized))
                 {
                     HttpWebResponse response1 = null;
@@ -549,14 +550,17 @@ namespace ProbeEndPoint
                     try
                     {
                         LogFactory.Instance.Info("Director session is invalid. Logging in to director.");
+                        String logOnError;
                         if (ConfigManager.RetrieveConfigDir().Url != null)
                         {
-                            Instance.LogOn();
+                            logOnError = Instance.LogOn();
                         }
                         else
                         {
-                            Instance.LogOnCloud();
+                            logOnError = Instance.LogOnCloud();
                         }
+                        if (logOnError != null)
+                            throw new Exception(logOnError);
                         request = SetHeaders(url, postData);
                         response1 = (HttpWebResponse)(request.GetResponse());
                         using (StreamReader readStream1 = new StreamReader(response1.GetResponseStream()))
@@ -869,7 +873,7 @@ namespace ProbeEndPoint
             {
                 if (headers.GetKey(j) == "Set-Cookie")
                 {
-                    var parts = headers.GetValues("Set-Cookie")[0].Split(new char[] { ';' });
+                    var parts = String.Join(";", headers.GetValues("Set-Cookie")).Split(new char[] { ';' });
                     var cookieList = new Dictionary<String, String>();
                     foreach (string part in parts) {
                         var pair = part.Split(new char[] {'='});
@@ -889,6 +893,8 @@ namespace ProbeEndPoint
         private String ParseDirectorData(String locator, Int32 offset)
         {
             Int32 start = DirectorData.IndexOf(locator, 0) + offset;
+            if (start < offset)
+                throw new InvalidDataException("The logon page has no " + locator);
             Int32 end = DirectorData.IndexOf("\"", start);
 
             return DirectorData.Substring(start, end - start);
