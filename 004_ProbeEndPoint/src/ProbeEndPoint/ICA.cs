@@ -185,11 +185,11 @@ namespace ProbeEndPoint
                             var sessionCount = IcaInstance.GetSessionCount();
                             LogFactory.Instance.Debug(string.Format("ICO returned the following values. sessionCount: {0} , machineName: {1} , domainName: {2} , userName: {3}", sessionCount, machineName, domain, user));
 
-                            // Returning here skips the logoff and process cleanup below.
+                            // Leaving the loop here still runs the logoff and process cleanup below.
                             if (machineName is null || user is null)
                             {
                                 LogFactory.Instance.Info("Machine name or user name from ICO is null.");
-                                return StatusCode.AppLaunchFailed;
+                                break;
                             }
 
                             if (user.Contains("\\") && !string.IsNullOrEmpty(domainName))

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Reflection;
@@ -107,6 +108,23 @@ namespace ProbeAgent.Tests.Director
         {
             using (var store = new ProbeAgent.Tests.Store.StoreFixture())
                 Assert.Throws<WebException>(() => new DirectorService { DirectorUri = store.StoreUrl }.GetFeatureEnabledSites());
+        }
+
+        /// <summary>
+        /// A connected session that names no user (its launch file has none) is logged off
+        /// before the launch fails. The check first waits its 120 s.
+        /// </summary>
+        [Fact]
+        public void Launch_whose_session_names_no_user_logs_the_session_off()
+        {
+            StartDirector(new JArray(), false);
+            ConfigManager.StoreConfigSF(new ConfigData { UserName = "LAB\\probe" });
+            var file = Path.GetTempFileName();
+            File.WriteAllLines(file, new[] { "[ApplicationServers]", "Notepad=", "[Notepad]", "Address=VDA01:1494" });
+            var ica = new Ica(1, 1, ProbeType.Applications);
+
+            Assert.Equal(StatusCode.AppLaunchFailed, ica.LaunchApp(file));
+            Assert.False(ica.IcaInstance.Connected);
         }
 
         /// <summary>
