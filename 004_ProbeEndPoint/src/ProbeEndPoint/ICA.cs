@@ -192,6 +192,8 @@ namespace ProbeEndPoint
                                 break;
                             }
 
+                            if (string.IsNullOrEmpty(domainName))
+                                domainName = domain;
                             if (user.Contains("\\") && !string.IsNullOrEmpty(domainName))
                             {
                                 user = user.Split(new char[] { '\\' })[1];
@@ -201,13 +203,13 @@ namespace ProbeEndPoint
                                 user = user.Split(new char[] { '@' })[0];
                             }
                             LogFactory.Instance.Debug("Username obtained from ICO after removing domain name: " + user);
-                            if (machineName is object && domainName is object)
+                            if (machineName is object && !string.IsNullOrEmpty(domainName))
                             {
                                 LogFactory.Instance.Debug("Validating successful session launch.");
                                 try
                                 {
-                                    // Both names get the configured domain as prefix, so a server
-                                    // VDA01 is sent as CORP\VDA01.
+                                    // Both names get the configured domain (else the session's) as
+                                    // prefix, so a server VDA01 is sent as CORP\VDA01.
                                     var item = new ProbeSessionItem
                                     {
                                         siteId = (dircfg.SiteId)
@@ -277,6 +279,7 @@ namespace ProbeEndPoint
                     foreach (var p in Process.GetProcessesByName("wfica32"))
                     {
                         p.Kill();
+                        p.Dispose();
                     }
 
                     return _icaLaunched ? StatusCode.AppLaunchSuccess : StatusCode.AppLaunchFailed;
