@@ -1091,6 +1091,8 @@ namespace ProbeEndPoint
                     Globals.DirectorCertificateInsecure = false;
                     return;
                 }
+                // The certificate was refused until the user accepted it, so the logon runs again.
+                LogOnResult = DirectorService.Instance.LogOn();
             }
 
 
@@ -1192,6 +1194,8 @@ namespace ProbeEndPoint
                     Globals.DirectorCertificateInsecure = false;
                     return;
                 }
+                // The certificate was refused until the user accepted it, so the logon runs again.
+                LogOnResult = DirectorService.Instance.LogOnCloud();
             }
 
 
