@@ -1529,6 +1529,8 @@ namespace ProbeEndPoint
                         Globals.SFCertificateInsecure = false;
                         return;
                     }
+                    // The certificate was refused until the user accepted it, so the check runs again.
+                    Task.Run(async () => { await this.CheckReachability(); }).Wait();
                 }
 
                 // A certificate marked invalid stops here with no prompt.

@@ -60,7 +60,7 @@ namespace ProbeEndPoint
         /// </summary>
         public static async Task<AuthCredential> GetHomeConfiguration(string url)
         {
-            Globals.SFCertificate = null;
+            // The certificate stays, so that one the user has accepted passes the check again.
             Globals.SFCertificateInsecure = false;
             Globals.SFCertificateInvalid = false;
             try
@@ -90,11 +90,13 @@ namespace ProbeEndPoint
         }
 
         /// <summary>
-        /// Trusts a valid certificate; keeps one from an untrusted issuer for the user to decide on;
-        /// refuses any other (name mismatch, unreadable), marking it invalid.
+        /// Trusts a valid certificate; keeps one from an untrusted issuer for the user to decide on,
+        /// refused until the user has accepted that certificate; refuses any other (name mismatch,
+        /// unreadable), marking it invalid.
         /// </summary>
         private static bool ValidateRemoteCertificate(object sender, X509Certificate cert, X509Chain chain, SslPolicyErrors error)
         {
+            Boolean accepted = Globals.ProceedWithInvalidCertSF && Globals.SFCertificate != null && Globals.SFCertificate.GetCertHashString() == cert.GetCertHashString();
             Globals.SFCertificate = null;
             Globals.SFCertificateInsecure = false;
             Globals.SFCertificateInvalid = false;
@@ -105,8 +107,8 @@ namespace ProbeEndPoint
             if (error == SslPolicyErrors.RemoteCertificateChainErrors)
             {
                 Globals.SFCertificate = new X509Certificate2(cert);
-                Globals.SFCertificateInsecure = true;
-                return true;
+                Globals.SFCertificateInsecure = !accepted;
+                return accepted;
             }
 
             Globals.SFCertificateInvalid = true;

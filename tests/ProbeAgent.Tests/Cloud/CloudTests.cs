@@ -118,22 +118,28 @@ namespace ProbeAgent.Tests.Cloud
         }
 
         /// <summary>
-        /// The stand-in's certificate from an authority the machine does not trust: refused, and
-        /// kept for the wizard to ask about, until the user has accepted that certificate.
+        /// The stand-in's certificate from an authority the machine does not trust, at the Director
+        /// or the store: refused, and kept for the wizard to ask about, until the user has accepted
+        /// that certificate.
         /// </summary>
         [Theory]
-        [InlineData(false)]
-        [InlineData(true)]
-        public void Director_certificate_of_an_untrusted_authority_passes_once_the_user_accepted_it(bool accepted)
+        [InlineData("Director", "Dir", false)]
+        [InlineData("Director", "Dir", true)]
+        [InlineData("SF", "SF", false)]
+        [InlineData("SF", "SF", true)]
+        public void Certificate_of_an_untrusted_authority_passes_once_the_user_accepted_it(string server, string proceed, bool accepted)
         {
             var cert = new X509Certificate2("/usr/local/share/ca-certificates/probeagent-cloud-standin.crt");
-            Globals.DirectorCertificate = accepted ? cert : null;
-            Globals.ProceedWithInvalidCertDir = accepted;
+            Action<string, object> set = (name, value) => typeof(Globals).GetProperty(name).SetValue(null, value);
+            set(server + "Certificate", accepted ? cert : null);
+            set("ProceedWithInvalidCert" + proceed, accepted);
+            var validate = server == "SF" ? typeof(Storefront).GetMethod("ValidateRemoteCertificate", BindingFlags.Static | BindingFlags.NonPublic) : typeof(DirectorService).GetMethod("ValidateRemoteCertificate");
 
-            var passed = DirectorService.ValidateRemoteCertificate(null, cert, null, SslPolicyErrors.RemoteCertificateChainErrors);
-            var ask = Globals.DirectorCertificateInsecure;
-            Globals.ProceedWithInvalidCertDir = Globals.DirectorCertificateInsecure = false;
-            Globals.DirectorCertificate = null;
+            var passed = (bool)validate.Invoke(null, new object[] { null, cert, null, SslPolicyErrors.RemoteCertificateChainErrors });
+            var ask = (bool)typeof(Globals).GetProperty(server + "CertificateInsecure").GetValue(null);
+            set("ProceedWithInvalidCert" + proceed, false);
+            set(server + "CertificateInsecure", false);
+            set(server + "Certificate", null);
             Assert.Equal(new[] { accepted, !accepted }, new[] { passed, ask });
         }
 
