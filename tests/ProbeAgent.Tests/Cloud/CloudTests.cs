@@ -123,12 +123,13 @@ namespace ProbeAgent.Tests.Cloud
         /// that certificate.
         /// </summary>
         [Theory]
-        [InlineData("Director", "Dir", false)]
-        [InlineData("Director", "Dir", true)]
-        [InlineData("SF", "SF", false)]
-        [InlineData("SF", "SF", true)]
-        public void Certificate_of_an_untrusted_authority_passes_once_the_user_accepted_it(string server, string proceed, bool accepted)
+        [InlineData("Director", false)]
+        [InlineData("Director", true)]
+        [InlineData("SF", false)]
+        [InlineData("SF", true)]
+        public void Certificate_of_an_untrusted_authority_passes_once_the_user_accepted_it(string server, bool accepted)
         {
+            var proceed = server == "SF" ? "SF" : "Dir";
             var cert = new X509Certificate2("/usr/local/share/ca-certificates/probeagent-cloud-standin.crt");
             Action<string, object> set = (name, value) => typeof(Globals).GetProperty(name).SetValue(null, value);
             set(server + "Certificate", accepted ? cert : null);
