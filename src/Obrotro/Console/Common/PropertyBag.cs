@@ -26,7 +26,7 @@ namespace Obrotro.Console.Common
     public sealed class PropertyBag : INotifyPropertyChanged
     {
         // Instrumentation only
-        private readonly int _guid;
+        private readonly int _id;
         /// <summary>
         /// Source of the per-bag id. It is incremented atomically, so no two bags get the same id.
         /// </summary>
@@ -44,7 +44,7 @@ namespace Obrotro.Console.Common
         private PropertyBag(PropertyCollection propertyCollection)
         {
             // Besides instrumentation, this id fixes the lock order in Duplicate.
-            this._guid = Interlocked.Increment(ref _nextId); // Instrumentation only
+            this._id = Interlocked.Increment(ref _nextId); // Instrumentation only
             this._propertyCollection = propertyCollection;
         }
 
@@ -187,7 +187,7 @@ namespace Obrotro.Console.Common
         public void Duplicate(PropertyBag other)
         {
             // Lock acquisitions in two relevant threads must not conflict, synchronize all access on the bags
-            if (this._guid < other._guid)
+            if (this._id < other._id)
             {
                 // Both bags are always locked in ascending id order, so two threads duplicating
                 // the same pair in opposite directions cannot deadlock. When other is this bag,
