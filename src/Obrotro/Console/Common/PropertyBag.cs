@@ -59,9 +59,7 @@ namespace Obrotro.Console.Common
             {
                 // The copy is taken under the lock so it is consistent. Only the entries are
                 // separate; reference-type values are shared by both bags.
-                var returnValue = new PropertyBag((PropertyCollection)this._propertyCollection.Clone());
-
-                return returnValue;
+                return new PropertyBag((PropertyCollection)this._propertyCollection.Clone());
             }
         }
 
