@@ -160,10 +160,9 @@ namespace Obrotro.Console.Common
 
                 // The first four hash bytes are read as a little-endian int. For example, bytes 01
                 // 02 03 04 give 0x04030201, formatted as "prefix:04030201".
-                int numVal = computedHash[0] | computedHash[1] << 8 | computedHash[2] << 16 | (int) computedHash[3] << 24;
+                int numVal = computedHash[0] | computedHash[1] << 8 | computedHash[2] << 16 | computedHash[3] << 24;
 
-                string token = string.Format(CultureInfo.InvariantCulture, "{0}:{1:X8}", prefix, numVal);
-                return token;
+                return string.Format(CultureInfo.InvariantCulture, "{0}:{1:X8}", prefix, numVal);
             }
             catch (Exception e)
             {
