@@ -85,21 +85,21 @@ namespace Obrotro.Console.Common
 
         private bool AddressesAreEquivalent(string addressA, string addressB)
         {
-            bool banswer;
+            bool equivalent;
             try
             {
                 IPAddress[] addressListA = Dns.GetHostAddresses(RemovePortValue(addressA));
                 IPAddress[] addressListB = Dns.GetHostAddresses(RemovePortValue(addressB));
                 // Two names are equivalent if their resolved address lists share at least one
                 // address.
-                banswer = addressListA.Intersect(addressListB).Any();
+                equivalent = addressListA.Intersect(addressListB).Any();
             }
             catch (Exception e)
             {
                 TraceMsg("Error occurred checking address equivalence\\n{0}", e); 
                 throw;
             }
-            return banswer;
+            return equivalent;
         }
 
         private string RemovePortValue(string address)
