@@ -74,12 +74,12 @@ namespace Obrotro.Console.Common
                 return null;
             }
 
-            var value1 = value as int?;
-            if (value1.HasValue)
+            var intValue = value as int?;
+            if (intValue.HasValue)
             {
                 // Only DWORD values, read as int, are mapped, and any non-zero value is true. A
                 // string or QWORD value yields null, the same as a missing value.
-                return value1.Value != 0;
+                return intValue.Value != 0;
             }
 
             return null;
