@@ -40,17 +40,17 @@ namespace Obrotro.Console.Common
         public string FormatByCulture(CultureInfo cultInfo)
         {
             // GetString with a null culture uses the current UI culture.
-            var tmp = _resManager.GetString(_resId, cultInfo);
+            var pattern = _resManager.GetString(_resId, cultInfo);
             if (_args == null)
             {
                 // Without args, the pattern still goes through string.Format with one empty
                 // argument. A {0} placeholder renders as empty, and literal braces must be
                 // escaped.
-                return string.Format(cultInfo, tmp, string.Empty);
+                return string.Format(cultInfo, pattern, string.Empty);
             }
             else
             {
-                return string.Format(cultInfo, tmp, _args);
+                return string.Format(cultInfo, pattern, _args);
             }
         }
 
@@ -85,12 +85,12 @@ namespace Obrotro.Console.Common
                 _messageDict = new Dictionary<string, string>();
                 for (int i = 0; i < _langList.Length; ++i)
                 {
-                    string tmp = _langList[i];
-                    string message = this.Format(tmp);
-                    if (tmp != null && message != null)
+                    string lang = _langList[i];
+                    string message = this.Format(lang);
+                    if (lang != null && message != null)
                     {
                         // Keys are the language tags from _langList.
-                        _messageDict.Add(tmp, message);
+                        _messageDict.Add(lang, message);
                     }
                 }
             }
