@@ -79,8 +79,8 @@ namespace Obrotro.Console.Common
                 {
                     // A '.' is matched literally, '*' matches any run of characters and '?'
                     // matches exactly one. The pattern must cover the whole target.
-                    var regEx = pattern.Replace(".", @"\.").Replace("*", ".*").Replace("?", "(.{1,1})");
-                    var regex = new Regex("^" + regEx + "$", RegexOptions.IgnoreCase | RegexOptions.Compiled);
+                    var regexPattern = pattern.Replace(".", @"\.").Replace("*", ".*").Replace("?", "(.{1,1})");
+                    var regex = new Regex("^" + regexPattern + "$", RegexOptions.IgnoreCase | RegexOptions.Compiled);
                     return regex.IsMatch(target);
                 }
                 catch (Exception)
