@@ -437,8 +437,7 @@ namespace Obrotro.Console.Common
                     this.DescriptionContentsFormater = formaterDesc;
                     // Rendered once in the current UI culture; the stored text does not follow a
                     // later culture change.
-                    string descContents = formaterDesc.FormatByCulture(CultureInfo.CurrentUICulture);
-                    this.DescriptionContents = descContents;
+                    this.DescriptionContents = formaterDesc.FormatByCulture(CultureInfo.CurrentUICulture);
                 }
             }
 
