@@ -5,6 +5,6 @@ namespace Common
     /// </summary>
     public interface IIcaFileWriter
     {
-        string WriteIcaFile(string icaTitle, string file);
+        string WriteIcaFile(string icaTitle, string fileContent);
     }
 }

@@ -9,12 +9,12 @@ namespace Common
     /// </summary>
     public class IcaFileWriter : IIcaFileWriter
     {
-        public string WriteIcaFile(string icaTitle, string file)
+        public string WriteIcaFile(string icaTitle, string fileContent)
         {
             var outputFilePath = Path.Combine(Path.GetTempPath(), icaTitle + ".ica");
             using (var writer = new StreamWriter(outputFilePath))
             {
-                writer.WriteLine(file);
+                writer.WriteLine(fileContent);
             }
 
             return outputFilePath;
