@@ -30,6 +30,6 @@ namespace ProbeEndPoint
         /// Composite format string with one placeholder, meant for string.Format.
         /// </summary>
         public const string ERROR_MSG = "Error: {0}";
-        public const string NOT_GETTING_EXPECTED_RESPSONSE = "Not getting expected response from server";
+        public const string NOT_GETTING_EXPECTED_RESPONSE = "Not getting expected response from server";
     }
 }

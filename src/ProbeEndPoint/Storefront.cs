@@ -164,7 +164,7 @@ namespace ProbeEndPoint
         public static AuthCredential PerformLoginStoreFrontDsAuth(string url, string loginPath, string domain, string password, string user, AuthCredential creds)
         {
             if (String.IsNullOrEmpty(loginPath))
-                throw new Exception(ApiConstants.NOT_GETTING_EXPECTED_RESPSONSE);
+                throw new Exception(ApiConstants.NOT_GETTING_EXPECTED_RESPONSE);
 
             String payload = Globals.xmlPayloadTemplate
                 .Replace("__service__", new Uri(url).Segments.Last().Trim('/'))
@@ -176,7 +176,7 @@ namespace ProbeEndPoint
 
             creds.AuthTokenSvc = Value(ParseXml(Expect(reply)), "token");
             if (String.IsNullOrEmpty(creds.AuthTokenSvc))
-                throw new Exception(ApiConstants.NOT_GETTING_EXPECTED_RESPSONSE);
+                throw new Exception(ApiConstants.NOT_GETTING_EXPECTED_RESPONSE);
 
             return creds;
         }
@@ -206,7 +206,7 @@ namespace ProbeEndPoint
                 Passwd1 = fields.Find(f => f == ApiConstants.PASSWD1)
             };
             if (creds.GetAuthHeaderFields.Login == null || creds.GetAuthHeaderFields.Passwd == null)
-                throw new Exception(ApiConstants.NOT_GETTING_EXPECTED_RESPSONSE);
+                throw new Exception(ApiConstants.NOT_GETTING_EXPECTED_RESPONSE);
 
             return creds;
         }
@@ -236,7 +236,7 @@ namespace ProbeEndPoint
         {
             Reply reply = Expect(Send(Combine(url, ApiConstants.SET_CLIENT_POSTBACK_URL), Form("nsg-setclient", "wica"), creds));
             if (String.IsNullOrEmpty(reply.Location) || reply.Location.Contains(NsgLogonPage))
-                throw new Exception(ApiConstants.NOT_GETTING_EXPECTED_RESPSONSE);
+                throw new Exception(ApiConstants.NOT_GETTING_EXPECTED_RESPONSE);
 
             creds.SFURL_NSG = new Uri(new Uri(url), reply.Location).ToString().TrimEnd('/');
             return creds;
@@ -249,7 +249,7 @@ namespace ProbeEndPoint
         {
             Reply reply = Expect(Send(Combine(creds.SFURL_NSG, HomeConfigurationPath), String.Empty, creds));
             if (reply.Status != HttpStatusCode.OK || creds.SessionID == null)
-                throw new Exception(ApiConstants.NOT_GETTING_EXPECTED_RESPSONSE);
+                throw new Exception(ApiConstants.NOT_GETTING_EXPECTED_RESPONSE);
 
             ParseXml(reply);
             return creds;
@@ -262,7 +262,7 @@ namespace ProbeEndPoint
         {
             creds.LoginPath = GetAuthMethodUrl(creds.SFURL_NSG, GatewaySsoMethod, creds);
             if (creds.LoginPath == null)
-                throw new Exception(ApiConstants.NOT_GETTING_EXPECTED_RESPSONSE);
+                throw new Exception(ApiConstants.NOT_GETTING_EXPECTED_RESPONSE);
 
             return creds;
         }
@@ -407,7 +407,7 @@ namespace ProbeEndPoint
             if (String.IsNullOrEmpty(creds.PostBack))
                 throw new Exception(ApiConstants.POSTBACK_URL_ERROR_MSG);
             if (creds.NSC_AAAC == null)
-                throw new Exception(ApiConstants.NOT_GETTING_EXPECTED_RESPSONSE);
+                throw new Exception(ApiConstants.NOT_GETTING_EXPECTED_RESPONSE);
 
             return creds;
         }
