@@ -20,7 +20,7 @@ namespace ProbeEndPoint
         readonly System.Timers.Timer _aTimerLaunch
         ;
         int _onDisconnectFailedRetry;
-        int _onLogoffFaileddRetry;
+        int _onLogoffFailedRetry;
         bool _icaLaunched;
         ICollection<string> _sessionids;
         private readonly ProbeType _probeType = ProbeType.Applications;
@@ -37,7 +37,7 @@ namespace ProbeEndPoint
             _probeType = probeType;
             _onIcaFileFailed = false;
             // Client logoff is retried twice for App probes, and Desktop probes get no retry.
-            _onLogoffFaileddRetry = _probeType == ProbeType.Applications ? 2 : 0;
+            _onLogoffFailedRetry = _probeType == ProbeType.Applications ? 2 : 0;
             _onDisconnectFailedRetry = 2;
             // Intervals are given in seconds and converted to ms, so 30 becomes 30000. Both timers
             // are one-shot.
@@ -331,11 +331,11 @@ namespace ProbeEndPoint
         {
             LogFactory.Instance.Debug(string.Format("Number of wfica32 processes when ICO onLogOffFailed event was received: {0}", GetCountOfRunningWfica32Processes()));
             LogFactory.Instance.Debug(string.Format("Number of active ICO sessions: {0}", IcaInstance.GetSessionCount()));
-            LogFactory.Instance.Err("Retry count (" + _onLogoffFaileddRetry + ") LogOff Failed for app -> " + IcaInstance.Application);
+            LogFactory.Instance.Err("Retry count (" + _onLogoffFailedRetry + ") LogOff Failed for app -> " + IcaInstance.Application);
             // Same retry rule as disconnect, with a count set in the constructor by probe type.
-            if (_onLogoffFaileddRetry > 0)
+            if (_onLogoffFailedRetry > 0)
             {
-                _onLogoffFaileddRetry -= 1;
+                _onLogoffFailedRetry -= 1;
                 IcaInstance.Logoff();
                 Thread.Sleep(20000);
             }
