@@ -15,9 +15,9 @@ namespace ProbeEndPoint
         [CLSCompliant(false)] public ICAClient IcaInstance;
         bool _onIcaFileFailed;
 
-        readonly System.Timers.Timer _aTimer
+        readonly System.Timers.Timer _connectTimer
         ;
-        readonly System.Timers.Timer _aTimerLaunch
+        readonly System.Timers.Timer _launchTimer
         ;
         int _onDisconnectFailedRetry;
         int _onLogoffFailedRetry;
@@ -41,12 +41,12 @@ namespace ProbeEndPoint
             _onDisconnectFailedRetry = 2;
             // Intervals are given in seconds and converted to ms, so 30 becomes 30000. Both timers
             // are one-shot.
-            _aTimer = new System.Timers.Timer
+            _connectTimer = new System.Timers.Timer
             {
                 Interval = (onConnectWaitTime * 1000),
                 AutoReset = false
             };
-            _aTimerLaunch = new System.Timers.Timer
+            _launchTimer = new System.Timers.Timer
             {
                 Interval = (launchWaitTime * 1000),
                 AutoReset = false
@@ -87,16 +87,16 @@ namespace ProbeEndPoint
 
                 IcaInstance.LoadIcaFile(icaFilePath);
                 IcaInstance.Connect();
-                LogFactory.Instance.Debug(string.Format("ICO Connect() called. Starting timer for {0} ms.", _aTimer.Interval));
+                LogFactory.Instance.Debug(string.Format("ICO Connect() called. Starting timer for {0} ms.", _connectTimer.Interval));
                 //On Connect Timer Start
-                _aTimer.Start();
+                _connectTimer.Start();
 
                 // Spins until the client reports Connected or the one-shot timer elapses. With
                 // AutoReset false, Enabled turns false after one interval, which ends the loop.
-                while (IcaInstance.Connected == false && _aTimer.Enabled)
+                while (IcaInstance.Connected == false && _connectTimer.Enabled)
                 {
                 }
-                _aTimer.Stop();
+                _connectTimer.Stop();
                 LogFactory.Instance.Debug(string.Format("Exited while loop. Status of ICO Connected property: {0}", IcaInstance.Connected));
 
                 if (IcaInstance.Connected == false) //If On connect fails
@@ -168,12 +168,12 @@ namespace ProbeEndPoint
                             return StatusCode.AppLaunchFailed;
                         }
 
-                        _aTimerLaunch.Start();
+                        _launchTimer.Start();
                         // Each pass sleeps 120 s before it checks, and the timer is only tested
                         // afterwards. With launchWaitTime = 300 the checks fall at about 120, 240
                         // and 360 s. A wait under 120 s still gets one check, because the timer is
                         // enabled when the loop starts.
-                        while (!_icaLaunched && _aTimerLaunch.Enabled)
+                        while (!_icaLaunched && _launchTimer.Enabled)
                         {
                             var waitTime = 120;
                             LogFactory.Instance.Debug(string.Format("Waiting for session launch to complete. Wait time: {0} s", waitTime));
@@ -247,7 +247,7 @@ namespace ProbeEndPoint
 
                         // Logoff runs whether or not the launch was confirmed. The 20 s pause
                         // comes before the broker is asked to log off the same session ids.
-                        _aTimerLaunch.Stop();
+                        _launchTimer.Stop();
                         LogFactory.Instance.Debug("Calling LogOff() from ICO.");
                         IcaInstance.Logoff();
                         Thread.Sleep(20000);
@@ -355,8 +355,8 @@ namespace ProbeEndPoint
                 // The flag keeps the timers from being disposed twice.
                 if (!_disposed)
                 {
-                    _aTimer.Dispose();
-                    _aTimerLaunch.Dispose();
+                    _connectTimer.Dispose();
+                    _launchTimer.Dispose();
                 }
                 _disposed = true;
             }
