@@ -15,12 +15,12 @@ namespace ProbeEndPoint
         [CLSCompliant(false)] public ICAClient IcaInstance;
         bool _onIcaFileFailed;
 
-        readonly System.Timers.Timer _aTimer
+        readonly System.Timers.Timer _connectTimer
         ;
-        readonly System.Timers.Timer _aTimerLaunch
+        readonly System.Timers.Timer _launchTimer
         ;
         int _onDisconnectFailedRetry;
-        int _onLogoffFaileddRetry;
+        int _onLogoffFailedRetry;
         bool _icaLaunched;
         ICollection<string> _sessionids;
         private readonly ProbeType _probeType = ProbeType.Applications;
@@ -37,16 +37,16 @@ namespace ProbeEndPoint
             _probeType = probeType;
             _onIcaFileFailed = false;
             // Client logoff is retried twice for App probes, and Desktop probes get no retry.
-            _onLogoffFaileddRetry = _probeType == ProbeType.Applications ? 2 : 0;
+            _onLogoffFailedRetry = _probeType == ProbeType.Applications ? 2 : 0;
             _onDisconnectFailedRetry = 2;
             // Intervals are given in seconds and converted to ms, so 30 becomes 30000. Both timers
             // are one-shot.
-            _aTimer = new System.Timers.Timer
+            _connectTimer = new System.Timers.Timer
             {
                 Interval = (onConnectWaitTime * 1000),
                 AutoReset = false
             };
-            _aTimerLaunch = new System.Timers.Timer
+            _launchTimer = new System.Timers.Timer
             {
                 Interval = (launchWaitTime * 1000),
                 AutoReset = false
@@ -87,16 +87,16 @@ namespace ProbeEndPoint
 
                 IcaInstance.LoadIcaFile(icaFilePath);
                 IcaInstance.Connect();
-                LogFactory.Instance.Debug(string.Format("ICO Connect() called. Starting timer for {0} ms.", _aTimer.Interval));
+                LogFactory.Instance.Debug(string.Format("ICO Connect() called. Starting timer for {0} ms.", _connectTimer.Interval));
                 //On Connect Timer Start
-                _aTimer.Start();
+                _connectTimer.Start();
 
                 // Spins until the client reports Connected or the one-shot timer elapses. With
                 // AutoReset false, Enabled turns false after one interval, which ends the loop.
-                while (IcaInstance.Connected == false && _aTimer.Enabled)
+                while (IcaInstance.Connected == false && _connectTimer.Enabled)
                 {
                 }
-                _aTimer.Stop();
+                _connectTimer.Stop();
                 LogFactory.Instance.Debug(string.Format("Exited while loop. Status of ICO Connected property: {0}", IcaInstance.Connected));
 
                 if (IcaInstance.Connected == false) //If On connect fails
@@ -168,12 +168,12 @@ namespace ProbeEndPoint
                             return StatusCode.AppLaunchFailed;
                         }
 
-                        _aTimerLaunch.Start();
+                        _launchTimer.Start();
                         // Each pass sleeps 120 s before it checks, and the timer is only tested
                         // afterwards. With launchWaitTime = 300 the checks fall at about 120, 240
                         // and 360 s. A wait under 120 s still gets one check, because the timer is
                         // enabled when the loop starts.
-                        while (!_icaLaunched && _aTimerLaunch.Enabled)
+                        while (!_icaLaunched && _launchTimer.Enabled)
                         {
                             var waitTime = 120;
                             LogFactory.Instance.Debug(string.Format("Waiting for session launch to complete. Wait time: {0} s", waitTime));
@@ -247,7 +247,7 @@ namespace ProbeEndPoint
 
                         // Logoff runs whether or not the launch was confirmed. The 20 s pause
                         // comes before the broker is asked to log off the same session ids.
-                        _aTimerLaunch.Stop();
+                        _launchTimer.Stop();
                         LogFactory.Instance.Debug("Calling LogOff() from ICO.");
                         IcaInstance.Logoff();
                         Thread.Sleep(20000);
@@ -331,11 +331,11 @@ namespace ProbeEndPoint
         {
             LogFactory.Instance.Debug(string.Format("Number of wfica32 processes when ICO onLogOffFailed event was received: {0}", GetCountOfRunningWfica32Processes()));
             LogFactory.Instance.Debug(string.Format("Number of active ICO sessions: {0}", IcaInstance.GetSessionCount()));
-            LogFactory.Instance.Err("Retry count (" + _onLogoffFaileddRetry + ") LogOff Failed for app -> " + IcaInstance.Application);
+            LogFactory.Instance.Err("Retry count (" + _onLogoffFailedRetry + ") LogOff Failed for app -> " + IcaInstance.Application);
             // Same retry rule as disconnect, with a count set in the constructor by probe type.
-            if (_onLogoffFaileddRetry > 0)
+            if (_onLogoffFailedRetry > 0)
             {
-                _onLogoffFaileddRetry -= 1;
+                _onLogoffFailedRetry -= 1;
                 IcaInstance.Logoff();
                 Thread.Sleep(20000);
             }
@@ -355,8 +355,8 @@ namespace ProbeEndPoint
                 // The flag keeps the timers from being disposed twice.
                 if (!_disposed)
                 {
-                    _aTimer.Dispose();
-                    _aTimerLaunch.Dispose();
+                    _connectTimer.Dispose();
+                    _launchTimer.Dispose();
                 }
                 _disposed = true;
             }
