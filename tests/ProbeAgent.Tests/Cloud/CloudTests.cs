@@ -34,7 +34,7 @@ namespace ProbeAgent.Tests.Cloud
         public void Dispose() => Server.Stop();
     }
 
-    /// <summary>S7 and U6: the wizard's cloud check and save, the service's heartbeat and configuration fetch through LogOnCloud.</summary>
+    /// <summary>The wizard's cloud check and save, the service's heartbeat and configuration fetch through LogOnCloud.</summary>
     [Collection("Wizard")]
     public class CloudTests : IClassFixture<CloudFixture>, IDisposable
     {

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace ProbeAgent.Tests.Wizard
 {
-    /// <summary>U8: each page's own title bar and buttons (the pages are borderless).</summary>
+    /// <summary>Each page's own title bar and buttons (the pages are borderless).</summary>
     [Collection("Wizard")]
     public class ChromeTests
     {

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace ProbeAgent.Tests.Wizard
 {
-    /// <summary>U1: the start reads the stored configuration over the pipe and opens the right page.</summary>
+    /// <summary>The start reads the stored configuration over the pipe and opens the right page.</summary>
     [Collection("Wizard")]
     public class StartTests
     {

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace ProbeAgent.Tests.Wizard
 {
-    /// <summary>U7: the summary shows the settings and its Edit buttons go back to their pages.</summary>
+    /// <summary>The summary shows the settings and its Edit buttons go back to their pages.</summary>
     [Collection("Wizard")]
     public class SummaryTests
     {

@@ -13,7 +13,7 @@ using Xunit;
 namespace ProbeAgent.Tests.Wizard
 {
     /// <summary>
-    /// U2-U5, U7: the pages as Main joins them, against the store and Director stand-ins and the
+    /// The pages as Main joins them, against the store and Director stand-ins and the
     /// Listener, all in-process. What the Listener stored is read back from the registry.
     /// </summary>
     [Collection("Wizard")]
@@ -90,7 +90,7 @@ namespace ProbeAgent.Tests.Wizard
                 new object[] { sf.Url, sf.UserName, sf.Password, sf.AuthenticationMode, sf.StorefrontSiteAggregation, sf.MFARegistrationKey });
         });
 
-        /// <summary>U5 and U7: Validate lists the sites; Next stores the one picked, resets the agent id for a new site, and the summary shows it.</summary>
+        /// <summary>Validate lists the sites; Next stores the one picked, resets the agent id for a new site, and the summary shows it.</summary>
         [Fact]
         public void DirectorOnPrem_ValidateListsSites_NextStoresThePickedSite() => Ui.Run(() =>
         {
