@@ -49,7 +49,7 @@ namespace ProbeEndPoint
         /// <summary>
         /// True when the username carries its own domain, so an empty domain is allowed.
         /// </summary>
-        bool DomainShoudBeEmpty = false;
+        bool DomainShouldBeEmpty = false;
         /// <summary>
         /// Held true while code writes the placeholder, so TextChanged does not treat the write as
         /// user input.
@@ -730,7 +730,7 @@ namespace ProbeEndPoint
         private void EnableValidateButton()
         {
             if(!isUsernameEmpty && !isPasswordEmpty 
-                && ((!isDomainEmpty || DomainShoudBeEmpty) && ObrotroDirectorURLWithUserText))
+                && ((!isDomainEmpty || DomainShouldBeEmpty) && ObrotroDirectorURLWithUserText))
             {
                 ValidateCredentialsButton.Enabled = true;
             }
@@ -796,9 +796,9 @@ namespace ProbeEndPoint
         private void ObrotroDirectorTextBox_Validating(object sender, EventArgs e)
         {
             bool EmptyTextBox = EmptyControl(ObrotroDirectorTextBox);
-            bool PlacholderTextBox = PlaceholderControl(ObrotroDirectorTextBox, resourceSet.GetString("ObrotroDirectorTextBox"));
+            bool PlaceholderTextBox = PlaceholderControl(ObrotroDirectorTextBox, resourceSet.GetString("ObrotroDirectorTextBox"));
 
-            if (EmptyTextBox || PlacholderTextBox)
+            if (EmptyTextBox || PlaceholderTextBox)
             {
                 ObrotroDirectorURLWithUserText = false;
 
@@ -952,18 +952,18 @@ namespace ProbeEndPoint
                 disableValidateButton();
             }
             // A username with a backslash or "@" already names its domain, so the domain box is
-            // disabled and no longer required (DomainShoudBeEmpty), and its error is cleared.
+            // disabled and no longer required (DomainShouldBeEmpty), and its error is cleared.
             if (DirectorUsernameTextBox.Text.Contains(@"\") || DirectorUsernameTextBox.Text.Contains("@"))
             {
                 DomainTextBox.Enabled = false;
-                DomainShoudBeEmpty = true;
+                DomainShouldBeEmpty = true;
                 DomainErrorLabel.Text = "";
                 DomainErrorPanel.Visible = false;
             }
             else
             {
                 DomainTextBox.Enabled = true;
-                DomainShoudBeEmpty = false;
+                DomainShouldBeEmpty = false;
             }
         }
 
@@ -994,7 +994,7 @@ namespace ProbeEndPoint
 
             DisplayErrorMessage(DomainLabel, DomainErrorLabel, DomainErrorPanel);
 
-            if (DomainShoudBeEmpty)
+            if (DomainShouldBeEmpty)
             {
                 DomainErrorLabel.Text = "";
                 DomainErrorPanel.Visible = false;
@@ -1055,7 +1055,7 @@ namespace ProbeEndPoint
         /// icon set by the caller are forced to paint here first. Without Invalidate, Update and
         /// Refresh the user would see no change until the call finished.
         /// </summary>
-        private void CheckDirectorRechability()
+        private void CheckDirectorReachability()
         {
             NotificationString.Invalidate();
             NotificationString.Update();
@@ -1148,7 +1148,7 @@ namespace ProbeEndPoint
         /// Runs on the UI thread like the on-premises check, so the waiting text and icon are
         /// painted before any blocking call.
         /// </summary>
-        private void CheckCloudDirectorRechability()
+        private void CheckCloudDirectorReachability()
         {
             CloudNotificationString.Invalidate();
             CloudNotificationString.Update();
@@ -1304,7 +1304,7 @@ namespace ProbeEndPoint
             CloudNotificationString.Text = resourceSet.GetString("WaitingButton");
 
             // check Connection to Director
-            CheckCloudDirectorRechability();
+            CheckCloudDirectorReachability();
             CloudValidateCredentialsButton.Enabled = true;
 
             if (SitesBoxPopulated())
@@ -1333,7 +1333,7 @@ namespace ProbeEndPoint
             NotificationString.Text = resourceSet.GetString("WaitingButton");
 
             // check Connection to Director
-            CheckDirectorRechability();
+            CheckDirectorReachability();
             ValidateCredentialsButton.Enabled = true;
 
             if (SitesBoxPopulated())
