@@ -25,7 +25,7 @@ namespace ProbeEndPoint
         private System.Windows.Forms.Label ViewSummaryNavLabel;
         private System.Windows.Forms.Label ProbeResultDisplayNavLabelk;
         private System.Windows.Forms.Label StorefrontCredentialsNavLabel;
-        private System.Windows.Forms.Label ConfigSummayLabel;
+        private System.Windows.Forms.Label ConfigSummaryLabel;
         private System.Windows.Forms.Label StoreFrontCredsBanner;
         private System.Windows.Forms.Label SFUrlLabel;
         private System.Windows.Forms.Label SFValue;
@@ -107,7 +107,7 @@ namespace ProbeEndPoint
             {
                 SFValue.Text = formData.StorefrontURL;
                 UsernameValue.Text = formData.StorefrontUsername;
-                PasswordValue.Text = ConvertToAsterixFormat(formData.StorefrontPassword);
+                PasswordValue.Text = ConvertToAsteriskFormat(formData.StorefrontPassword);
                 MFALabel.Visible = false;
                 WithMFAMidLine.Visible = false;
                 MidLine.Visible = true;
@@ -116,7 +116,7 @@ namespace ProbeEndPoint
             {
                 NGValue.Text = formData.NetscalerGatewayUrl;
                 GatewayUsernameValue.Text = formData.NetscalerGatewayUserName;
-                GatewayPasswordValue.Text = ConvertToAsterixFormat(formData.NetscalerGatewayPassword);
+                GatewayPasswordValue.Text = ConvertToAsteriskFormat(formData.NetscalerGatewayPassword);
                 MFALabel.Visible = true;
                 MFAValue.Text = string.IsNullOrEmpty(formData.MFARegistrationKey) || formData.MFARegistrationKey.Equals("-1") ? resourceSet.GetString("MFAEnabledNo", configCulture) : resourceSet.GetString("MFAEnabledYes", configCulture);
                 WithMFAMidLine.Visible = true;
@@ -128,7 +128,7 @@ namespace ProbeEndPoint
             {
                 this.PlatformValue.Text = resourceSet.GetString("onPrem", configCulture);
                 SummaryUsernameValue.Text = formData.ObrotroDirectorUsername;
-                SummaryPRPasswordValue.Text = ConvertToAsterixFormat(formData.ObrotroDirectorPassword);
+                SummaryPRPasswordValue.Text = ConvertToAsteriskFormat(formData.ObrotroDirectorPassword);
                 SitenameLabel.Text = formData.ObrotroSiteName;
                 SummaryDirectorValue.Text = formData.ObrotroDirectorURL;
             }
@@ -140,13 +140,13 @@ namespace ProbeEndPoint
                 SummaryPasswordLabel.Text = resourceSet.GetString("ObrotroCloudSecretKeyLabel", configCulture);
                 SummaryDirectorValue.Text = formData.CloudClientID;
                 SummaryUsernameValue.Text = formData.CloudCustomerId;
-                SummaryPRPasswordValue.Text = ConvertToAsterixFormat(formData.CloudSecretKey);
+                SummaryPRPasswordValue.Text = ConvertToAsteriskFormat(formData.CloudSecretKey);
                 SelectedSiteLabel.Text = "";
                 SitenameLabel.Text = "";
             }
         }
 
-        private string ConvertToAsterixFormat(string passwordString)
+        private string ConvertToAsteriskFormat(string passwordString)
         {
             int i = 0;
             string password = "";
@@ -582,7 +582,7 @@ namespace ProbeEndPoint
             this.StorefrontCredentialsNavLabel = new System.Windows.Forms.Label();
             this.NotificationString = new System.Windows.Forms.Label();
             this.NotificationString2 = new System.Windows.Forms.Label();
-            this.ConfigSummayLabel = new System.Windows.Forms.Label();
+            this.ConfigSummaryLabel = new System.Windows.Forms.Label();
             this.StoreFrontCredsBanner = new System.Windows.Forms.Label();
             this.SFUrlLabel = new System.Windows.Forms.Label();
             this.SFValue = new System.Windows.Forms.Label();
@@ -750,15 +750,15 @@ namespace ProbeEndPoint
             this.NotificationString2.Text = resourceSet.GetString("NotificationString", configCulture);
 
             //
-            // ConfigSummayLabel
+            // ConfigSummaryLabel
             //
-            this.ConfigSummayLabel.AutoSize = true;
-            this.ConfigSummayLabel.Font = new System.Drawing.Font("Segoe UI", 11.2F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, System.Convert.ToByte(0));
-            this.ConfigSummayLabel.ForeColor = System.Drawing.Color.FromArgb(23, 23, 23);
-            this.ConfigSummayLabel.Location = new System.Drawing.Point(292, 60);
-            this.ConfigSummayLabel.Name = "ConfigSummaryLabel";
-            this.ConfigSummayLabel.Size = new System.Drawing.Size(256, 20);
-            this.ConfigSummayLabel.Text = resourceSet.GetString("ConfigSummaryLabel", configCulture);
+            this.ConfigSummaryLabel.AutoSize = true;
+            this.ConfigSummaryLabel.Font = new System.Drawing.Font("Segoe UI", 11.2F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, System.Convert.ToByte(0));
+            this.ConfigSummaryLabel.ForeColor = System.Drawing.Color.FromArgb(23, 23, 23);
+            this.ConfigSummaryLabel.Location = new System.Drawing.Point(292, 60);
+            this.ConfigSummaryLabel.Name = "ConfigSummaryLabel";
+            this.ConfigSummaryLabel.Size = new System.Drawing.Size(256, 20);
+            this.ConfigSummaryLabel.Text = resourceSet.GetString("ConfigSummaryLabel", configCulture);
 
             //
             // StoreFrontCredsBanner
@@ -1184,7 +1184,7 @@ namespace ProbeEndPoint
             this.Controls.Add(this.SFValue);
             this.Controls.Add(this.SFUrlLabel);
             this.Controls.Add(this.StoreFrontCredsBanner);
-            this.Controls.Add(this.ConfigSummayLabel);
+            this.Controls.Add(this.ConfigSummaryLabel);
             this.Controls.Add(this.panel1);
             this.Controls.Add(this.TopPanel);
             this.Controls.Add(this.GatewayCredsBanner);
