@@ -1401,7 +1401,7 @@ namespace ProbeEndPoint
                 // request is one line: the numeric request code followed directly by its
                 // serialized payload. The reply is one line. Connect waits up to 30 seconds and
                 // throws if no server answers; the catch below handles that.
-                using var PipeClient = new NamedPipeClientStream(".", "2a70ffbe-3280-46e4-8e4e-5bf2feff4373", PipeDirection.InOut, PipeOptions.None);
+                using var PipeClient = new NamedPipeClientStream(".", Communication.PipeName, PipeDirection.InOut, PipeOptions.None);
                 PipeClient.Connect(30000);
                 var pipeReader = new StreamReader(PipeClient);
                 var pipeWriter = new StreamWriter(PipeClient);
@@ -1426,7 +1426,7 @@ namespace ProbeEndPoint
                     if ((ConfigData.Url != null && !ConfigData.Url.Equals(dirConfigData.Url))
                                 || !ConfigData.SiteId.Equals(dirConfigData.SiteId))
                     {
-                        using var PipeClient1 = new NamedPipeClientStream(".", "2a70ffbe-3280-46e4-8e4e-5bf2feff4373", PipeDirection.InOut, PipeOptions.None);
+                        using var PipeClient1 = new NamedPipeClientStream(".", Communication.PipeName, PipeDirection.InOut, PipeOptions.None);
                         PipeClient1.Connect(30000);
                         var pipeReader1 = new StreamReader(PipeClient1);
                         var pipeWriter1 = new StreamWriter(PipeClient1);
@@ -1445,7 +1445,7 @@ namespace ProbeEndPoint
                     }
                 }
 
-                using var PipeClient2 = new NamedPipeClientStream(".", "2a70ffbe-3280-46e4-8e4e-5bf2feff4373", PipeDirection.InOut, PipeOptions.None);
+                using var PipeClient2 = new NamedPipeClientStream(".", Communication.PipeName, PipeDirection.InOut, PipeOptions.None);
                 PipeClient2.Connect(30000);
                 var pipeReader2 = new StreamReader(PipeClient2);
                 var pipeWriter2 = new StreamWriter(PipeClient2);

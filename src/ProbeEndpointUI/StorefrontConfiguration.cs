@@ -1621,7 +1621,7 @@ namespace ProbeEndPoint
                     data.AuthenticationMode = formData.AuthenticationMode;
 
                     // The pipe name is fixed and must match the name the local service listens on.
-                    using NamedPipeClientStream client = new NamedPipeClientStream(".", "2a70ffbe-3280-46e4-8e4e-5bf2feff4373", PipeDirection.InOut, PipeOptions.None);
+                    using NamedPipeClientStream client = new NamedPipeClientStream(".", Communication.PipeName, PipeDirection.InOut, PipeOptions.None);
                     // Waits up to 30000 ms (30 s) for the service. A timeout throws into the catch
                     // below.
                     client.Connect(30000);
