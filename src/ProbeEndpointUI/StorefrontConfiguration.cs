@@ -370,8 +370,7 @@ namespace ProbeEndPoint
                 // The right edge grows by e.X on each move, with 1098 as its floor. Example: width
                 // 1200 and e.X = -150 give 1050. The drag then stops, and the next move snaps back
                 // to 1098.
-                int xx = Width < 1098 ? 1098 : Width + e.X;
-                this.Size = new Size(xx, this.Height);
+                this.Size = new Size(Width < 1098 ? 1098 : Width + e.X, this.Height);
 
                 if (this.Width > 1098)
                     this.isRightPanelDragged = true;
@@ -395,8 +394,7 @@ namespace ProbeEndPoint
             if (isBottomPanelDragged)
             {
                 // Same rule as the right edge, vertically, with a 590 floor.
-                int yy = Height < 590 ? 590 : Height + e.Y;
-                this.Size = new Size(Width, yy);
+                this.Size = new Size(Width, Height < 590 ? 590 : Height + e.Y);
 
                 if (this.Height > 590)
                     this.isBottomPanelDragged = true;
@@ -1414,8 +1412,7 @@ namespace ProbeEndPoint
             {
                 // This reads formData, not the text boxes, so NextButton_Click must copy the
                 // fields into formData before calling it.
-                AuthCredential check = await Storefront.GetHomeConfiguration(StoreFrontADRadioButton.Checked ? formData.StorefrontURL : formData.NetscalerGatewayUrl);
-                this.auth = check;
+                this.auth = await Storefront.GetHomeConfiguration(StoreFrontADRadioButton.Checked ? formData.StorefrontURL : formData.NetscalerGatewayUrl);
             }
             catch (Exception ex)
             {
@@ -1628,11 +1625,9 @@ namespace ProbeEndPoint
 
                     StreamReader sr = new StreamReader(client);
                     StreamWriter sw = new StreamWriter(client);
-                    var SerCon = SerializeHelper.Instance.GetConfigDataSFRequest(data);
                     // The message is one line: the character "1" followed by the serialized
                     // settings.
-                    string DefaultResponse = "1" + SerCon;
-                    sw.WriteLine(DefaultResponse);
+                    sw.WriteLine("1" + SerializeHelper.Instance.GetConfigDataSFRequest(data));
                     sw.Flush();
                     // The reply must be "True" or "False", and any other reply throws into the
                     // catch.
