@@ -1277,7 +1277,7 @@ namespace ProbeEndPoint
 
         private void SFTextBox_LostFocus(object sender, EventArgs e)
         {
-            bool InvalidUrl = false;
+            bool urlPatternMatched = false;
 
             if (this.StoreFrontURLWithUserText)
             {
@@ -1303,7 +1303,7 @@ namespace ProbeEndPoint
 
                     // This is true whenever the pattern matched, whatever the scheme check said.
                     // It picks the missing-scheme message in place of the format message.
-                    InvalidUrl = true;
+                    urlPatternMatched = true;
                 }
                 else
                 {
@@ -1315,7 +1315,7 @@ namespace ProbeEndPoint
                 if (!this.isStorefrontURLValid)
                 {
                     // The message appears only while the URL is marked invalid.
-                    this.SFErrorLabel.Text = InvalidUrl ? resourceSet.GetString("HttpOrHttpsMissingError") : resourceSet.GetString("SFUrlFormatError");
+                    this.SFErrorLabel.Text = urlPatternMatched ? resourceSet.GetString("HttpOrHttpsMissingError") : resourceSet.GetString("SFUrlFormatError");
                     this.SFErrorPanel.Visible = true;
                 }
             }
@@ -1324,7 +1324,7 @@ namespace ProbeEndPoint
 
         private void NGTextBox_LostFocus(object sender, EventArgs e)
         {
-            bool InvalidUrl = false;
+            bool urlPatternMatched = false;
 
             if (this.NetscalergatewayURLWithUserText)
             {
@@ -1345,7 +1345,7 @@ namespace ProbeEndPoint
                         this.disableNextButton();
                     }
 
-                    InvalidUrl = true;
+                    urlPatternMatched = true;
                 }
                 else
                 {
@@ -1356,7 +1356,7 @@ namespace ProbeEndPoint
 
                 if (!this.isNetscalergatewayURLValid)
                 {
-                    this.NGErrorLabel.Text = InvalidUrl ? resourceSet.GetString("HttpOrHttpsMissingError") : resourceSet.GetString("NGUrlFormatError");
+                    this.NGErrorLabel.Text = urlPatternMatched ? resourceSet.GetString("HttpOrHttpsMissingError") : resourceSet.GetString("NGUrlFormatError");
                     this.NGErrorPanel.Visible = true;
                 }
             }
@@ -1501,17 +1501,17 @@ namespace ProbeEndPoint
                     // The certificate prompt appears only when a certificate was recorded and
                     // flagged insecure. The user's answer comes back through
                     // Globals.ProceedWithInvalidCertSF.
-                    certificate probe = null;
+                    certificate certificateWarning = null;
 
                     if (formData.AuthenticationMode == 0)
                     {
-                        probe = new certificate(false) { StartPosition = FormStartPosition.CenterParent };
-                        probe.ShowDialog(this); //show 
+                        certificateWarning = new certificate(false) { StartPosition = FormStartPosition.CenterParent };
+                        certificateWarning.ShowDialog(this); //show 
                     }
                     else if (formData.AuthenticationMode == 1 || formData.AuthenticationMode == 2)
                     {
-                        probe = new certificate() { StartPosition = FormStartPosition.CenterParent };
-                        probe.ShowDialog(this);
+                        certificateWarning = new certificate() { StartPosition = FormStartPosition.CenterParent };
+                        certificateWarning.ShowDialog(this);
                     }
 
                     // Proceed if yes is selected
@@ -1691,11 +1691,8 @@ namespace ProbeEndPoint
             this.NotificationInProgressIcon.Visible = false;
         }
 
-        /// <summary>
-        /// The parameter holds the toggle state, not a visibility.
-        /// </summary>
-        private void SetStorefrontSiteAggregation(bool isVisible) {
-            this.isSiteAggregationCheckBoxChecked = isVisible;
+        private void SetStorefrontSiteAggregation(bool isChecked) {
+            this.isSiteAggregationCheckBoxChecked = isChecked;
         }
 
         /// <summary>
