@@ -1381,21 +1381,21 @@ namespace ProbeEndPoint
             formData.CloudCheckBoxChecked = CloudCheckBoxToggleOnButton.Checked;
 
             var logger = LogFactory.Instance;
-            bool res1 = true, res2 = false;
+            bool agentStored = true, directorStored = false;
 
             try
             {
-                DirectorConfigData ConfigData = new DirectorConfigData();
+                DirectorConfigData newDirConfigData = new DirectorConfigData();
 
-                ConfigData.Domain = formData.ObrotroDirectorDomain;
-                ConfigData.Password = formData.ObrotroDirectorPassword;
-                ConfigData.SiteId = formData.ObrotroSiteId;
-                ConfigData.SiteName = formData.ObrotroSiteName;
-                ConfigData.Url = formData.ObrotroDirectorURL;
-                ConfigData.UserName = formData.ObrotroDirectorUsername;
-                ConfigData.ClientId = formData.CloudClientID;
-                ConfigData.ClientSecret = formData.CloudSecretKey;
-                ConfigData.CustomerId = formData.CloudCustomerId;
+                newDirConfigData.Domain = formData.ObrotroDirectorDomain;
+                newDirConfigData.Password = formData.ObrotroDirectorPassword;
+                newDirConfigData.SiteId = formData.ObrotroSiteId;
+                newDirConfigData.SiteName = formData.ObrotroSiteName;
+                newDirConfigData.Url = formData.ObrotroDirectorURL;
+                newDirConfigData.UserName = formData.ObrotroDirectorUsername;
+                newDirConfigData.ClientId = formData.CloudClientID;
+                newDirConfigData.ClientSecret = formData.CloudSecretKey;
+                newDirConfigData.CustomerId = formData.CloudCustomerId;
 
                 // All three exchanges use the same pipe name, and each opens its own connection. A
                 // request is one line: the numeric request code followed directly by its
@@ -1423,8 +1423,8 @@ namespace ProbeEndPoint
                 // "-1".
                 if (dirConfigData != null)
                 {
-                    if ((ConfigData.Url != null && !ConfigData.Url.Equals(dirConfigData.Url))
-                                || !ConfigData.SiteId.Equals(dirConfigData.SiteId))
+                    if ((newDirConfigData.Url != null && !newDirConfigData.Url.Equals(dirConfigData.Url))
+                                || !newDirConfigData.SiteId.Equals(dirConfigData.SiteId))
                     {
                         using var PipeClient1 = new NamedPipeClientStream(".", Communication.PipeName, PipeDirection.InOut, PipeOptions.None);
                         PipeClient1.Connect(30000);
@@ -1438,7 +1438,7 @@ namespace ProbeEndPoint
                         var response1 = pipeReader1.ReadLine();
                         // A reply other than "True" or "False" (case-insensitive) makes bool.Parse
                         // throw, and control passes to the catch.
-                        res1 = bool.Parse(response1);
+                        agentStored = bool.Parse(response1);
                         pipeWriter1.Close();
                         pipeReader1.Close();
                         PipeClient1.Dispose();
@@ -1450,11 +1450,11 @@ namespace ProbeEndPoint
                 var pipeReader2 = new StreamReader(PipeClient2);
                 var pipeWriter2 = new StreamWriter(PipeClient2);
                 
-                string configDataDirRequest = SerializeHelper.Instance.GetConfigDataDirRequest(ConfigData);
+                string configDataDirRequest = SerializeHelper.Instance.GetConfigDataDirRequest(newDirConfigData);
                 pipeWriter2.WriteLine((int)Communication.ConfigDataRequest.SetConfigDataDir + configDataDirRequest);
                 pipeWriter2.Flush();
                 var response2 = pipeReader2.ReadLine();
-                res2 = bool.Parse(response2);
+                directorStored = bool.Parse(response2);
                 pipeWriter2.Close();
                 pipeReader2.Close();
                 PipeClient2.Dispose();
@@ -1468,7 +1468,7 @@ namespace ProbeEndPoint
 
             // A failed or refused save keeps this page open, with the failure in the notification
             // of the current mode.
-            if (!res1 || !res2)
+            if (!agentStored || !directorStored)
             {
                 if (CloudCheckBoxToggleOnButton.Checked)
                 {
