@@ -778,7 +778,7 @@ namespace ProbeEndPoint
         /// </summary>
         private void DisplayErrorMessage(Label controlLabel, Label ErrorLabel, Panel ErrorPanel)
         {
-            ErrorLabel.Text = controlLabel.Text.ToString() + " " + resourceSet.GetString("EmptyError");
+            ErrorLabel.Text = controlLabel.Text + " " + resourceSet.GetString("EmptyError");
             ErrorPanel.Visible = true;
         }
 
@@ -787,7 +787,7 @@ namespace ProbeEndPoint
         /// </summary>
         private bool EmptyControl(Control control)
         {
-            return string.IsNullOrEmpty(control.Text.ToString());
+            return string.IsNullOrEmpty(control.Text);
         }
 
         /// <summary>
@@ -880,9 +880,9 @@ namespace ProbeEndPoint
             if (ObrotroDirectorURLWithUserText)
             {
                 Regex regex = new Regex(@"^(?:http(s)?:\/\/)?[\w.-]+(?:\.[\w\.-]+)+[\w\-\._~:/?#[\]@!\$&'\(\)\*\+,;=.]+$");
-                if (regex.Match(ObrotroDirectorTextBox.Text.ToString()).Success) // matches the Storefront url regular expression
+                if (regex.Match(ObrotroDirectorTextBox.Text).Success) // matches the Storefront url regular expression
                 {
-                    if (isURLPrefixedWithHttpOrHttps(ObrotroDirectorTextBox.Text.ToString()))
+                    if (isURLPrefixedWithHttpOrHttps(ObrotroDirectorTextBox.Text))
                     {
                         ObrotroDirectorURLWithUserText = true;
                         isObrotroDirectorURLValid = true;
@@ -1064,10 +1064,10 @@ namespace ProbeEndPoint
             NotificationInProgressIcon.Update();
             NotificationInProgressIcon.Refresh();
 
-            DirectorService.Instance.DirectorUri = ObrotroDirectorTextBox.Text.ToString();
-            DirectorService.Instance.Domain = DomainTextBox.Text.ToString();
-            DirectorService.Instance.Password = DirectorPasswordTextBox.Text.ToString();
-            DirectorService.Instance.UserName = DirectorUsernameTextBox.Text.ToString();
+            DirectorService.Instance.DirectorUri = ObrotroDirectorTextBox.Text;
+            DirectorService.Instance.Domain = DomainTextBox.Text;
+            DirectorService.Instance.Password = DirectorPasswordTextBox.Text;
+            DirectorService.Instance.UserName = DirectorUsernameTextBox.Text;
 
             String LogOnResult = DirectorService.Instance.LogOn();
             
@@ -1168,9 +1168,9 @@ namespace ProbeEndPoint
                 return;
             }
 
-            DirectorService.Instance.ClientId = CloudClientIDTextBox.Text.ToString();
-            DirectorService.Instance.SecretKey = CloudSecretKeyTextBox.Text.ToString();
-            DirectorService.Instance.CustomerId = CloudCustomerNameTextBox.Text.ToString();
+            DirectorService.Instance.ClientId = CloudClientIDTextBox.Text;
+            DirectorService.Instance.SecretKey = CloudSecretKeyTextBox.Text;
+            DirectorService.Instance.CustomerId = CloudCustomerNameTextBox.Text;
             // Staging and region come from formData, not from controls on this form.
             DirectorService.Instance.Staging = formData.Stage;
             DirectorService.Instance.Region = formData.Region;
@@ -1284,7 +1284,7 @@ namespace ProbeEndPoint
             if (thisFirstItem is SiteItem)
             {
                 // check object is legitimate Site
-                return (!(thisFirstItem.Name.Equals(resourceSet.GetString("SelectedSiteLabel", configCulture)) && thisFirstItem.Id.ToString().Equals("0")));
+                return (!(thisFirstItem.Name.Equals(resourceSet.GetString("SelectedSiteLabel", configCulture)) && thisFirstItem.Id.Equals("0")));
             }
             return false;
         }
@@ -1313,9 +1313,9 @@ namespace ProbeEndPoint
                 EnableSitesBox();
             }
 
-            formData.CloudCustomerId = CloudCustomerNameTextBox.Text.ToString();
-            formData.CloudClientID = CloudClientIDTextBox.Text.ToString();
-            formData.CloudSecretKey = CloudSecretKeyTextBox.Text.ToString();
+            formData.CloudCustomerId = CloudCustomerNameTextBox.Text;
+            formData.CloudClientID = CloudClientIDTextBox.Text;
+            formData.CloudSecretKey = CloudSecretKeyTextBox.Text;
         }
 
         /// <summary>
@@ -1342,10 +1342,10 @@ namespace ProbeEndPoint
                 EnableSitesBox();
             }
 
-            formData.ObrotroDirectorURL = ObrotroDirectorTextBox.Text.ToString();
-            formData.ObrotroDirectorUsername = DirectorUsernameTextBox.Text.ToString();
-            formData.ObrotroDirectorDomain = DomainTextBox.Text.ToString();
-            formData.ObrotroDirectorPassword = DirectorPasswordTextBox.Text.ToString();
+            formData.ObrotroDirectorURL = ObrotroDirectorTextBox.Text;
+            formData.ObrotroDirectorUsername = DirectorUsernameTextBox.Text;
+            formData.ObrotroDirectorDomain = DomainTextBox.Text;
+            formData.ObrotroDirectorPassword = DirectorPasswordTextBox.Text;
         }
 
         /// <summary>
@@ -1355,14 +1355,14 @@ namespace ProbeEndPoint
         private void NextButton_Click(object sender, EventArgs e)
         {
             formData.ObrotroSiteId = (SitesBox.SelectedValue == null) ? "-1" : SitesBox.SelectedValue.ToString();
-            formData.ObrotroSiteName = (SitesBox.Text == null) ? "-1" : SitesBox.Text.ToString();
+            formData.ObrotroSiteName = (SitesBox.Text == null) ? "-1" : SitesBox.Text;
 
             if (CloudCheckBoxToggleOnButton.Checked == false)
             {
-                formData.ObrotroDirectorURL = ObrotroDirectorTextBox.Text.ToString();
-                formData.ObrotroDirectorUsername = DirectorUsernameTextBox.Text.ToString();
-                formData.ObrotroDirectorDomain = DomainTextBox.Text.ToString();
-                formData.ObrotroDirectorPassword = DirectorPasswordTextBox.Text.ToString();
+                formData.ObrotroDirectorURL = ObrotroDirectorTextBox.Text;
+                formData.ObrotroDirectorUsername = DirectorUsernameTextBox.Text;
+                formData.ObrotroDirectorDomain = DomainTextBox.Text;
+                formData.ObrotroDirectorPassword = DirectorPasswordTextBox.Text;
                 formData.CloudCustomerId = null;
                 formData.CloudClientID = null;
                 formData.CloudSecretKey = null;
@@ -1373,9 +1373,9 @@ namespace ProbeEndPoint
                 formData.ObrotroDirectorUsername = null;
                 formData.ObrotroDirectorDomain = null;
                 formData.ObrotroDirectorPassword = null;
-                formData.CloudCustomerId = CloudCustomerNameTextBox.Text.ToString();
-                formData.CloudClientID = CloudClientIDTextBox.Text.ToString();
-                formData.CloudSecretKey = CloudSecretKeyTextBox.Text.ToString();
+                formData.CloudCustomerId = CloudCustomerNameTextBox.Text;
+                formData.CloudClientID = CloudClientIDTextBox.Text;
+                formData.CloudSecretKey = CloudSecretKeyTextBox.Text;
             }
 
             formData.CloudCheckBoxChecked = CloudCheckBoxToggleOnButton.Checked;

@@ -706,7 +706,7 @@ namespace ProbeEndPoint
         /// </summary>
         private bool EmptyControl(System.Windows.Forms.Control control)
         {
-            return (string.IsNullOrEmpty(control.Text.ToString())) ? true : false;
+            return (string.IsNullOrEmpty(control.Text)) ? true : false;
         }
 
 
@@ -717,7 +717,7 @@ namespace ProbeEndPoint
         /// </summary>
         private void DisplayEmptyMessage(System.Windows.Forms.Label controlLabel, Label ErrorLabel, Panel ErrorPanel)
         {
-            ErrorLabel.Text = controlLabel.Text.ToString() + " " + resourceSet.GetString("EmptyError");
+            ErrorLabel.Text = controlLabel.Text + " " + resourceSet.GetString("EmptyError");
             ErrorPanel.Visible = true;
 
         }
@@ -997,7 +997,7 @@ namespace ProbeEndPoint
 
             if (!emptyControl || !placeholderControl)
             {
-                if (!reg.Match(this.UsernameTextBox.Text.ToString()).Success)
+                if (!reg.Match(this.UsernameTextBox.Text).Success)
                 {
                     this.UsernameErrorLabel.Text = resourceSet.GetString("SFUsernameError");
                     this.UsernameErrorPanel.Visible = true;
@@ -1025,7 +1025,7 @@ namespace ProbeEndPoint
 
             if (!emptyControl || !placeholderControl)
             {
-                if (!reg.Match(this.GatewayUsernameTextBox.Text.ToString()).Success)
+                if (!reg.Match(this.GatewayUsernameTextBox.Text).Success)
                 {
                     this.GatewayUsernameErrorLabel.Text = resourceSet.GetString("SFUsernameError");
                     this.GatewayUsernameErrorPanel.Visible = true;
@@ -1154,7 +1154,7 @@ namespace ProbeEndPoint
 
                 if (!emptyControl || !placeholderControl)
                 {
-                    if (!reg.Match(this.MFAAuthenticationTextBox.Text.ToString()).Success || string.IsNullOrEmpty(this.MFAAuthenticationTextBox.Text.ToString()))
+                    if (!reg.Match(this.MFAAuthenticationTextBox.Text).Success || string.IsNullOrEmpty(this.MFAAuthenticationTextBox.Text))
                     {
                         this.MFAAuthenticationErrorLabel.Text = resourceSet.GetString("MFAErrorLabel");
                         this.MFAAuthenticationErrorPanel.Visible = true;
@@ -1284,10 +1284,10 @@ namespace ProbeEndPoint
                 // The scheme is optional in this pattern. It needs at least one dot-separated part
                 // after the host start.
                 Regex reg = new Regex("^(?:http(s)?:\\/\\/)?[\\w.-]+(?:\\.[\\w\\.-]+)+[\\w\\-\\._~:/?#[\\]@!\\$&'\\(\\)\\*\\+,;=.]+$");
-                if (reg.Match(this.SFTextBox.Text.ToString()).Success)
+                if (reg.Match(this.SFTextBox.Text).Success)
                 {
                     // A match without the scheme marks the URL invalid and turns Next off.
-                    if (this.isURLPrefixedWithHttpOrHttps(this.SFTextBox.Text.ToString()))
+                    if (this.isURLPrefixedWithHttpOrHttps(this.SFTextBox.Text))
                     {
                         this.StoreFrontURLWithUserText = true;
                         this.isStorefrontURLValid = true;
@@ -1329,9 +1329,9 @@ namespace ProbeEndPoint
             if (this.NetscalergatewayURLWithUserText)
             {
                 Regex reg = new Regex("^(?:http(s)?:\\/\\/)?[\\w.-]+(?:\\.[\\w\\.-]+)+[\\w\\-\\._~:/?#[\\]@!\\$&'\\(\\)\\*\\+,;=.]+$");
-                if (reg.Match(this.NGTextBox.Text.ToString()).Success)
+                if (reg.Match(this.NGTextBox.Text).Success)
                 {
-                    if (this.isURLPrefixedWithHttpOrHttps(this.NGTextBox.Text.ToString()))
+                    if (this.isURLPrefixedWithHttpOrHttps(this.NGTextBox.Text))
                     {
                         this.NetscalergatewayURLWithUserText = true;
                         this.isNetscalergatewayURLValid = true;
@@ -1433,21 +1433,21 @@ namespace ProbeEndPoint
 
             if (StoreFrontADRadioButton.Checked)
             {
-                formData.StorefrontURL = this.SFTextBox.Text.ToString();
-                formData.StorefrontUsername = this.UsernameTextBox.Text.ToString();
-                formData.StorefrontPassword = this.PasswordTextBox.Text.ToString();
+                formData.StorefrontURL = this.SFTextBox.Text;
+                formData.StorefrontUsername = this.UsernameTextBox.Text;
+                formData.StorefrontPassword = this.PasswordTextBox.Text;
             }
             else
             {
-                formData.NetscalerGatewayUrl = this.NGTextBox.Text.ToString();
-                formData.NetscalerGatewayUserName = this.GatewayUsernameTextBox.Text.ToString();
-                formData.NetscalerGatewayPassword = this.GatewayPasswordTextBox.Text.ToString();
+                formData.NetscalerGatewayUrl = this.NGTextBox.Text;
+                formData.NetscalerGatewayUserName = this.GatewayUsernameTextBox.Text;
+                formData.NetscalerGatewayPassword = this.GatewayPasswordTextBox.Text;
 
                 // The key is stored only while the checkbox is on. In gateway mode with the box
                 // off it is set to null before sign-in.
                 if (this.isMFACheckBoxChecked)
                 {
-                    formData.MFARegistrationKey = this.MFAAuthenticationTextBox.Text.ToString();
+                    formData.MFARegistrationKey = this.MFAAuthenticationTextBox.Text;
                 }
             }
 
