@@ -857,7 +857,7 @@ namespace ProbeEndPoint
             this.MFALabel.Name = "MFALabel";
             this.MFALabel.Size = new System.Drawing.Size(68, 15);
             this.MFALabel.Font = new System.Drawing.Font("Segoe UI", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, System.Convert.ToByte(0));
-            this.MFALabel.Text = resourceSet.GetString("MFALabel", configCulture); ;
+            this.MFALabel.Text = resourceSet.GetString("MFALabel", configCulture);
             //
             // MFAValue
             //
@@ -1000,7 +1000,7 @@ namespace ProbeEndPoint
             this.SFEdit.Name = "SFEdit";
             this.SFEdit.Size = new System.Drawing.Size(80, 24);
             this.SFEdit.TabIndex = 0;
-            this.SFEdit.Text = resourceSet.GetString("SFEdit"); ;
+            this.SFEdit.Text = resourceSet.GetString("SFEdit");
             this.SFEdit.UseVisualStyleBackColor = false;
             this.SFEdit.Click += new System.EventHandler(this.SFEdit_Click);
             this.SFEdit.Cursor = System.Windows.Forms.Cursors.Hand;
@@ -1016,7 +1016,7 @@ namespace ProbeEndPoint
             this.ViewPREdit.Name = "ViewPREdit";
             this.ViewPREdit.Size = new System.Drawing.Size(80, 24);
             this.ViewPREdit.TabIndex = 1;
-            this.ViewPREdit.Text = resourceSet.GetString("ViewPREdit"); ;
+            this.ViewPREdit.Text = resourceSet.GetString("ViewPREdit");
             this.ViewPREdit.UseVisualStyleBackColor = false;
             this.ViewPREdit.Click += new System.EventHandler(this.ViewPREdit_Click);
             this.ViewPREdit.Cursor = System.Windows.Forms.Cursors.Hand;
