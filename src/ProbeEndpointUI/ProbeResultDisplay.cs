@@ -49,7 +49,7 @@ namespace ProbeEndPoint
         /// <summary>
         /// True when the username carries its own domain, so an empty domain is allowed.
         /// </summary>
-        bool DomainShoudBeEmpty = false;
+        bool DomainShouldBeEmpty = false;
         /// <summary>
         /// Held true while code writes the placeholder, so TextChanged does not treat the write as
         /// user input.
@@ -730,7 +730,7 @@ namespace ProbeEndPoint
         private void EnableValidateButton()
         {
             if(!isUsernameEmpty && !isPasswordEmpty 
-                && ((!isDomainEmpty || DomainShoudBeEmpty) && ObrotroDirectorURLWithUserText))
+                && ((!isDomainEmpty || DomainShouldBeEmpty) && ObrotroDirectorURLWithUserText))
             {
                 ValidateCredentialsButton.Enabled = true;
             }
@@ -778,7 +778,7 @@ namespace ProbeEndPoint
         /// </summary>
         private void DisplayErrorMessage(Label controlLabel, Label ErrorLabel, Panel ErrorPanel)
         {
-            ErrorLabel.Text = controlLabel.Text.ToString() + " " + resourceSet.GetString("EmptyError");
+            ErrorLabel.Text = controlLabel.Text + " " + resourceSet.GetString("EmptyError");
             ErrorPanel.Visible = true;
         }
 
@@ -787,7 +787,7 @@ namespace ProbeEndPoint
         /// </summary>
         private bool EmptyControl(Control control)
         {
-            return string.IsNullOrEmpty(control.Text.ToString());
+            return string.IsNullOrEmpty(control.Text);
         }
 
         /// <summary>
@@ -796,9 +796,9 @@ namespace ProbeEndPoint
         private void ObrotroDirectorTextBox_Validating(object sender, EventArgs e)
         {
             bool EmptyTextBox = EmptyControl(ObrotroDirectorTextBox);
-            bool PlacholderTextBox = PlaceholderControl(ObrotroDirectorTextBox, resourceSet.GetString("ObrotroDirectorTextBox"));
+            bool PlaceholderTextBox = PlaceholderControl(ObrotroDirectorTextBox, resourceSet.GetString("ObrotroDirectorTextBox"));
 
-            if (EmptyTextBox || PlacholderTextBox)
+            if (EmptyTextBox || PlaceholderTextBox)
             {
                 ObrotroDirectorURLWithUserText = false;
 
@@ -880,9 +880,9 @@ namespace ProbeEndPoint
             if (ObrotroDirectorURLWithUserText)
             {
                 Regex regex = new Regex(@"^(?:http(s)?:\/\/)?[\w.-]+(?:\.[\w\.-]+)+[\w\-\._~:/?#[\]@!\$&'\(\)\*\+,;=.]+$");
-                if (regex.Match(ObrotroDirectorTextBox.Text.ToString()).Success) // matches the Storefront url regular expression
+                if (regex.Match(ObrotroDirectorTextBox.Text).Success) // matches the Storefront url regular expression
                 {
-                    if (isURLPrefixedWithHttpOrHttps(ObrotroDirectorTextBox.Text.ToString()))
+                    if (isURLPrefixedWithHttpOrHttps(ObrotroDirectorTextBox.Text))
                     {
                         ObrotroDirectorURLWithUserText = true;
                         isObrotroDirectorURLValid = true;
@@ -952,18 +952,18 @@ namespace ProbeEndPoint
                 disableValidateButton();
             }
             // A username with a backslash or "@" already names its domain, so the domain box is
-            // disabled and no longer required (DomainShoudBeEmpty), and its error is cleared.
+            // disabled and no longer required (DomainShouldBeEmpty), and its error is cleared.
             if (DirectorUsernameTextBox.Text.Contains(@"\") || DirectorUsernameTextBox.Text.Contains("@"))
             {
                 DomainTextBox.Enabled = false;
-                DomainShoudBeEmpty = true;
+                DomainShouldBeEmpty = true;
                 DomainErrorLabel.Text = "";
                 DomainErrorPanel.Visible = false;
             }
             else
             {
                 DomainTextBox.Enabled = true;
-                DomainShoudBeEmpty = false;
+                DomainShouldBeEmpty = false;
             }
         }
 
@@ -994,7 +994,7 @@ namespace ProbeEndPoint
 
             DisplayErrorMessage(DomainLabel, DomainErrorLabel, DomainErrorPanel);
 
-            if (DomainShoudBeEmpty)
+            if (DomainShouldBeEmpty)
             {
                 DomainErrorLabel.Text = "";
                 DomainErrorPanel.Visible = false;
@@ -1055,7 +1055,7 @@ namespace ProbeEndPoint
         /// icon set by the caller are forced to paint here first. Without Invalidate, Update and
         /// Refresh the user would see no change until the call finished.
         /// </summary>
-        private void CheckDirectorRechability()
+        private void CheckDirectorReachability()
         {
             NotificationString.Invalidate();
             NotificationString.Update();
@@ -1064,10 +1064,10 @@ namespace ProbeEndPoint
             NotificationInProgressIcon.Update();
             NotificationInProgressIcon.Refresh();
 
-            DirectorService.Instance.DirectorUri = ObrotroDirectorTextBox.Text.ToString();
-            DirectorService.Instance.Domain = DomainTextBox.Text.ToString();
-            DirectorService.Instance.Password = DirectorPasswordTextBox.Text.ToString();
-            DirectorService.Instance.UserName = DirectorUsernameTextBox.Text.ToString();
+            DirectorService.Instance.DirectorUri = ObrotroDirectorTextBox.Text;
+            DirectorService.Instance.Domain = DomainTextBox.Text;
+            DirectorService.Instance.Password = DirectorPasswordTextBox.Text;
+            DirectorService.Instance.UserName = DirectorUsernameTextBox.Text;
 
             String LogOnResult = DirectorService.Instance.LogOn();
             
@@ -1148,7 +1148,7 @@ namespace ProbeEndPoint
         /// Runs on the UI thread like the on-premises check, so the waiting text and icon are
         /// painted before any blocking call.
         /// </summary>
-        private void CheckCloudDirectorRechability()
+        private void CheckCloudDirectorReachability()
         {
             CloudNotificationString.Invalidate();
             CloudNotificationString.Update();
@@ -1168,9 +1168,9 @@ namespace ProbeEndPoint
                 return;
             }
 
-            DirectorService.Instance.ClientId = CloudClientIDTextBox.Text.ToString();
-            DirectorService.Instance.SecretKey = CloudSecretKeyTextBox.Text.ToString();
-            DirectorService.Instance.CustomerId = CloudCustomerNameTextBox.Text.ToString();
+            DirectorService.Instance.ClientId = CloudClientIDTextBox.Text;
+            DirectorService.Instance.SecretKey = CloudSecretKeyTextBox.Text;
+            DirectorService.Instance.CustomerId = CloudCustomerNameTextBox.Text;
             // Staging and region come from formData, not from controls on this form.
             DirectorService.Instance.Staging = formData.Stage;
             DirectorService.Instance.Region = formData.Region;
@@ -1284,7 +1284,7 @@ namespace ProbeEndPoint
             if (thisFirstItem is SiteItem)
             {
                 // check object is legitimate Site
-                return (!(thisFirstItem.Name.Equals(resourceSet.GetString("SelectedSiteLabel", configCulture)) && thisFirstItem.Id.ToString().Equals("0")));
+                return (!(thisFirstItem.Name.Equals(resourceSet.GetString("SelectedSiteLabel", configCulture)) && thisFirstItem.Id.Equals("0")));
             }
             return false;
         }
@@ -1304,7 +1304,7 @@ namespace ProbeEndPoint
             CloudNotificationString.Text = resourceSet.GetString("WaitingButton");
 
             // check Connection to Director
-            CheckCloudDirectorRechability();
+            CheckCloudDirectorReachability();
             CloudValidateCredentialsButton.Enabled = true;
 
             if (SitesBoxPopulated())
@@ -1313,9 +1313,9 @@ namespace ProbeEndPoint
                 EnableSitesBox();
             }
 
-            formData.CloudCustomerId = CloudCustomerNameTextBox.Text.ToString();
-            formData.CloudClientID = CloudClientIDTextBox.Text.ToString();
-            formData.CloudSecretKey = CloudSecretKeyTextBox.Text.ToString();
+            formData.CloudCustomerId = CloudCustomerNameTextBox.Text;
+            formData.CloudClientID = CloudClientIDTextBox.Text;
+            formData.CloudSecretKey = CloudSecretKeyTextBox.Text;
         }
 
         /// <summary>
@@ -1333,7 +1333,7 @@ namespace ProbeEndPoint
             NotificationString.Text = resourceSet.GetString("WaitingButton");
 
             // check Connection to Director
-            CheckDirectorRechability();
+            CheckDirectorReachability();
             ValidateCredentialsButton.Enabled = true;
 
             if (SitesBoxPopulated())
@@ -1342,10 +1342,10 @@ namespace ProbeEndPoint
                 EnableSitesBox();
             }
 
-            formData.ObrotroDirectorURL = ObrotroDirectorTextBox.Text.ToString();
-            formData.ObrotroDirectorUsername = DirectorUsernameTextBox.Text.ToString();
-            formData.ObrotroDirectorDomain = DomainTextBox.Text.ToString();
-            formData.ObrotroDirectorPassword = DirectorPasswordTextBox.Text.ToString();
+            formData.ObrotroDirectorURL = ObrotroDirectorTextBox.Text;
+            formData.ObrotroDirectorUsername = DirectorUsernameTextBox.Text;
+            formData.ObrotroDirectorDomain = DomainTextBox.Text;
+            formData.ObrotroDirectorPassword = DirectorPasswordTextBox.Text;
         }
 
         /// <summary>
@@ -1355,14 +1355,14 @@ namespace ProbeEndPoint
         private void NextButton_Click(object sender, EventArgs e)
         {
             formData.ObrotroSiteId = (SitesBox.SelectedValue == null) ? "-1" : SitesBox.SelectedValue.ToString();
-            formData.ObrotroSiteName = (SitesBox.Text == null) ? "-1" : SitesBox.Text.ToString();
+            formData.ObrotroSiteName = (SitesBox.Text == null) ? "-1" : SitesBox.Text;
 
             if (CloudCheckBoxToggleOnButton.Checked == false)
             {
-                formData.ObrotroDirectorURL = ObrotroDirectorTextBox.Text.ToString();
-                formData.ObrotroDirectorUsername = DirectorUsernameTextBox.Text.ToString();
-                formData.ObrotroDirectorDomain = DomainTextBox.Text.ToString();
-                formData.ObrotroDirectorPassword = DirectorPasswordTextBox.Text.ToString();
+                formData.ObrotroDirectorURL = ObrotroDirectorTextBox.Text;
+                formData.ObrotroDirectorUsername = DirectorUsernameTextBox.Text;
+                formData.ObrotroDirectorDomain = DomainTextBox.Text;
+                formData.ObrotroDirectorPassword = DirectorPasswordTextBox.Text;
                 formData.CloudCustomerId = null;
                 formData.CloudClientID = null;
                 formData.CloudSecretKey = null;
@@ -1373,35 +1373,35 @@ namespace ProbeEndPoint
                 formData.ObrotroDirectorUsername = null;
                 formData.ObrotroDirectorDomain = null;
                 formData.ObrotroDirectorPassword = null;
-                formData.CloudCustomerId = CloudCustomerNameTextBox.Text.ToString();
-                formData.CloudClientID = CloudClientIDTextBox.Text.ToString();
-                formData.CloudSecretKey = CloudSecretKeyTextBox.Text.ToString();
+                formData.CloudCustomerId = CloudCustomerNameTextBox.Text;
+                formData.CloudClientID = CloudClientIDTextBox.Text;
+                formData.CloudSecretKey = CloudSecretKeyTextBox.Text;
             }
 
             formData.CloudCheckBoxChecked = CloudCheckBoxToggleOnButton.Checked;
 
             var logger = LogFactory.Instance;
-            bool res1 = true, res2 = false;
+            bool agentStored = true, directorStored = false;
 
             try
             {
-                DirectorConfigData ConfigData = new DirectorConfigData();
+                DirectorConfigData newDirConfigData = new DirectorConfigData();
 
-                ConfigData.Domain = formData.ObrotroDirectorDomain;
-                ConfigData.Password = formData.ObrotroDirectorPassword;
-                ConfigData.SiteId = formData.ObrotroSiteId;
-                ConfigData.SiteName = formData.ObrotroSiteName;
-                ConfigData.Url = formData.ObrotroDirectorURL;
-                ConfigData.UserName = formData.ObrotroDirectorUsername;
-                ConfigData.ClientId = formData.CloudClientID;
-                ConfigData.ClientSecret = formData.CloudSecretKey;
-                ConfigData.CustomerId = formData.CloudCustomerId;
+                newDirConfigData.Domain = formData.ObrotroDirectorDomain;
+                newDirConfigData.Password = formData.ObrotroDirectorPassword;
+                newDirConfigData.SiteId = formData.ObrotroSiteId;
+                newDirConfigData.SiteName = formData.ObrotroSiteName;
+                newDirConfigData.Url = formData.ObrotroDirectorURL;
+                newDirConfigData.UserName = formData.ObrotroDirectorUsername;
+                newDirConfigData.ClientId = formData.CloudClientID;
+                newDirConfigData.ClientSecret = formData.CloudSecretKey;
+                newDirConfigData.CustomerId = formData.CloudCustomerId;
 
                 // All three exchanges use the same pipe name, and each opens its own connection. A
                 // request is one line: the numeric request code followed directly by its
                 // serialized payload. The reply is one line. Connect waits up to 30 seconds and
                 // throws if no server answers; the catch below handles that.
-                using var PipeClient = new NamedPipeClientStream(".", "2a70ffbe-3280-46e4-8e4e-5bf2feff4373", PipeDirection.InOut, PipeOptions.None);
+                using var PipeClient = new NamedPipeClientStream(".", Communication.PipeName, PipeDirection.InOut, PipeOptions.None);
                 PipeClient.Connect(30000);
                 var pipeReader = new StreamReader(PipeClient);
                 var pipeWriter = new StreamWriter(PipeClient);
@@ -1423,10 +1423,10 @@ namespace ProbeEndPoint
                 // "-1".
                 if (dirConfigData != null)
                 {
-                    if ((ConfigData.Url != null && !ConfigData.Url.Equals(dirConfigData.Url))
-                                || !ConfigData.SiteId.Equals(dirConfigData.SiteId))
+                    if ((newDirConfigData.Url != null && !newDirConfigData.Url.Equals(dirConfigData.Url))
+                                || !newDirConfigData.SiteId.Equals(dirConfigData.SiteId))
                     {
-                        using var PipeClient1 = new NamedPipeClientStream(".", "2a70ffbe-3280-46e4-8e4e-5bf2feff4373", PipeDirection.InOut, PipeOptions.None);
+                        using var PipeClient1 = new NamedPipeClientStream(".", Communication.PipeName, PipeDirection.InOut, PipeOptions.None);
                         PipeClient1.Connect(30000);
                         var pipeReader1 = new StreamReader(PipeClient1);
                         var pipeWriter1 = new StreamWriter(PipeClient1);
@@ -1438,23 +1438,23 @@ namespace ProbeEndPoint
                         var response1 = pipeReader1.ReadLine();
                         // A reply other than "True" or "False" (case-insensitive) makes bool.Parse
                         // throw, and control passes to the catch.
-                        res1 = bool.Parse(response1);
+                        agentStored = bool.Parse(response1);
                         pipeWriter1.Close();
                         pipeReader1.Close();
                         PipeClient1.Dispose();
                     }
                 }
 
-                using var PipeClient2 = new NamedPipeClientStream(".", "2a70ffbe-3280-46e4-8e4e-5bf2feff4373", PipeDirection.InOut, PipeOptions.None);
+                using var PipeClient2 = new NamedPipeClientStream(".", Communication.PipeName, PipeDirection.InOut, PipeOptions.None);
                 PipeClient2.Connect(30000);
                 var pipeReader2 = new StreamReader(PipeClient2);
                 var pipeWriter2 = new StreamWriter(PipeClient2);
                 
-                string configDataDirRequest = SerializeHelper.Instance.GetConfigDataDirRequest(ConfigData);
+                string configDataDirRequest = SerializeHelper.Instance.GetConfigDataDirRequest(newDirConfigData);
                 pipeWriter2.WriteLine((int)Communication.ConfigDataRequest.SetConfigDataDir + configDataDirRequest);
                 pipeWriter2.Flush();
                 var response2 = pipeReader2.ReadLine();
-                res2 = bool.Parse(response2);
+                directorStored = bool.Parse(response2);
                 pipeWriter2.Close();
                 pipeReader2.Close();
                 PipeClient2.Dispose();
@@ -1468,7 +1468,7 @@ namespace ProbeEndPoint
 
             // A failed or refused save keeps this page open, with the failure in the notification
             // of the current mode.
-            if (!res1 || !res2)
+            if (!agentStored || !directorStored)
             {
                 if (CloudCheckBoxToggleOnButton.Checked)
                 {

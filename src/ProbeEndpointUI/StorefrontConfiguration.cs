@@ -370,8 +370,7 @@ namespace ProbeEndPoint
                 // The right edge grows by e.X on each move, with 1098 as its floor. Example: width
                 // 1200 and e.X = -150 give 1050. The drag then stops, and the next move snaps back
                 // to 1098.
-                int xx = Width < 1098 ? 1098 : Width + e.X;
-                this.Size = new Size(xx, this.Height);
+                this.Size = new Size(Width < 1098 ? 1098 : Width + e.X, this.Height);
 
                 if (this.Width > 1098)
                     this.isRightPanelDragged = true;
@@ -395,8 +394,7 @@ namespace ProbeEndPoint
             if (isBottomPanelDragged)
             {
                 // Same rule as the right edge, vertically, with a 590 floor.
-                int yy = Height < 590 ? 590 : Height + e.Y;
-                this.Size = new Size(Width, yy);
+                this.Size = new Size(Width, Height < 590 ? 590 : Height + e.Y);
 
                 if (this.Height > 590)
                     this.isBottomPanelDragged = true;
@@ -708,7 +706,7 @@ namespace ProbeEndPoint
         /// </summary>
         private bool EmptyControl(System.Windows.Forms.Control control)
         {
-            return (string.IsNullOrEmpty(control.Text.ToString())) ? true : false;
+            return (string.IsNullOrEmpty(control.Text)) ? true : false;
         }
 
 
@@ -719,7 +717,7 @@ namespace ProbeEndPoint
         /// </summary>
         private void DisplayEmptyMessage(System.Windows.Forms.Label controlLabel, Label ErrorLabel, Panel ErrorPanel)
         {
-            ErrorLabel.Text = controlLabel.Text.ToString() + " " + resourceSet.GetString("EmptyError");
+            ErrorLabel.Text = controlLabel.Text + " " + resourceSet.GetString("EmptyError");
             ErrorPanel.Visible = true;
 
         }
@@ -999,7 +997,7 @@ namespace ProbeEndPoint
 
             if (!emptyControl || !placeholderControl)
             {
-                if (!reg.Match(this.UsernameTextBox.Text.ToString()).Success)
+                if (!reg.Match(this.UsernameTextBox.Text).Success)
                 {
                     this.UsernameErrorLabel.Text = resourceSet.GetString("SFUsernameError");
                     this.UsernameErrorPanel.Visible = true;
@@ -1027,7 +1025,7 @@ namespace ProbeEndPoint
 
             if (!emptyControl || !placeholderControl)
             {
-                if (!reg.Match(this.GatewayUsernameTextBox.Text.ToString()).Success)
+                if (!reg.Match(this.GatewayUsernameTextBox.Text).Success)
                 {
                     this.GatewayUsernameErrorLabel.Text = resourceSet.GetString("SFUsernameError");
                     this.GatewayUsernameErrorPanel.Visible = true;
@@ -1156,7 +1154,7 @@ namespace ProbeEndPoint
 
                 if (!emptyControl || !placeholderControl)
                 {
-                    if (!reg.Match(this.MFAAuthenticationTextBox.Text.ToString()).Success || string.IsNullOrEmpty(this.MFAAuthenticationTextBox.Text.ToString()))
+                    if (!reg.Match(this.MFAAuthenticationTextBox.Text).Success || string.IsNullOrEmpty(this.MFAAuthenticationTextBox.Text))
                     {
                         this.MFAAuthenticationErrorLabel.Text = resourceSet.GetString("MFAErrorLabel");
                         this.MFAAuthenticationErrorPanel.Visible = true;
@@ -1279,17 +1277,17 @@ namespace ProbeEndPoint
 
         private void SFTextBox_LostFocus(object sender, EventArgs e)
         {
-            bool InvalidUrl = false;
+            bool urlPatternMatched = false;
 
             if (this.StoreFrontURLWithUserText)
             {
                 // The scheme is optional in this pattern. It needs at least one dot-separated part
                 // after the host start.
                 Regex reg = new Regex("^(?:http(s)?:\\/\\/)?[\\w.-]+(?:\\.[\\w\\.-]+)+[\\w\\-\\._~:/?#[\\]@!\\$&'\\(\\)\\*\\+,;=.]+$");
-                if (reg.Match(this.SFTextBox.Text.ToString()).Success)
+                if (reg.Match(this.SFTextBox.Text).Success)
                 {
                     // A match without the scheme marks the URL invalid and turns Next off.
-                    if (this.isURLPrefixedWithHttpOrHttps(this.SFTextBox.Text.ToString()))
+                    if (this.isURLPrefixedWithHttpOrHttps(this.SFTextBox.Text))
                     {
                         this.StoreFrontURLWithUserText = true;
                         this.isStorefrontURLValid = true;
@@ -1305,7 +1303,7 @@ namespace ProbeEndPoint
 
                     // This is true whenever the pattern matched, whatever the scheme check said.
                     // It picks the missing-scheme message in place of the format message.
-                    InvalidUrl = true;
+                    urlPatternMatched = true;
                 }
                 else
                 {
@@ -1317,7 +1315,7 @@ namespace ProbeEndPoint
                 if (!this.isStorefrontURLValid)
                 {
                     // The message appears only while the URL is marked invalid.
-                    this.SFErrorLabel.Text = InvalidUrl ? resourceSet.GetString("HttpOrHttpsMissingError") : resourceSet.GetString("SFUrlFormatError");
+                    this.SFErrorLabel.Text = urlPatternMatched ? resourceSet.GetString("HttpOrHttpsMissingError") : resourceSet.GetString("SFUrlFormatError");
                     this.SFErrorPanel.Visible = true;
                 }
             }
@@ -1326,14 +1324,14 @@ namespace ProbeEndPoint
 
         private void NGTextBox_LostFocus(object sender, EventArgs e)
         {
-            bool InvalidUrl = false;
+            bool urlPatternMatched = false;
 
             if (this.NetscalergatewayURLWithUserText)
             {
                 Regex reg = new Regex("^(?:http(s)?:\\/\\/)?[\\w.-]+(?:\\.[\\w\\.-]+)+[\\w\\-\\._~:/?#[\\]@!\\$&'\\(\\)\\*\\+,;=.]+$");
-                if (reg.Match(this.NGTextBox.Text.ToString()).Success)
+                if (reg.Match(this.NGTextBox.Text).Success)
                 {
-                    if (this.isURLPrefixedWithHttpOrHttps(this.NGTextBox.Text.ToString()))
+                    if (this.isURLPrefixedWithHttpOrHttps(this.NGTextBox.Text))
                     {
                         this.NetscalergatewayURLWithUserText = true;
                         this.isNetscalergatewayURLValid = true;
@@ -1347,7 +1345,7 @@ namespace ProbeEndPoint
                         this.disableNextButton();
                     }
 
-                    InvalidUrl = true;
+                    urlPatternMatched = true;
                 }
                 else
                 {
@@ -1358,7 +1356,7 @@ namespace ProbeEndPoint
 
                 if (!this.isNetscalergatewayURLValid)
                 {
-                    this.NGErrorLabel.Text = InvalidUrl ? resourceSet.GetString("HttpOrHttpsMissingError") : resourceSet.GetString("NGUrlFormatError");
+                    this.NGErrorLabel.Text = urlPatternMatched ? resourceSet.GetString("HttpOrHttpsMissingError") : resourceSet.GetString("NGUrlFormatError");
                     this.NGErrorPanel.Visible = true;
                 }
             }
@@ -1414,8 +1412,7 @@ namespace ProbeEndPoint
             {
                 // This reads formData, not the text boxes, so NextButton_Click must copy the
                 // fields into formData before calling it.
-                AuthCredential check = await Storefront.GetHomeConfiguration(StoreFrontADRadioButton.Checked ? formData.StorefrontURL : formData.NetscalerGatewayUrl);
-                this.auth = check;
+                this.auth = await Storefront.GetHomeConfiguration(StoreFrontADRadioButton.Checked ? formData.StorefrontURL : formData.NetscalerGatewayUrl);
             }
             catch (Exception ex)
             {
@@ -1436,21 +1433,21 @@ namespace ProbeEndPoint
 
             if (StoreFrontADRadioButton.Checked)
             {
-                formData.StorefrontURL = this.SFTextBox.Text.ToString();
-                formData.StorefrontUsername = this.UsernameTextBox.Text.ToString();
-                formData.StorefrontPassword = this.PasswordTextBox.Text.ToString();
+                formData.StorefrontURL = this.SFTextBox.Text;
+                formData.StorefrontUsername = this.UsernameTextBox.Text;
+                formData.StorefrontPassword = this.PasswordTextBox.Text;
             }
             else
             {
-                formData.NetscalerGatewayUrl = this.NGTextBox.Text.ToString();
-                formData.NetscalerGatewayUserName = this.GatewayUsernameTextBox.Text.ToString();
-                formData.NetscalerGatewayPassword = this.GatewayPasswordTextBox.Text.ToString();
+                formData.NetscalerGatewayUrl = this.NGTextBox.Text;
+                formData.NetscalerGatewayUserName = this.GatewayUsernameTextBox.Text;
+                formData.NetscalerGatewayPassword = this.GatewayPasswordTextBox.Text;
 
                 // The key is stored only while the checkbox is on. In gateway mode with the box
                 // off it is set to null before sign-in.
                 if (this.isMFACheckBoxChecked)
                 {
-                    formData.MFARegistrationKey = this.MFAAuthenticationTextBox.Text.ToString();
+                    formData.MFARegistrationKey = this.MFAAuthenticationTextBox.Text;
                 }
             }
 
@@ -1504,17 +1501,17 @@ namespace ProbeEndPoint
                     // The certificate prompt appears only when a certificate was recorded and
                     // flagged insecure. The user's answer comes back through
                     // Globals.ProceedWithInvalidCertSF.
-                    certificate probe = null;
+                    certificate certificateWarning = null;
 
                     if (formData.AuthenticationMode == 0)
                     {
-                        probe = new certificate(false) { StartPosition = FormStartPosition.CenterParent };
-                        probe.ShowDialog(this); //show 
+                        certificateWarning = new certificate(false) { StartPosition = FormStartPosition.CenterParent };
+                        certificateWarning.ShowDialog(this); //show 
                     }
                     else if (formData.AuthenticationMode == 1 || formData.AuthenticationMode == 2)
                     {
-                        probe = new certificate() { StartPosition = FormStartPosition.CenterParent };
-                        probe.ShowDialog(this);
+                        certificateWarning = new certificate() { StartPosition = FormStartPosition.CenterParent };
+                        certificateWarning.ShowDialog(this);
                     }
 
                     // Proceed if yes is selected
@@ -1621,18 +1618,16 @@ namespace ProbeEndPoint
                     data.AuthenticationMode = formData.AuthenticationMode;
 
                     // The pipe name is fixed and must match the name the local service listens on.
-                    using NamedPipeClientStream client = new NamedPipeClientStream(".", "2a70ffbe-3280-46e4-8e4e-5bf2feff4373", PipeDirection.InOut, PipeOptions.None);
+                    using NamedPipeClientStream client = new NamedPipeClientStream(".", Communication.PipeName, PipeDirection.InOut, PipeOptions.None);
                     // Waits up to 30000 ms (30 s) for the service. A timeout throws into the catch
                     // below.
                     client.Connect(30000);
 
                     StreamReader sr = new StreamReader(client);
                     StreamWriter sw = new StreamWriter(client);
-                    var SerCon = SerializeHelper.Instance.GetConfigDataSFRequest(data);
                     // The message is one line: the character "1" followed by the serialized
                     // settings.
-                    string DefaultResponse = "1" + SerCon;
-                    sw.WriteLine(DefaultResponse);
+                    sw.WriteLine("1" + SerializeHelper.Instance.GetConfigDataSFRequest(data));
                     sw.Flush();
                     // The reply must be "True" or "False", and any other reply throws into the
                     // catch.
@@ -1696,11 +1691,8 @@ namespace ProbeEndPoint
             this.NotificationInProgressIcon.Visible = false;
         }
 
-        /// <summary>
-        /// The parameter holds the toggle state, not a visibility.
-        /// </summary>
-        private void SetStorefrontSiteAggregation(bool isVisible) {
-            this.isSiteAggregationCheckBoxChecked = isVisible;
+        private void SetStorefrontSiteAggregation(bool isChecked) {
+            this.isSiteAggregationCheckBoxChecked = isChecked;
         }
 
         /// <summary>
