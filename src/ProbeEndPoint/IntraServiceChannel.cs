@@ -9,7 +9,7 @@ namespace ProbeEndPoint
     public class IntraServiceChannel
     {
         private static readonly object _singletonLock = new object();
-        private static readonly object _singletProcessQueue = new object();                             //For Job Result
+        private static readonly object _resultsQueueLock = new object();                             //For Job Result
         private static volatile IntraServiceChannel _instance;
 
         public static IntraServiceChannel Instance
@@ -93,7 +93,7 @@ namespace ProbeEndPoint
         /// </summary>
         public void InsertResults(ResultItem item)
         {
-            lock (_singletProcessQueue)
+            lock (_resultsQueueLock)
             {
                 _ResultsQueue.Enqueue(item);
             }
@@ -105,7 +105,7 @@ namespace ProbeEndPoint
         public ResultItem RetrieveResults()
         {
             ResultItem item = null;
-            lock (_singletProcessQueue)
+            lock (_resultsQueueLock)
             {
                 if (_ResultsQueue.Count > 0)
                 {
@@ -122,7 +122,7 @@ namespace ProbeEndPoint
         public int GetResultsCount()
         {
             int count = 0;
-            lock (_singletProcessQueue)
+            lock (_resultsQueueLock)
             {
                 count = _ResultsQueue.Count;
             }
