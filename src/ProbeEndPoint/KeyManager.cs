@@ -33,7 +33,7 @@ namespace ProbeEndPoint
             byte[] encrypted;
             // The entropy must be byte-for-byte the same for Encrypt and Decrypt, or Unprotect
             // fails.
-            byte[] entropy = CreateRandomEntropy();
+            byte[] entropy = CreateFixedEntropy();
 
             try
             {
@@ -57,15 +57,14 @@ namespace ProbeEndPoint
         /// <returns>Decrypted byte data</returns>
         public byte[] Decrypt(byte[] toDecrypt)
         {
-            // Must match the entropy used in Encrypt; despite the method name, it is the same
-            // fixed value on every call.
-            byte[] tempEntropy = CreateRandomEntropy();
+            // Must match the entropy used in Encrypt; it is the same fixed value on every call.
+            byte[] entropy = CreateFixedEntropy();
             // This buffer is overwritten by Unprotect's result and only matters if the call
             // throws.
             byte[] decrypted = new byte[toDecrypt.Length];
             try
             {
-                decrypted = ProtectedData.Unprotect(toDecrypt, tempEntropy, DataProtectionScope.CurrentUser);
+                decrypted = ProtectedData.Unprotect(toDecrypt, entropy, DataProtectionScope.CurrentUser);
             }
             catch (System.Security.Cryptography.CryptographicException ce)
             {
@@ -86,7 +85,7 @@ namespace ProbeEndPoint
         /// Returns the fixed entropy used for data protection
         /// </summary>
         /// <returns>entropy</returns>
-        public static byte[] CreateRandomEntropy()
+        public static byte[] CreateFixedEntropy()
         {
             // Parsing the same constant always gives the same bytes, so the entropy is
             // deterministic.
