@@ -55,8 +55,7 @@ namespace ProbeEndPoint
                 // A null input throws inside the serializer and comes back as null. So does input
                 // longer than the default MaxJsonLength, or JSON whose shape does not match the
                 // type. Keys that are missing leave their properties at default values.
-                var response1 = new JavaScriptSerializer().Deserialize<GetBearerTokenResponse>(response);
-                result = response1;
+                result = new JavaScriptSerializer().Deserialize<GetBearerTokenResponse>(response);
             }
             catch(Exception e)
             {
@@ -76,8 +75,7 @@ namespace ProbeEndPoint
 
             try
             {
-                var response1 = new JavaScriptSerializer().Deserialize<GetFeatureEnabledSitesResponse>(response);
-                result = response1;
+                result = new JavaScriptSerializer().Deserialize<GetFeatureEnabledSitesResponse>(response);
             }
             catch (Exception e)
             {
@@ -93,8 +91,7 @@ namespace ProbeEndPoint
 
             try
             {
-                var response1 = new JavaScriptSerializer().Deserialize<GetConfiguredAppDetailsResponse>(response);
-                result = response1;
+                result = new JavaScriptSerializer().Deserialize<GetConfiguredAppDetailsResponse>(response);
             }
             catch (Exception e)
             {
@@ -110,8 +107,7 @@ namespace ProbeEndPoint
 
             try
             {
-                var response1 = new JavaScriptSerializer().Deserialize<GetConfiguredDesktopDetailsResponse>(response);
-                result = response1;
+                result = new JavaScriptSerializer().Deserialize<GetConfiguredDesktopDetailsResponse>(response);
             }
             catch (Exception e)
             {
@@ -126,8 +122,7 @@ namespace ProbeEndPoint
 
             try
             {
-                var response1 = new JavaScriptSerializer().Deserialize<SendProbeEndpointHeartbeatResponse>(response);
-                result = response1;
+                result = new JavaScriptSerializer().Deserialize<SendProbeEndpointHeartbeatResponse>(response);
             }
             catch (Exception e)
             {
@@ -143,8 +138,7 @@ namespace ProbeEndPoint
 
             try
             {
-                var response1 = new JavaScriptSerializer().Deserialize<ConfigData>(request);
-                result = response1;
+                result = new JavaScriptSerializer().Deserialize<ConfigData>(request);
             }
             catch (Exception e)
             {
@@ -160,8 +154,7 @@ namespace ProbeEndPoint
 
             try
             {
-                var response1 = new JavaScriptSerializer().Deserialize<DirectorConfigData>(request);
-                result = response1;
+                result = new JavaScriptSerializer().Deserialize<DirectorConfigData>(request);
             }
             catch (Exception e)
             {
@@ -176,8 +169,7 @@ namespace ProbeEndPoint
             AgentConfigData result = null;
             try
             {
-                var response1 = new JavaScriptSerializer().Deserialize<AgentConfigData>(request);
-                result = response1;
+                result = new JavaScriptSerializer().Deserialize<AgentConfigData>(request);
             }
             catch (Exception e)
             {
@@ -192,9 +184,7 @@ namespace ProbeEndPoint
             AllConfigData result = null;
             try
             {
-                // AllConfigData is used here as given.
-                var response1 = new JavaScriptSerializer().Deserialize<AllConfigData>(request);
-                result = response1;
+                result = new JavaScriptSerializer().Deserialize<AllConfigData>(request);
             }
             catch (Exception e)
             {
@@ -210,8 +200,7 @@ namespace ProbeEndPoint
 
             try
             {
-                var response1 = new JavaScriptSerializer().Deserialize<GetProbeSessionResponse>(response);
-                result = response1;
+                result = new JavaScriptSerializer().Deserialize<GetProbeSessionResponse>(response);
             }
             catch (Exception e)
             {
@@ -229,8 +218,7 @@ namespace ProbeEndPoint
             {
                 // Expects a top-level JSON array. An object at the top level fails the conversion
                 // and returns null.
-                var response1 = new JavaScriptSerializer().Deserialize<List<CustomerItem>>(response);
-                result = response1;
+                result = new JavaScriptSerializer().Deserialize<List<CustomerItem>>(response);
             }
             catch (Exception e)
             {
