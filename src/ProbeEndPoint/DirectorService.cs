@@ -48,7 +48,7 @@ namespace ProbeEndPoint
 
         #endregion
 
-        #region Auto Proeprties
+        #region Auto Properties
 
         public String DirectorUri { get; set; }
         public String UserName { get; set; }
@@ -353,8 +353,8 @@ namespace ProbeEndPoint
 
                 if (authSuccess)
                 {
-                    var token = new JwtSecurityTokenHandler();
-                    var jwttoken = token.ReadToken(auth.bearerToken) as JwtSecurityToken;
+                    var tokenHandler = new JwtSecurityTokenHandler();
+                    var jwttoken = tokenHandler.ReadToken(auth.bearerToken) as JwtSecurityToken;
                     var customers = jwttoken.Claims.First(claim => claim.Type.Equals("customers", StringComparison.OrdinalIgnoreCase)).Value;
                     List<CustomerItem> customerDetails = DeserializeHelper.Instance.GetCustomerDetailsResult(customers);
                     if (customerDetails.Count == 1)
@@ -503,7 +503,6 @@ namespace ProbeEndPoint
                 using (WebResponse webResponse = exception.Response)
                 {
                     String xmlError = null;
-                    HttpWebResponse response1 = (HttpWebResponse)webResponse;
 
                     using (StreamReader sr = new StreamReader(webResponse.GetResponseStream()))
                     {
@@ -568,9 +567,9 @@ namespace ProbeEndPoint
                             return readStream1.ReadToEnd();
                         }
                     }
-                    catch (WebException execption)
+                    catch (WebException retryException)
                     {
-                        throw execption;
+                        throw retryException;
                     }
                     finally
                     {
@@ -616,7 +615,7 @@ namespace ProbeEndPoint
             try
             {
                 string resultAsString = this.GetDirectorResponse(GetConfiguredDesktopDetailsURL(), postData);
-                return DeserializeHelper.Instance.GetConfiguredDesktopDetailsResult(resultAsString); ;
+                return DeserializeHelper.Instance.GetConfiguredDesktopDetailsResult(resultAsString);
             }
             catch (Exception exception)
             {
