@@ -31,7 +31,7 @@ namespace ProbeEndPoint
             bool success = false;
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(new Uri(trustUrl + customerId + "/tokens/clients"));
             request.Accept = "application/json";
-            request.UserAgent = "ProbeAgent/2402.1.0.0";
+            request.UserAgent = Globals.probeUserAgent;
             request.Headers.Add("Accept-Language", "en-us,en;q=0.5");
             request.Method = "POST";
             request.ContentType = "application/json; charset=UTF-8";
@@ -312,7 +312,7 @@ namespace ProbeEndPoint
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.SystemDefault;
                 var request = (HttpWebRequest)WebRequest.Create(Utility.JoinUris(this.resourceProviderXAXDUri, new Uri("features", UriKind.Relative)));
                 request.Accept = "application/json, application/xml";
-                request.UserAgent = "ProbeAgent/2402.1.0.0";
+                request.UserAgent = Globals.probeUserAgent;
                 request.ContentType = "application/json";
                 request.Headers.Add(HttpRequestHeader.Authorization, new CwsAuthorizationHeaderValue(auth.bearerToken, null).ToString());
 
@@ -508,7 +508,7 @@ namespace ProbeEndPoint
         {
             var request = (HttpWebRequest)WebRequest.Create(requestUri);
             request.Accept = "application/json, application/xml";
-            request.UserAgent = "ProbeAgent/2402.1.0.0";
+            request.UserAgent = Globals.probeUserAgent;
             request.ContentType = "application/json";
             
             request.Headers.Add(HttpRequestHeader.Authorization, new CwsAuthorizationHeaderValue(bearerToken, null).ToString());

@@ -135,7 +135,7 @@ namespace ProbeEndPoint
 
             HttpWebRequest request = (HttpWebRequest)(WebRequest.Create(new Uri(GetLogOnURLCloud())));
             request.Accept = "text/html,application/xhtml+xml,application/xml;q=0.9,*/*;q=0.8";
-            request.UserAgent = "ProbeAgent/2402.1.0.0";
+            request.UserAgent = Globals.probeUserAgent;
             request.Headers.Add("Accept-Language", "en-us,en;q=0.5");
             request.Headers.Add("Accept-Encoding", "gzip,deflate");
             request.Headers.Add("Accept-Charset", "ISO-8859-1,utf-8;q=0.7,*;q=0.7");
@@ -222,7 +222,7 @@ namespace ProbeEndPoint
             }
             HttpWebRequest request = (HttpWebRequest)(WebRequest.Create(new Uri(GetLogOnURL())));
             request.Accept = "text/html,application/xhtml+xml,application/xml;q=0.9,*/*;q=0.8";
-            request.UserAgent = "ProbeAgent/2402.1.0.0";
+            request.UserAgent = Globals.probeUserAgent;
             request.Headers.Add("Accept-Language", "en-us,en;q=0.5");
             request.Headers.Add("Accept-Encoding", "gzip,deflate");
             request.Headers.Add("Accept-Charset", "ISO-8859-1,utf-8;q=0.7,*;q=0.7");
@@ -770,7 +770,7 @@ namespace ProbeEndPoint
 
             HttpWebRequest request = (HttpWebRequest)(WebRequest.Create(new Uri(GetLogOffURL())));
             request.Accept = "text/html,application/xhtml+xml,application/xml;q=0.9,*/*;q=0.8";
-            request.UserAgent = "ProbeAgent/2402.1.0.0";
+            request.UserAgent = Globals.probeUserAgent;
             request.Headers.Add("Accept-Language", "en-us,en;q=0.5");
             request.Headers.Add("Accept-Encoding", "gzip,deflate");
             request.Headers.Add("Accept-Charset", "ISO-8859-1,utf-8;q=0.7,*;q=0.7");
@@ -938,7 +938,7 @@ namespace ProbeEndPoint
         {
             HttpWebRequest request = (HttpWebRequest)(WebRequest.Create(new Uri(url)));
             request.Accept = "text/html,application/xhtml+xml,application/xml;q=0.9,*/*;q=0.8";
-            request.UserAgent = "ProbeAgent/2402.1.0.0";
+            request.UserAgent = Globals.probeUserAgent;
             request.Headers.Add("Accept-Encoding", "gzip,deflate");
             request.Headers.Add("Accept-Language", "en-us,en;q=0.5");
             request.Headers.Add("Accept-Charset", "ISO-8859-1,utf-8;q=0.7,*;q=0.7");
