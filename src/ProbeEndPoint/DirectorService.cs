@@ -316,15 +316,15 @@ namespace ProbeEndPoint
             {
                 auth = new Auth { clientId = ClientId, clientKey = SecretKey, customerId = CustomerId };
 
-                String TrustUri = "https://trust.citrixworkspacesapi.[domain]/";
-                if (Region >= 1)
+                String TrustUri = TrustServiceUrl.Url;
+                if (Region >= (int)ProbeEndPoint.Region.US)
                 {
                     switch (Region)
                     {
-                        case 2:
+                        case (int)ProbeEndPoint.Region.Japan:
                             TrustUri = TrustUri.Replace("[domain]", "jp");
                             break;
-                        case 3:
+                        case (int)ProbeEndPoint.Region.USGov:
                             TrustUri = TrustUri.Replace("[domain]", "us");
                             break;
                         default:
@@ -336,14 +336,14 @@ namespace ProbeEndPoint
                 {
                     switch (Staging)
                     {
-                        case 1:
-                            TrustUri = "https://trust.ctxwsstgapi.net/";
+                        case (int)ProbeEndPoint.Staging.xaxdsf:
+                            TrustUri = TrustServiceUrl.StagingUrl;
                             break;
-                        case 2:
-                            TrustUri = "https://trust.citrixstagingapi.jp/";
+                        case (int)ProbeEndPoint.Staging.stagingjp:
+                            TrustUri = TrustServiceUrl.StagingJPUrl;
                             break;
-                        case 3:
-                            TrustUri = "https://trust.ctxwsstgapi.us/";
+                        case (int)ProbeEndPoint.Staging.stagingus:
+                            TrustUri = TrustServiceUrl.StagingGOVUrl;
                             break;
                     }
                 }
@@ -382,19 +382,19 @@ namespace ProbeEndPoint
 
                 if (customerItem.ServiceProfile == null)
                 {
-                    if (Region >= 1)
+                    if (Region >= (int)ProbeEndPoint.Region.US)
                     {
                         DirectorUri = MTDirectorUri.ServiceNameMap["xendesktop"];
                         Origin = MTDirectorUri.ServiceNameOrigin["xendesktop"];
                         switch (Region)
                         {
-                            case 2:
+                            case (int)ProbeEndPoint.Region.Japan:
                                 DirectorUri = DirectorUri.Replace("cloud", "citrixcloud");
                                 Origin = Origin.Replace("cloud", "citrixcloud");
                                 DirectorUri = DirectorUri.Replace("[domain]", "jp");
                                 Origin = Origin.Replace("[domain]", "jp");
                                 break;
-                            case 3:
+                            case (int)ProbeEndPoint.Region.USGov:
                                 DirectorUri = DirectorUri.Replace("[domain]", "us");
                                 Origin = Origin.Replace("[domain]", "us");
                                 break;
@@ -408,15 +408,15 @@ namespace ProbeEndPoint
                     {
                         switch (Staging)
                         {
-                            case 1:
+                            case (int)ProbeEndPoint.Staging.xaxdsf:
                                 DirectorUri = MTDirectorUri.ServiceNameMap["xaxd-stage"];
                                 Origin = MTDirectorUri.ServiceNameOrigin["xaxd-stage"];
                                 break;
-                            case 2:
+                            case (int)ProbeEndPoint.Staging.stagingjp:
                                 DirectorUri = MTDirectorUri.ServiceNameMap["xaxd-stage-jp"];
                                 Origin = MTDirectorUri.ServiceNameOrigin["xaxd-stage-jp"];
                                 break;
-                            case 3:
+                            case (int)ProbeEndPoint.Staging.stagingus:
                                 DirectorUri = MTDirectorUri.ServiceNameMap["xaxd-stage-gov"];
                                 Origin = MTDirectorUri.ServiceNameOrigin["xaxd-stage-gov"];
                                 break;
