@@ -35,7 +35,7 @@ namespace ProbeEndPoint
             request.Headers.Add("Accept-Language", "en-us,en;q=0.5");
             request.Method = "POST";
             request.ContentType = "application/json; charset=UTF-8";
-            string postData = this.GetPostBodyForcloudAuth();
+            string postData = this.GetPostBodyForCloudAuth();
             byte[] data = Encoding.UTF8.GetBytes(postData);
             request.ContentLength = data.Length;
             request.KeepAlive = true;
@@ -99,7 +99,7 @@ namespace ProbeEndPoint
         /// Builds the JSON by concatenation with no escaping, so a quote or backslash in the id or
         /// key yields invalid JSON.
         /// </summary>
-        private String GetPostBodyForcloudAuth()
+        private String GetPostBodyForCloudAuth()
         {
             String postData = "";
 
@@ -255,7 +255,7 @@ namespace ProbeEndPoint
             // agentConfig.region throws here.
             AgentConfigData agentConfig = ConfigManager.RetrieveConfigAgent();
 
-            this.routingTemplate = "https://[service].citrixworkspacesapi.[domain]/[customer]";
+            this.routingTemplate = RoutingTemplateUri.Prod;
             // Regions above US choose a production domain by region. Otherwise the staging value
             // picks a fixed host, and the default is the ".net" production domain.
             if (agentConfig.region > (int)Region.US)
@@ -287,7 +287,7 @@ namespace ProbeEndPoint
                         this.routingTemplate = "https://[service].region-three.example/[customer]";
                         break;
                     default:
-                        this.routingTemplate = "https://[service].citrixworkspacesapi.[domain]/[customer]";
+                        this.routingTemplate = RoutingTemplateUri.Prod;
                         this.routingTemplate = this.routingTemplate.Replace("[domain]", "net");
                         break;
                 }
