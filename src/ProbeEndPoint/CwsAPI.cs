@@ -353,15 +353,15 @@ namespace ProbeEndPoint
             string template = null;
             // Control-plane providers take priority over the general "xendesktop" provider when
             // both are listed.
-            var serviceKeyName = providers.ResourceProviders.FirstOrDefault(x => x.Name.Equals(CwsServiceConfig.ServiceNameMap[CwsService.XAXDTestControlPlane1], StringComparison.OrdinalIgnoreCase) || x.Name.Equals(CwsServiceConfig.ServiceNameMap[CwsService.XAXDDevControlPlane1], StringComparison.OrdinalIgnoreCase) || x.Name.Equals(CwsServiceConfig.ServiceNameMap[CwsService.XAXDStagTestControlPlane1], StringComparison.OrdinalIgnoreCase));
-            if (serviceKeyName != null)
+            var provider = providers.ResourceProviders.FirstOrDefault(x => x.Name.Equals(CwsServiceConfig.ServiceNameMap[CwsService.XAXDTestControlPlane1], StringComparison.OrdinalIgnoreCase) || x.Name.Equals(CwsServiceConfig.ServiceNameMap[CwsService.XAXDDevControlPlane1], StringComparison.OrdinalIgnoreCase) || x.Name.Equals(CwsServiceConfig.ServiceNameMap[CwsService.XAXDStagTestControlPlane1], StringComparison.OrdinalIgnoreCase));
+            if (provider != null)
             {
-                template = serviceKeyName.ResourceProviderTemplate;
+                template = provider.ResourceProviderTemplate;
             }
             else
             {
-                serviceKeyName = providers.ResourceProviders.FirstOrDefault(x => x.Name.Equals(CwsServiceConfig.ServiceNameMap[CwsService.XAXD], StringComparison.OrdinalIgnoreCase));
-                template = serviceKeyName?.ResourceProviderTemplate;
+                provider = providers.ResourceProviders.FirstOrDefault(x => x.Name.Equals(CwsServiceConfig.ServiceNameMap[CwsService.XAXD], StringComparison.OrdinalIgnoreCase));
+                template = provider?.ResourceProviderTemplate;
             }
 
             // If no provider matches, template is null and new Uri(null) throws
