@@ -358,7 +358,7 @@ namespace ProbeEndPoint
                 directorInfo.ClientSecret = Encoding.UTF8.GetString(keyManager.Decrypt(keyValuePairs[keyNamesDir[(int)KeysDir.ClientSecretKey]])) == "-1" ? null : Encoding.UTF8.GetString(keyManager.Decrypt(keyValuePairs[keyNamesDir[(int)KeysDir.ClientSecretKey]]));
                 directorInfo.CustomerId = Encoding.UTF8.GetString(keyValuePairs[keyNamesDir[(int)KeysDir.CustomerId]]) == "-1" ? null : Encoding.UTF8.GetString(keyValuePairs[keyNamesDir[(int)KeysDir.CustomerId]]);
             }
-            catch (CryptographicException)/*For backward comatibilyt*/
+            catch (CryptographicException)/*For backward compatibility*/
             {
                 directorInfo = null;
             }
