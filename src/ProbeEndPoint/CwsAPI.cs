@@ -31,11 +31,11 @@ namespace ProbeEndPoint
             bool success = false;
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(new Uri(trustUrl + customerId + "/tokens/clients"));
             request.Accept = "application/json";
-            request.UserAgent = "ProbeAgent/2402.1.0.0";
+            request.UserAgent = Globals.probeUserAgent;
             request.Headers.Add("Accept-Language", "en-us,en;q=0.5");
             request.Method = "POST";
             request.ContentType = "application/json; charset=UTF-8";
-            string postData = this.GetPostBodyForcloudAuth();
+            string postData = this.GetPostBodyForCloudAuth();
             byte[] data = Encoding.UTF8.GetBytes(postData);
             request.ContentLength = data.Length;
             request.KeepAlive = true;
@@ -99,7 +99,7 @@ namespace ProbeEndPoint
         /// Builds the JSON by concatenation with no escaping, so a quote or backslash in the id or
         /// key yields invalid JSON.
         /// </summary>
-        private String GetPostBodyForcloudAuth()
+        private String GetPostBodyForCloudAuth()
         {
             String postData = "";
 
@@ -255,7 +255,7 @@ namespace ProbeEndPoint
             // agentConfig.region throws here.
             AgentConfigData agentConfig = ConfigManager.RetrieveConfigAgent();
 
-            this.routingTemplate = "https://[service].citrixworkspacesapi.[domain]/[customer]";
+            this.routingTemplate = RoutingTemplateUri.Prod;
             // Regions above US choose a production domain by region. Otherwise the staging value
             // picks a fixed host, and the default is the ".net" production domain.
             if (agentConfig.region > (int)Region.US)
@@ -287,7 +287,7 @@ namespace ProbeEndPoint
                         this.routingTemplate = "https://[service].region-three.example/[customer]";
                         break;
                     default:
-                        this.routingTemplate = "https://[service].citrixworkspacesapi.[domain]/[customer]";
+                        this.routingTemplate = RoutingTemplateUri.Prod;
                         this.routingTemplate = this.routingTemplate.Replace("[domain]", "net");
                         break;
                 }
@@ -312,7 +312,7 @@ namespace ProbeEndPoint
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.SystemDefault;
                 var request = (HttpWebRequest)WebRequest.Create(Utility.JoinUris(this.resourceProviderXAXDUri, new Uri("features", UriKind.Relative)));
                 request.Accept = "application/json, application/xml";
-                request.UserAgent = "ProbeAgent/2402.1.0.0";
+                request.UserAgent = Globals.probeUserAgent;
                 request.ContentType = "application/json";
                 request.Headers.Add(HttpRequestHeader.Authorization, new CwsAuthorizationHeaderValue(auth.bearerToken, null).ToString());
 
@@ -353,15 +353,15 @@ namespace ProbeEndPoint
             string template = null;
             // Control-plane providers take priority over the general "xendesktop" provider when
             // both are listed.
-            var serviceKeyName = providers.ResourceProviders.FirstOrDefault(x => x.Name.Equals(CwsServiceConfig.ServiceNameMap[CwsService.XAXDTestControlPlane1], StringComparison.OrdinalIgnoreCase) || x.Name.Equals(CwsServiceConfig.ServiceNameMap[CwsService.XAXDDevControlPlane1], StringComparison.OrdinalIgnoreCase) || x.Name.Equals(CwsServiceConfig.ServiceNameMap[CwsService.XAXDStagTestControlPlane1], StringComparison.OrdinalIgnoreCase));
-            if (serviceKeyName != null)
+            var provider = providers.ResourceProviders.FirstOrDefault(x => x.Name.Equals(CwsServiceConfig.ServiceNameMap[CwsService.XAXDTestControlPlane1], StringComparison.OrdinalIgnoreCase) || x.Name.Equals(CwsServiceConfig.ServiceNameMap[CwsService.XAXDDevControlPlane1], StringComparison.OrdinalIgnoreCase) || x.Name.Equals(CwsServiceConfig.ServiceNameMap[CwsService.XAXDStagTestControlPlane1], StringComparison.OrdinalIgnoreCase));
+            if (provider != null)
             {
-                template = serviceKeyName.ResourceProviderTemplate;
+                template = provider.ResourceProviderTemplate;
             }
             else
             {
-                serviceKeyName = providers.ResourceProviders.FirstOrDefault(x => x.Name.Equals(CwsServiceConfig.ServiceNameMap[CwsService.XAXD], StringComparison.OrdinalIgnoreCase));
-                template = serviceKeyName?.ResourceProviderTemplate;
+                provider = providers.ResourceProviders.FirstOrDefault(x => x.Name.Equals(CwsServiceConfig.ServiceNameMap[CwsService.XAXD], StringComparison.OrdinalIgnoreCase));
+                template = provider?.ResourceProviderTemplate;
             }
 
             // If no provider matches, template is null and new Uri(null) throws
@@ -508,7 +508,7 @@ namespace ProbeEndPoint
         {
             var request = (HttpWebRequest)WebRequest.Create(requestUri);
             request.Accept = "application/json, application/xml";
-            request.UserAgent = "ProbeAgent/2402.1.0.0";
+            request.UserAgent = Globals.probeUserAgent;
             request.ContentType = "application/json";
             
             request.Headers.Add(HttpRequestHeader.Authorization, new CwsAuthorizationHeaderValue(bearerToken, null).ToString());

@@ -48,7 +48,7 @@ namespace ProbeEndPoint
 
         #endregion
 
-        #region Auto Proeprties
+        #region Auto Properties
 
         public String DirectorUri { get; set; }
         public String UserName { get; set; }
@@ -135,7 +135,7 @@ namespace ProbeEndPoint
 
             HttpWebRequest request = (HttpWebRequest)(WebRequest.Create(new Uri(GetLogOnURLCloud())));
             request.Accept = "text/html,application/xhtml+xml,application/xml;q=0.9,*/*;q=0.8";
-            request.UserAgent = "ProbeAgent/2402.1.0.0";
+            request.UserAgent = Globals.probeUserAgent;
             request.Headers.Add("Accept-Language", "en-us,en;q=0.5");
             request.Headers.Add("Accept-Encoding", "gzip,deflate");
             request.Headers.Add("Accept-Charset", "ISO-8859-1,utf-8;q=0.7,*;q=0.7");
@@ -222,7 +222,7 @@ namespace ProbeEndPoint
             }
             HttpWebRequest request = (HttpWebRequest)(WebRequest.Create(new Uri(GetLogOnURL())));
             request.Accept = "text/html,application/xhtml+xml,application/xml;q=0.9,*/*;q=0.8";
-            request.UserAgent = "ProbeAgent/2402.1.0.0";
+            request.UserAgent = Globals.probeUserAgent;
             request.Headers.Add("Accept-Language", "en-us,en;q=0.5");
             request.Headers.Add("Accept-Encoding", "gzip,deflate");
             request.Headers.Add("Accept-Charset", "ISO-8859-1,utf-8;q=0.7,*;q=0.7");
@@ -316,15 +316,15 @@ namespace ProbeEndPoint
             {
                 auth = new Auth { clientId = ClientId, clientKey = SecretKey, customerId = CustomerId };
 
-                String TrustUri = "https://trust.citrixworkspacesapi.[domain]/";
-                if (Region >= 1)
+                String TrustUri = TrustServiceUrl.Url;
+                if (Region >= (int)ProbeEndPoint.Region.US)
                 {
                     switch (Region)
                     {
-                        case 2:
+                        case (int)ProbeEndPoint.Region.Japan:
                             TrustUri = TrustUri.Replace("[domain]", "jp");
                             break;
-                        case 3:
+                        case (int)ProbeEndPoint.Region.USGov:
                             TrustUri = TrustUri.Replace("[domain]", "us");
                             break;
                         default:
@@ -336,14 +336,14 @@ namespace ProbeEndPoint
                 {
                     switch (Staging)
                     {
-                        case 1:
-                            TrustUri = "https://trust.ctxwsstgapi.net/";
+                        case (int)ProbeEndPoint.Staging.xaxdsf:
+                            TrustUri = TrustServiceUrl.StagingUrl;
                             break;
-                        case 2:
-                            TrustUri = "https://trust.citrixstagingapi.jp/";
+                        case (int)ProbeEndPoint.Staging.stagingjp:
+                            TrustUri = TrustServiceUrl.StagingJPUrl;
                             break;
-                        case 3:
-                            TrustUri = "https://trust.ctxwsstgapi.us/";
+                        case (int)ProbeEndPoint.Staging.stagingus:
+                            TrustUri = TrustServiceUrl.StagingGOVUrl;
                             break;
                     }
                 }
@@ -353,8 +353,8 @@ namespace ProbeEndPoint
 
                 if (authSuccess)
                 {
-                    var token = new JwtSecurityTokenHandler();
-                    var jwttoken = token.ReadToken(auth.bearerToken) as JwtSecurityToken;
+                    var tokenHandler = new JwtSecurityTokenHandler();
+                    var jwttoken = tokenHandler.ReadToken(auth.bearerToken) as JwtSecurityToken;
                     var customers = jwttoken.Claims.First(claim => claim.Type.Equals("customers", StringComparison.OrdinalIgnoreCase)).Value;
                     List<CustomerItem> customerDetails = DeserializeHelper.Instance.GetCustomerDetailsResult(customers);
                     if (customerDetails.Count == 1)
@@ -382,19 +382,19 @@ namespace ProbeEndPoint
 
                 if (customerItem.ServiceProfile == null)
                 {
-                    if (Region >= 1)
+                    if (Region >= (int)ProbeEndPoint.Region.US)
                     {
                         DirectorUri = MTDirectorUri.ServiceNameMap["xendesktop"];
                         Origin = MTDirectorUri.ServiceNameOrigin["xendesktop"];
                         switch (Region)
                         {
-                            case 2:
+                            case (int)ProbeEndPoint.Region.Japan:
                                 DirectorUri = DirectorUri.Replace("cloud", "citrixcloud");
                                 Origin = Origin.Replace("cloud", "citrixcloud");
                                 DirectorUri = DirectorUri.Replace("[domain]", "jp");
                                 Origin = Origin.Replace("[domain]", "jp");
                                 break;
-                            case 3:
+                            case (int)ProbeEndPoint.Region.USGov:
                                 DirectorUri = DirectorUri.Replace("[domain]", "us");
                                 Origin = Origin.Replace("[domain]", "us");
                                 break;
@@ -408,15 +408,15 @@ namespace ProbeEndPoint
                     {
                         switch (Staging)
                         {
-                            case 1:
+                            case (int)ProbeEndPoint.Staging.xaxdsf:
                                 DirectorUri = MTDirectorUri.ServiceNameMap["xaxd-stage"];
                                 Origin = MTDirectorUri.ServiceNameOrigin["xaxd-stage"];
                                 break;
-                            case 2:
+                            case (int)ProbeEndPoint.Staging.stagingjp:
                                 DirectorUri = MTDirectorUri.ServiceNameMap["xaxd-stage-jp"];
                                 Origin = MTDirectorUri.ServiceNameOrigin["xaxd-stage-jp"];
                                 break;
-                            case 3:
+                            case (int)ProbeEndPoint.Staging.stagingus:
                                 DirectorUri = MTDirectorUri.ServiceNameMap["xaxd-stage-gov"];
                                 Origin = MTDirectorUri.ServiceNameOrigin["xaxd-stage-gov"];
                                 break;
@@ -503,7 +503,6 @@ namespace ProbeEndPoint
                 using (WebResponse webResponse = exception.Response)
                 {
                     String xmlError = null;
-                    HttpWebResponse response1 = (HttpWebResponse)webResponse;
 
                     using (StreamReader sr = new StreamReader(webResponse.GetResponseStream()))
                     {
@@ -568,9 +567,9 @@ namespace ProbeEndPoint
                             return readStream1.ReadToEnd();
                         }
                     }
-                    catch (WebException execption)
+                    catch (WebException retryException)
                     {
-                        throw execption;
+                        throw retryException;
                     }
                     finally
                     {
@@ -616,7 +615,7 @@ namespace ProbeEndPoint
             try
             {
                 string resultAsString = this.GetDirectorResponse(GetConfiguredDesktopDetailsURL(), postData);
-                return DeserializeHelper.Instance.GetConfiguredDesktopDetailsResult(resultAsString); ;
+                return DeserializeHelper.Instance.GetConfiguredDesktopDetailsResult(resultAsString);
             }
             catch (Exception exception)
             {
@@ -771,7 +770,7 @@ namespace ProbeEndPoint
 
             HttpWebRequest request = (HttpWebRequest)(WebRequest.Create(new Uri(GetLogOffURL())));
             request.Accept = "text/html,application/xhtml+xml,application/xml;q=0.9,*/*;q=0.8";
-            request.UserAgent = "ProbeAgent/2402.1.0.0";
+            request.UserAgent = Globals.probeUserAgent;
             request.Headers.Add("Accept-Language", "en-us,en;q=0.5");
             request.Headers.Add("Accept-Encoding", "gzip,deflate");
             request.Headers.Add("Accept-Charset", "ISO-8859-1,utf-8;q=0.7,*;q=0.7");
@@ -939,7 +938,7 @@ namespace ProbeEndPoint
         {
             HttpWebRequest request = (HttpWebRequest)(WebRequest.Create(new Uri(url)));
             request.Accept = "text/html,application/xhtml+xml,application/xml;q=0.9,*/*;q=0.8";
-            request.UserAgent = "ProbeAgent/2402.1.0.0";
+            request.UserAgent = Globals.probeUserAgent;
             request.Headers.Add("Accept-Encoding", "gzip,deflate");
             request.Headers.Add("Accept-Language", "en-us,en;q=0.5");
             request.Headers.Add("Accept-Charset", "ISO-8859-1,utf-8;q=0.7,*;q=0.7");
