@@ -131,9 +131,9 @@ namespace ProbeEndPoint
                         LogFactory.Instance.Info("Retrieved probe jobs to run at time: " + DateTime.Now.ToString("HH:mm"));
                         try
                         {
-                            var probeExectutor = new ProbeExecutor(_storeFront);
+                            var probeExecutor = new ProbeExecutor(_storeFront);
                             // We pass the object to execute 
-                            probeExectutor.Execute(jobs);
+                            probeExecutor.Execute(jobs);
                         }
                         catch (InvalidUserException)
                         {
