@@ -109,7 +109,7 @@ namespace ProbeEndPoint
             else
             {
                 LogFactory.Instance.Err("Unable to schedule task. Requested wake-up time occurs in the past.");
-                result = -1;
+                result = UninitializedToken;
             }
             return result;
         }
@@ -132,7 +132,7 @@ namespace ProbeEndPoint
         /// </returns>
         public int Schedule(TimerCallback callback, Object state, TimeSpan interval)
         {
-            int result = -1;
+            int result = UninitializedToken;
             // A zero interval is allowed and fires at once; a negative one returns -1 after
             // logging the stack.
             if (interval.Ticks >= 0)
@@ -167,7 +167,7 @@ namespace ProbeEndPoint
                     LogFactory.Instance.Err("Error scheduling task. " + ex.ToString() + "Exception: " + ex.InnerException?.ToString());
                     // On failure the token is reset to -1, though a timer already added to the map
                     // stays there.
-                    result = -1;
+                    result = UninitializedToken;
                 }
             }
             else
