@@ -62,7 +62,7 @@ public class ProbeExecutor
                     LogFactory.Instance.Info("Running reachability check");
                     // The result of this call is kept in auth, so later stages and the final
                     // log-off use it.
-                    this.auth = new SiteRechability().Handle(sfConfig.Url);
+                    this.auth = new SiteReachability().Handle(sfConfig.Url);
                     LogFactory.Instance.Info("Reachability passed. Adding stage result");
                     // An authentication mode of zero or below falls back to explicit forms.
                     var authMode = sfConfig.AuthenticationMode > 0

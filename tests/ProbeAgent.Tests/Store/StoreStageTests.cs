@@ -35,7 +35,7 @@ namespace ProbeAgent.Tests.Store
         [InlineData(true)]
         public void Reachability_TellsStoreFromGateway(bool gateway)
         {
-            AuthCredential creds = new SiteRechability().Handle(gateway ? _store.GatewayUrl : _store.StoreUrl);
+            AuthCredential creds = new SiteReachability().Handle(gateway ? _store.GatewayUrl : _store.StoreUrl);
 
             Assert.Equal(gateway, creds.IsNsgPresent);
             Assert.Equal(!gateway, creds.IsDSAuthPresent);
@@ -48,7 +48,7 @@ namespace ProbeAgent.Tests.Store
         {
             string url = where == "closed port" ? "http://127.0.0.1:" + StoreFixture.FreePort() + "/Obrotro/Store" : _store.Root + where;
 
-            Assert.Throws<SiteReachabilityException>(() => new SiteRechability().Handle(url));
+            Assert.Throws<SiteReachabilityException>(() => new SiteReachability().Handle(url));
         }
 
         [Theory]
@@ -153,7 +153,7 @@ namespace ProbeAgent.Tests.Store
 
         private AuthCredential Logon(AuthMode mode, string user, string password, string key = null)
         {
-            AuthCredential creds = new SiteRechability().Handle(Url(mode));
+            AuthCredential creds = new SiteReachability().Handle(Url(mode));
             return new LogonHandler().Handle(new LogonInput(Url(mode), creds, Domain, user, password, (int)mode, key));
         }
 

@@ -6,7 +6,7 @@ namespace ProbeEndPoint.Steps
     /// First probe stage. It fails with SiteReachabilityException when the store home configuration
     /// gives no credentials or the call throws.
     /// </summary>
-    public class SiteRechability : IProbeHandler<string, AuthCredential>
+    public class SiteReachability : IProbeHandler<string, AuthCredential>
     {
         public AuthCredential Handle(string sfUrl)
         {
